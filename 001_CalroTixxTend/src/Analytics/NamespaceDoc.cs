@@ -1,0 +1,6 @@
+namespace CalroTix.xTend.Analytics
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalroTix.xTend.Configuration
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalroTix.xTend.FactoryResources {
+    class NamespaceDoc {
+        // Summary:
+        // This namespace houses all the functions related to managing resources.
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalroTix.xTend.Logistics
+{
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalroTix.xTend.Messaging
+{
+    internal class NamespaceDoc
+    {
+    }
+}

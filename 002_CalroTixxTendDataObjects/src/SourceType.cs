@@ -1,0 +1,4 @@
+namespace CalroTix.xTend.DataObjects
+{
+    public enum SourceType { SystemBeep, WAVFile, Speech, SpeakErrorMessage, None }
+}

@@ -1,0 +1,4 @@
+namespace CalroTix.xTend.DataObjects
+{
+    public enum TransportOrderDeliveryStatus { UserAcknowledge, Auto }
+}

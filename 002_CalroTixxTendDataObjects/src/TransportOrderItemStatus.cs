@@ -1,0 +1,4 @@
+namespace CalroTix.xTend.DataObjects
+{
+    public enum TransportOrderItemStatus { None, Pending, Picked, Swapped, Short, Deleted}
+}

@@ -1,0 +1,7 @@
+namespace CalroTix.xTend.DataObjects
+{
+    public enum TransportOrderSortFieldNames
+    {
+        Priority=1, ExecutionTime, DestinationResource, SourceResource, ReservationName
+    }
+}

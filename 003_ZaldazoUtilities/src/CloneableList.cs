@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+namespace Zaldazo.Utilities
+{
+    public class CloneableList<T> : List<T> where T : ICloneable
+    {
+        public CloneableList<T> Clone()
+        {
+            CloneableList<T> newDict = new CloneableList<T>();
+
+            foreach (T entry in this)
+            {
+                T newValue = entry;
+
+                ICloneable cloneable = newValue as ICloneable;
+
+                if (cloneable != null)
+                {
+                    newValue = (T)cloneable.Clone();
+                }
+
+                newDict.Add(newValue);
+            }
+            return newDict;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zaldazo.Utilities.Expressions
+{
+    public enum Token
+    {
+        Literal, Symbol, Operator, InValid, Eof
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zaldazo.Utilities.UndoRedo.Actions
+{
+    public class RotatePCBAction : RotateAction
+    {
+        public RotatePCBAction() { }
+    }
+}
