@@ -43,23 +43,6 @@ namespace Zaldazo.Utilities
         Unknown, _274X, _274D, Aperture
     }
 
-    public enum NotificationIcons
-    {
-        None, X = 0xE4, Exclamation, Information
-    }
-
-    public enum NotificationType
-    {
-        Success, Alert, AssemblyFailure, Error, Information, Message, Warning, Packout, AGIStatus, Expired, RoHS, MPN
-        , SuccessfullyLoaded, SetupComplete, IncorrectSlot, GeneralError, SlotInstructions, Step1Complete, CartLoaded, CartSlotLoaded
-        , SlotLoaded, FeederLoaded, AutoLogoutWarning, AdminOverride
-    }
-
-    public enum StopwatchUnits
-    {
-        ms, ns
-    }
-
     public enum UnitSystem
     {
         Metric, English
@@ -155,6 +138,24 @@ namespace Zaldazo.Utilities
 
         [DllImport( "User32.dll", EntryPoint = "DestroyIcon" )]
         public static extern int DestroyIcon( IntPtr hIcon );
+    }
+
+    public static class Shell32
+    {
+        [StructLayout( LayoutKind.Sequential, CharSet = CharSet.Auto )]
+        public struct SHFILEINFO
+        {
+            public IntPtr hIcon;
+            public int iIcon;
+            public uint dwAttributes;
+            [MarshalAs( UnmanagedType.ByValTStr, SizeConst = 260 )]
+            public string szDisplayName;
+            [MarshalAs( UnmanagedType.ByValTStr, SizeConst = 80 )]
+            public string szTypeName;
+        }
+
+        [DllImport( "shell32.dll", CharSet = CharSet.Auto )]
+        public static extern IntPtr SHGetFileInfo( string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags );
     }
 
     #endregion

@@ -62,8 +62,8 @@ namespace Zaldazo.Utilities
                 bool hasExtra = false;
                 // For an ZaldazoServerConvertedException the entries come from ServerData instead
                 // of Data.
-                foreach (DictionaryEntry de in (curEx is Exceptions.ZaldazoServerConvertedException) ?
-                    ((Exceptions.ZaldazoServerConvertedException)curEx).ServerData : curEx.Data)
+                foreach (DictionaryEntry de in (curEx is ZaldazoServerConvertedException) ?
+                    ((ZaldazoServerConvertedException)curEx).ServerData : curEx.Data)
                 {
                     // An entry counts only when its key is exactly a string and starts with
                     // AdvancedInformation. under a case-sensitive current-culture comparison, and
@@ -94,8 +94,8 @@ namespace Zaldazo.Utilities
 
                     // The client and server headings are used only when a server trace exists;
                     // otherwise the plain heading is formatted with an empty side label.
-                    if ((curEx is Exceptions.ZaldazoExceptionBase)
-                        && !string.IsNullOrWhiteSpace(((Exceptions.ZaldazoExceptionBase)curEx).ServerStackTrace))
+                    if ((curEx is ZaldazoExceptionBase)
+                        && !string.IsNullOrWhiteSpace(((ZaldazoExceptionBase)curEx).ServerStackTrace))
                     {
                         sb.Append(String.Format(localized
                             ? Properties.Resources.CodeLocation
@@ -106,7 +106,7 @@ namespace Zaldazo.Utilities
                         sb.Append(Environment.NewLine);
                         sb.Append(curEx.StackTrace);
 
-                        if (!string.IsNullOrWhiteSpace(((Exceptions.ZaldazoExceptionBase)curEx).ServerStackTrace))
+                        if (!string.IsNullOrWhiteSpace(((ZaldazoExceptionBase)curEx).ServerStackTrace))
                         {
                             sb.Append(Environment.NewLine);
                             sb.Append(Environment.NewLine);
@@ -118,7 +118,7 @@ namespace Zaldazo.Utilities
                                     : " (Server side)"));
                             sb.Append(Environment.NewLine);
                             sb.Append(Environment.NewLine);
-                            sb.Append(((Exceptions.ZaldazoExceptionBase)curEx).ServerStackTrace);
+                            sb.Append(((ZaldazoExceptionBase)curEx).ServerStackTrace);
                         }
                     }
                     else

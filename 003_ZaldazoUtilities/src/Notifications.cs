@@ -63,6 +63,7 @@ namespace Zaldazo.Utilities
         CartSlotLoaded,
         SlotLoaded,
         FeederLoaded,
+        AutoLogoutWarning,
         AdminOverride
     }
     #endregion Public Delegates and Enumerations

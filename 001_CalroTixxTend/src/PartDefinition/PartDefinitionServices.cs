@@ -4,7 +4,7 @@ using System.Linq;
 using System.ServiceModel;
 using System.Net.NetworkInformation;
 using CalroTix.xTend.Services;
-using CalroTix.xTend.Exceptions;
+using CalroTix.xTend;
 using CalroTix.xTend.DataObjects;
 using CalroTix.xTend.API;
 

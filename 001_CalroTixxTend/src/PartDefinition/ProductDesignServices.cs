@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CalroTix.xTend.DataObjects;
 using CalroTix.xTend.Services;
 using CalroTix.xTend.API;
-using CalroTix.xTend.Exceptions;
+using CalroTix.xTend;
 using System.ServiceModel;
 
 namespace CalroTix.xTend.PartDefinition

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Net.NetworkInformation;
 using CalroTix.xTend.Services;
-using CalroTix.xTend.Exceptions;
+using CalroTix.xTend;
 using CalroTix.xTend.DataObjects;
 using CalroTix.xTend.API;
 

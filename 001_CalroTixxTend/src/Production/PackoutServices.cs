@@ -10,7 +10,7 @@ using CalroTix.xTend.Services;
 
 namespace CalroTix.xTend.Production
 {
-    [ServiceContract(Namespace = BaseService.TargetNamespace)]
+    [ServiceContract(Namespace = xTendServicesBase.TargetNamespace)]
 	[ServiceBehavior(InstanceContextMode=InstanceContextMode.PerCall)]
     public class PackoutServices : xTendServicesBase, IPackoutServices
     {

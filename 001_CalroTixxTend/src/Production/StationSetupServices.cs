@@ -14,7 +14,7 @@ namespace CalroTix.xTend.Production
 	/// Performs centralized management of equipment setups, including both workstation setups
 	/// and the contents of equipment support locations.
 	/// </summary>
-    [ServiceContract(Namespace = BaseService.TargetNamespace)]
+    [ServiceContract(Namespace = xTendServicesBase.TargetNamespace)]
 	[ServiceBehavior(InstanceContextMode=InstanceContextMode.PerCall)]
     public class StationSetupServices : xTendServicesBase, IStationSetupServices
     {

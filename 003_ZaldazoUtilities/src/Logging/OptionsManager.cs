@@ -1243,7 +1243,7 @@ namespace Zaldazo.Utilities.Logging
 
         internal void ValidateRollover(string fileName, LogType logType, object fileLock)
         {
-            if (rolloverType == RolloverType.Disabled)
+            if (rolloverType == RolloverType.NoRollover)
                 return;
 
             fileName = this.GetFileName(fileName, logType);

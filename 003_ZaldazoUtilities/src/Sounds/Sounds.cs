@@ -2,10 +2,6 @@ namespace Zaldazo.Utilities.Sounds {
 using System;
    using System.Linq;
    using System.Xml.Serialization;
-   using DevExpress.Xpf.Bars;
-   using DevExpress.Xpf.Grid;
-   using DevExpress.XtraBars;
-   using DevExpress.XtraEditors;
    using Zaldazo.Utilities;
    using Zaldazo.Utilities.Logging;
    using System.Threading;

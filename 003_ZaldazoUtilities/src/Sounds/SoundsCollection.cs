@@ -1,10 +1,6 @@
    namespace Zaldazo.Utilities.Sounds {
    using System.Collections.Generic;
    using System.Xml.Serialization;
-   using DevExpress.Xpf.Bars;
-   using DevExpress.Xpf.Grid;
-   using DevExpress.XtraBars;
-   using DevExpress.XtraEditors;
    using Zaldazo.Utilities;
    using System.Media;
    using System.Windows;

@@ -136,7 +136,7 @@ namespace CalroTix.xTend.Services.ExceptionHandling
             object detail;
             if (!(error is ZaldazoExceptionBase) && !(error is xTendExceptionBase) && !(error is ArgumentException))
             {
-                detail = new xTendServerConvertedException(Zaldazo.Utilities.Properties.Resources.ZaldazoServerConvertedException_Message + "\r\n\r\n" + error.Message, error);
+                detail = new ZaldazoServerConvertedException(Zaldazo.Utilities.Properties.Resources.ZaldazoServerConvertedException_Message + "\r\n\r\n" + error.Message, error);
             }
             else
             {

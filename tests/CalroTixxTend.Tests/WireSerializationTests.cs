@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using CalroTix.xTend;
+using CalroTix.xTend.DataObjects;
+using Xunit;
+
+namespace CalroTixxTend.Tests
+{
+    public class WireSerializationTests
+    {
+        [Fact]
+        public void ExceptionAndDerivedDataObjectSurviveTheWireSerializers()
+        {
+            var stream = new MemoryStream();
+            new NetDataContractSerializer().Serialize(stream, new xTendException("part 42 is locked"));
+            stream.Position = 0;
+            var fault = Assert.IsType<xTendException>(new NetDataContractSerializer().Deserialize(stream));
+            Assert.Equal("part 42 is locked", fault.Message);
+
+            var page = new PagedSearchResults<ResourceBase>
+            {
+                Results = new List<ResourceBase> { new Stock { Name = "Shelf A", Priority = 3 } }
+            };
+            var serializer = new DataContractSerializer(typeof(PagedSearchResults<ResourceBase>));
+            stream = new MemoryStream();
+            serializer.WriteObject(stream, page);
+            stream.Position = 0;
+            var read = (PagedSearchResults<ResourceBase>)serializer.ReadObject(stream);
+            var stock = Assert.IsType<Stock>(Assert.Single(read.Results));
+            Assert.Equal("Shelf A", stock.Name);
+            Assert.Equal(3, stock.Priority);
+        }
+    }
+}
