@@ -143,7 +143,7 @@ namespace Zaldazo.Utilities
             {
                 using (RegistryKey key = rk.OpenSubKey(registryPath))
                 {
-                    foreach (string keyName in key.GetSubKeyNames())
+                    foreach (string keyName in key?.GetSubKeyNames() ?? new string[0])
                     {
                         var subKey = key.OpenSubKey(keyName);
                         try
