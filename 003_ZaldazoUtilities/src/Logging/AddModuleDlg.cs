@@ -184,22 +184,15 @@ namespace Zaldazo.Utilities.Logging
         }
 
         /// <summary>
-        /// Browse keeps only the part of the chosen path after the last backslash. Example:
-        /// "C:\Tools\app.exe" has its last backslash at index 8, and Substring(9, 16 - 8 - 1 = 7)
-        /// gives "app.exe".
+        /// Browse keeps only the file name part of the chosen path. Example:
+        /// "C:\Tools\app.exe" gives "app.exe".
         /// </summary>
         private void browseBtn_Click(object sender, System.EventArgs e)
         {
             OpenFileDialog dlg = new OpenFileDialog();
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                String name = dlg.FileName;
-                int index = name.LastIndexOf('\\');
-                // A path with no backslash is used whole.
-                if (index > -1)
-                {
-                    name = name.Substring(index + 1, name.Length - index - 1);
-                }
+                String name = System.IO.Path.GetFileName(dlg.FileName);
                 execNameBox.Text = name;
             }
 

@@ -116,16 +116,15 @@ namespace Zaldazo.Utilities.Logging
                 // Example: a log folder of C:\Logs and a logName of "AppLog" give
                 // C:\Logs\AppLog.csv. OptionsManager.GetFileName may swap in a different name at
                 // write time.
-                logPath = OptionsManager.GetLogPath() + "\\" + logName + ".csv";
+                logPath = Path.Combine(OptionsManager.GetLogPath(), logName + ".csv");
 
                 // Element 0 of the command-line arguments is the program path.
                 String[] args = Environment.GetCommandLineArgs();
                 String name = args[0];
-                String[] parts = name.Split('\\');
-                // The part after the last backslash becomes the module name, e.g.
+                // The file name part becomes the module name, e.g.
                 // "C:\Apps\Tool.exe" gives "Tool.exe". It is used for the level lookup and the
                 // ModuleName column.
-                execName = parts[parts.Length - 1];
+                execName = Path.GetFileName(name);
             }
             catch (Exception e)
             {

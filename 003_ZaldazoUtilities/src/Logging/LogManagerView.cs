@@ -831,22 +831,10 @@ namespace Zaldazo.Utilities.Logging
                 debugBtn.Enabled = false;
                 errorBtn.Enabled = false;
 
-                if (manager.AppLogEnabled)
-                {
-                    logTypeView.Items[0].Checked = true;
-                }
-                if (manager.SoapLogEnabled)
-                {
-                    logTypeView.Items[1].Checked = true;
-                }
-                if (manager.SqlLogEnabled)
-                {
-                    logTypeView.Items[2].Checked = true;
-                }
-                if (manager.SvcLogEnabled)
-                {
-                    logTypeView.Items[3].Checked = true;
-                }
+                logTypeView.Items[0].Checked = manager.AppLogEnabled;
+                logTypeView.Items[1].Checked = manager.SoapLogEnabled;
+                logTypeView.Items[2].Checked = manager.SqlLogEnabled;
+                logTypeView.Items[3].Checked = manager.SvcLogEnabled;
 
                 rolloverMB.Text = manager.RolloverMBSize.ToString();
                 rolloverTimeSelection.SelectedIndex = DataConvert.ToInt32(manager.RolloverTimes);

@@ -559,7 +559,7 @@ namespace Zaldazo.Utilities.Logging
                         int logLevel = 0;
                         bool enabled = false;
                         string name = appKeys[i];
-                        RegistryKey subKey = regKeyApp.CreateSubKey(name);
+                        RegistryKey subKey = regKeyApp.OpenSubKey(name, false);
                         //parse the logLevel 
                         object regVal = subKey.GetValue(LogLevelValName);
                         if (regVal != null)
@@ -607,7 +607,7 @@ namespace Zaldazo.Utilities.Logging
                         bool enabled = false;
                         int logLevel = 0;
                         string name = appKeys[i];
-                        RegistryKey subKey = regKeyApp.CreateSubKey(name);
+                        RegistryKey subKey = regKeyApp.OpenSubKey(name, false);
                         //parse the logLevel 
                         object regVal = subKey.GetValue(LogLevelValName);
                         if (regVal != null)
@@ -654,7 +654,7 @@ namespace Zaldazo.Utilities.Logging
                         bool enabled = false;
                         int logLevel = 0;
                         string name = appKeys[i];
-                        RegistryKey subKey = regKeyApp.CreateSubKey(name);
+                        RegistryKey subKey = regKeyApp.OpenSubKey(name, false);
                         //parse the logLevel 
                         object regVal = subKey.GetValue(LogLevelValName);
                         if (regVal != null)
@@ -778,7 +778,6 @@ namespace Zaldazo.Utilities.Logging
 					   regKeyApp.Close();
 			   }
 		   }
-		   staticCanWriteRegistry = false;
 
            int logLevel = 0;
            regKeyApp = null;
@@ -1340,7 +1339,7 @@ namespace Zaldazo.Utilities.Logging
             //Build the oldlogs folder if necessary
             FileInfo fileInfo = new FileInfo(fileName);
             string folderName = fileInfo.FullName.Replace(fileInfo.Name, "");
-            folderName += "OldLogs\\";
+            folderName = Path.Combine(folderName, "OldLogs") + Path.DirectorySeparatorChar;
 
             DirectoryInfo info = new DirectoryInfo(folderName);
 

@@ -55,10 +55,9 @@ namespace Zaldazo.Utilities.Logging
                     logThread.Start();
                 }
 
-                this.logPath = OptionsManager.GetLogPath() + @"\" + logName + ".txt";
+                this.logPath = Path.Combine(OptionsManager.GetLogPath(), logName + ".txt");
                 string[] commandLineArgs = Environment.GetCommandLineArgs();
-                string[] tokens = commandLineArgs[0].Split(@"\".ToCharArray());
-                execName = tokens[tokens.Length - 1];
+                execName = Path.GetFileName(commandLineArgs[0]);
             }
             catch (Exception ex)
             {
@@ -123,7 +122,7 @@ namespace Zaldazo.Utilities.Logging
 
                     options.ValidateRollover(logPath, type, fileLock);
 
-                    WriteLogProc(new LogMessageInfo(message, type, logPath));
+                    WriteLogProc(new LogMessageInfo(message, type, logPath, level));
                 }
             }
             catch (Exception e)

@@ -63,10 +63,9 @@ namespace Zaldazo.Utilities.Logging
                     logThread.Start();
                 }                                         
 
-                this.logPath = OptionsManager.GetLogPath() + @"\" + logName + ".txt";
+                this.logPath = Path.Combine(OptionsManager.GetLogPath(), logName + ".txt");
                 string[] commandLineArgs = Environment.GetCommandLineArgs();
-                string[] tokens = commandLineArgs[0].Split(@"\".ToCharArray());
-                execName = tokens[tokens.Length - 1];
+                execName = Path.GetFileName(commandLineArgs[0]);
             }
             catch (Exception ex)
             {
