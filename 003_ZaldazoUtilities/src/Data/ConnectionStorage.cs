@@ -56,7 +56,7 @@ namespace Zaldazo.Utilities.Data
         {
             config = null;
             connections = null;
-            inMemoryConnections = null;
+            inMemoryConnections = new Dictionary<string, DataConnection>();
 
             // OpenConfig fills config and, if the section exists, connections; the rest of the
             // constructor relies on those two fields.
@@ -95,7 +95,7 @@ namespace Zaldazo.Utilities.Data
                         SaveConnections(regSettings); 
                     }
 
-                    // The dictionary is created only here, after the section work has succeeded.
+                    // Already created at the top of the constructor, before the registry migration uses it.
                     if (inMemoryConnections == null)
                     {
                         inMemoryConnections = new Dictionary<string, DataConnection>();
@@ -382,8 +382,8 @@ namespace Zaldazo.Utilities.Data
                         // delete it
                         connections.DataConnections.Remove(c);
 
-                        // saved the setting
-                        config.Save(ConfigurationSaveMode.Modified);
+                        // saved the setting (forced: Mono skips a Modified save once the section is empty)
+                        config.Save(ConfigurationSaveMode.Modified, true);
 
                         // just in case
                         ConfigurationManager.RefreshSection("calroTixDataConnections");

@@ -202,7 +202,10 @@ namespace Zaldazo.Utilities.Data
             set
             {
                 this.mConnectTimeout = value;
-                BuildConnectionString(this.mConnectionName, this.mConnectTimeout, out this.mProviderName, out this.mConnectionString);
+                if (!string.IsNullOrEmpty(this.mConnectionName))
+                {
+                    BuildConnectionString(this.mConnectionName, this.mConnectTimeout, out this.mProviderName, out this.mConnectionString);
+                }
             }
         }
 
@@ -317,9 +320,9 @@ namespace Zaldazo.Utilities.Data
         /// </summary>
         public void OpenConnection()
         {
-            this.dedicatedConnection = true;
             DbConnection conn = this.GetConnection(this.mProviderName);
             conn.Open();
+            this.dedicatedConnection = true;
         }
 
         /// <summary>
@@ -404,6 +407,7 @@ namespace Zaldazo.Utilities.Data
             DataConnection conn = new DataConnection();
             conn.Name = name;
             conn.ProviderName = "System.Data.SqlClient";
+            conn.AuthenticationType = authType;
             conn.UserName = userName;
             conn.Password = DataEncrypt.EncryptTriple(password);
             conn.ServerName = server;
@@ -577,7 +581,7 @@ namespace Zaldazo.Utilities.Data
 
                 throw ex;
             }
-            catch (OleDbException ex)
+            catch (DbException ex)
             {
                 if (tran != null)
                 {
@@ -666,7 +670,7 @@ namespace Zaldazo.Utilities.Data
 
                 throw ex;
             }
-            catch (OleDbException ex)
+            catch (DbException ex)
             {
                 if (tran != null)
                 {
@@ -1587,7 +1591,7 @@ namespace Zaldazo.Utilities.Data
                 return false;
             }
 
-            if (version.CompareTo("9") >= 0)
+            if (DataConvert.ToInt(version.Split('.')[0]) >= 9)
             {
                 return true;
             }
@@ -1733,9 +1737,9 @@ namespace Zaldazo.Utilities.Data
                     return this.mConnection;
                 }
             }
-            else
+            else if (this.dedicatedConnection && this.mConnection != null)
             {
-                dedicatedConnection = false;
+                return this.mConnection;
             }
 
             if (providerName == string.Empty)
@@ -1900,6 +1904,7 @@ namespace Zaldazo.Utilities.Data
                 if (conn is SqlConnection)
                 {
                     SqlDataAdapter sqlAdapter = (SqlDataAdapter)adapter;
+                    sqlAdapter.RowUpdated += this.sqlAdapter_RowUpdated;
 
                     SqlCommandBuilder builder = new SqlCommandBuilder(sqlAdapter)
                     {
@@ -2010,7 +2015,7 @@ namespace Zaldazo.Utilities.Data
             }
             dbVersion = "";
             string versionValue = DBVersion;
-            string compareTo = Zaldazo_Database_Current_Build;
+            string compareTo = clientDatabaseVersion;
             if (versionValue != null)
             {
                 dbVersion = ZaldazoVersion.Format4CharacterDBVersion(versionValue.ToString());
