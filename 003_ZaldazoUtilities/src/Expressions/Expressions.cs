@@ -5,8 +5,7 @@
  * operators on OpStack, and PopConnectPush pops one operator and its two operands, links them as
  * its children and pushes the result back as a single operand; the root is what remains on top of
  * NodeStack. IOperatorImp.ApplyOp computes one operator on two doubles, and ErrorException carries
- * the errors. The stacks live in the parser instance, so nodes from earlier parses stay on
- * NodeStack until Clear empties it.
+ * the errors. The stacks live in the parser instance; each ParseExpression empties them first.
  */
 using System;
 using System.Collections.Generic;
@@ -150,10 +149,10 @@ namespace Zaldazo.Utilities.Expressions
                 ErrorException Exobj = new ErrorException("Operators ( or ) are not at the right places");
                 throw (Exobj);
             }
+            Clear();
             _exp = exp;
             // The first token is read before the loop; the do-while handles current and then reads
-            // the next token, stopping at Eof. An empty or all-whitespace string leaves the stacks
-            // untouched, and on a fresh parser the call returns null.
+            // the next token, stopping at Eof. An empty or all-whitespace string returns null.
             NextToken();
 
             // start parsing for tokens the main meat of the parser 
@@ -263,15 +262,20 @@ namespace Zaldazo.Utilities.Expressions
                     select = 1;
                     break;
                 case "*":
+                case "x":
+                case "X":
                 case "/":
                     select =2;
                     break;
                 case "^":
+                case "n":
+                case "N":
+                case "e":
+                case "E":
                     select = 3;
                     break;
-                // Every other operator, including '=', the letter operators and the comparisons,
-                // gets 0 and binds looser than +. E.g. 2+3x4 groups as (2+3)x4 = 20, and a=1+2
-                // assigns the whole sum.
+                // Every other operator, including '=' and the comparisons, gets 0 and binds looser
+                // than +. E.g. a=1+2 assigns the whole sum.
                 default:
                     select = 0;
                     break;  
@@ -375,7 +379,7 @@ namespace Zaldazo.Utilities.Expressions
             reOps = new Regex(@"^\s*(&&|\|\||<=|>=|==|!=|[=+\-*xXnNeE/^()!<>])", RegexOptions.Compiled);
             reSym = new Regex(@"^\s*(\-?\b*[_a-zA-Z]+[_a-zA-Z0-9]*)", RegexOptions.Compiled);
             reLit = new Regex(@"^\s*([0-9.]+(\.[0-9]+)?)", RegexOptions.Compiled);
-            // Each stack holds at most 100 nodes, counting nodes left from earlier parses.
+            // Each stack holds at most 100 nodes.
             TreeStack os = new TreeStack(100);
             TreeStack node = new TreeStack(100);
             OpStack = os;
@@ -516,8 +520,7 @@ namespace Zaldazo.Utilities.Expressions
     public class ErrorException : System.Exception
     {
         /// <summary>
-        /// The text is kept only in _message. The base constructor is called without it, so
-        /// Exception.Message shows the framework's default text.
+        /// The text is kept in _message and passed on as Exception.Message.
         /// </summary>
         public string _message;
 
@@ -528,7 +531,7 @@ namespace Zaldazo.Utilities.Expressions
 
         /// <param name="MessageId"></param>
         /// <param name="Message"></param>
-        public ErrorException(Int64 MessageId, string Message)
+        public ErrorException(Int64 MessageId, string Message) : base(Message)
         {
             _message = Message;
             _messageId = MessageId;
@@ -536,7 +539,7 @@ namespace Zaldazo.Utilities.Expressions
 
 
         /// <param name="Message"></param>
-        public ErrorException(string Message)
+        public ErrorException(string Message) : base(Message)
         {
             _message = Message;
         }
