@@ -375,7 +375,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                 {
                     Match match = ReferenceHelper.rgxLeadingNumber.Match(beginRange.Value);
                     Match match2 = ReferenceHelper.rgxLeadingNumber.Match(endRange.Value);
-                    if (match.Success && match.Success)
+                    if (match.Success && match2.Success)
                     {
                         int num = match.Index + match.Length;
                         ReferenceHelper.trailingToken = beginRange.Value.Substring(num, beginRange.Length - num) + ReferenceHelper.trailingToken;
@@ -435,7 +435,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             }
             else
             {
-                string source2 = ReferenceHelper.ExpandReferences(source, true);
+                string source2 = ReferenceHelper.ExpandReferencesInternal(source, true, true);
                 List<string> list = source2.Split(new char[]
                 {
                     ','
@@ -632,7 +632,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             }
             else
             {
-                result = ReferenceHelper.NormalizeDelimiters(source).Split(new char[]
+                result = ReferenceHelper.ExpandReferences(source).Split(new char[]
                 {
                     ','
                 }).LongLength;
