@@ -436,12 +436,11 @@ namespace Zaldazo.Utilities
             System.DateTime date1 = new System.DateTime(todayDate.Year, todayDate.Month, 1, 0, 0, 0);
             // Going one day back from the first of this month gives the last day of the previous
             // month, and the first of that month becomes start. Called on any day in March, start
-            // is 1 February 00:00 and end is the last day of February at 00:00, so the end falls
-            // on the final day itself rather than on the next month's first.
+            // is 1 February 00:00 and end is 1 March 00:00, as in ThisMonth.
             date1 = date1 - timeSpan1;
             var date2 = new System.DateTime(date1.Year, date1.Month, 1, 0, 0, 0);
 
-            return new DateTimeRange(date2, date1);
+            return new DateTimeRange(date2, date1 + timeSpan1);
         }
 
         public static DateTimeRange GetDateTimeRangeForThisMonth()

@@ -245,7 +245,7 @@ namespace Zaldazo.Utilities
 
         private static int LineOrientation(Point p, Point q, Point r)
         {
-            int val = (int)((q.Y - p.Y) * (r.X - q.X) -
+            double val = ((q.Y - p.Y) * (r.X - q.X) -
                     (q.X - p.X) * (r.Y - q.Y));
             if (val == 0) return 0;
             return (val <= 0) ? 2 : 1;

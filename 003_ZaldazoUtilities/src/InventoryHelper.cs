@@ -33,7 +33,7 @@ namespace Zaldazo.Utilities
             List<string> uniqueIDs = new List<string>();
             long lastTime = DateTime.Now.Ticks;
 
-			for (int i = 0; i <= qty; i++)
+			for (int i = 0; i < qty; i++)
 			{
 				lastTime += i;
 				uniqueIDs.Add(lastTime.ToString());

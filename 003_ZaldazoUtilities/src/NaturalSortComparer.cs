@@ -52,11 +52,11 @@ namespace Zaldazo.Utilities
             }
             if (thatDict.Length > thisDict.Length)
             {
-                returnVal = 1;
+                returnVal = -1;
             }
             else if (thisDict.Length > thatDict.Length)
             {
-                returnVal = -1;
+                returnVal = 1;
             }
             else
             {

@@ -15,7 +15,7 @@ namespace Zaldazo.Utilities {
 		private static int lapCounter = 0;
 		private static double elapsedMilliseconds = 0;
 		private static double elapsedNanoseconds = 0;
-		private static double nanosecPerTick = (1000L * 1000L * 1000L) / Stopwatch.Frequency;
+		private static double nanosecPerTick = (1000.0 * 1000L * 1000L) / Stopwatch.Frequency;
 		private static Dictionary<string, StopWatchLappingObject> valueMap = new Dictionary<string, StopWatchLappingObject>();
 		private static ReaderWriterLockSlim readWriteLock = new ReaderWriterLockSlim();
 		private static Stopwatch stopWatch = new Stopwatch();

@@ -8,7 +8,7 @@ namespace Zaldazo.Utilities {
        public static string ReplaceTabWithSpaces(this string line, int tabLength = 8) {
              var retVal = string.Empty;
              var values = line.Split(new[] { '\t' });
-             return values.Length > 1 ? values.Aggregate(retVal, (current, val) => (current + val) + new string(' ', tabLength - (val.Length % tabLength))) : line;
+             return values.Length > 1 ? values.Take(values.Length - 1).Aggregate(retVal, (current, val) => (current + val) + new string(' ', tabLength - (val.Length % tabLength))) + values.Last() : line;
         }
 
 

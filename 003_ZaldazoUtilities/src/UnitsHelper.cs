@@ -51,7 +51,7 @@ namespace Zaldazo.Utilities
             }
             
             // English.
-            if (srcUnits >= UnitType.INCH && srcUnits <= UnitType.FT)
+            if (srcUnits >= UnitType.MIL && srcUnits <= UnitType.FT)
             {
                 fromSystem = UnitSystem.English;
                 switch (srcUnits)
@@ -101,7 +101,7 @@ namespace Zaldazo.Utilities
             }
 
             // English.
-            if (dstUnits >= UnitType.INCH && dstUnits <= UnitType.FT)
+            if (dstUnits >= UnitType.MIL && dstUnits <= UnitType.FT)
             {
                 if (fromSystem != UnitSystem.English)
                 {
