@@ -29,7 +29,8 @@ namespace Zaldazo.Utilities
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
-            this.serverStackTrace = this.StackTrace;
+            if (string.IsNullOrEmpty(this.serverStackTrace))
+                this.serverStackTrace = this.StackTrace;
             if (info != null)
             {
                 info.AddValue("serverStackTrace", this.serverStackTrace, typeof(string));
