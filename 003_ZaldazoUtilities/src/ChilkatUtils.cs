@@ -218,7 +218,7 @@ namespace Zaldazo.Utilities
         public static bool UnzipToFolder(string zipFile, ref string destDir)
         {
             bool status = true;
-            using (var temp = new TempDirectory(destDir))
+            var temp = new TempDirectory(destDir);
             {
                 destDir = temp.BaseDir;
                 // Create the zip (or Tar-gz) component or could simply untar or unzip
@@ -348,7 +348,7 @@ namespace Zaldazo.Utilities
         public static bool UnrarToFolder(string rarFile, ref string destDir)
         {
              bool success = true;
-             using (var temp = new TempDirectory(destDir))
+             var temp = new TempDirectory(destDir);
              {
                  destDir = temp.BaseDir;
                 LastError = string.Empty;
@@ -378,7 +378,7 @@ namespace Zaldazo.Utilities
             {
                 t.NoAbsolutePaths = true;
                 t.UntarFromDir = destDir;
-                if (t.Untar(tarFile) == 0)
+                if (t.Untar(tarFile) < 0)
                 {
                     LastError = t.LastErrorText;
                     temp.Dispose();
@@ -399,10 +399,8 @@ namespace Zaldazo.Utilities
                         using(TempDirectory temp = new TempDirectory())
                         {
                             g.VerboseLogging = true;
-                            if (!g.UncompressFile(tarFile, temp.BaseDir))
-                            {
-                                xml = g.LastErrorText;
-                            }
+                            string tarPath = Path.Combine(temp.BaseDir, "list.tar");
+                            xml = g.UncompressFile(tarFile, tarPath) ? tar.ListXml(tarPath) : g.LastErrorText;
                         }
                     }
                 }
@@ -425,7 +423,7 @@ namespace Zaldazo.Utilities
             {
                 t.NoAbsolutePaths = true;
                 t.UntarFromDir = destDir;
-                if (t.UntarFromMemory(tarData) == 0)
+                if (t.UntarFromMemory(tarData) < 0)
                 {
                     LastError = t.LastErrorText;
                     temp.Dispose();
@@ -652,7 +650,9 @@ namespace Zaldazo.Utilities
             LastError = string.Empty;
             using (Tar t = ChilkatUtils.CreateTar())
             {
-                if (t.UntarFromMemory(fileBytes) == 0)
+                // Only analyze the bytes (plain or gzipped tar), untar nothing.
+                t.UntarMatchPattern = " ";
+                if (t.UntarFromMemory(UnzipGzToMemory(fileBytes) ?? fileBytes) >= 0)
                 {
                     isTar = true;
                 }
@@ -766,9 +766,11 @@ namespace Zaldazo.Utilities
             if (compression != "NONE")
             {
                 using (Gzip g = ChilkatUtils.CreateGzip())
+                using (Bz2 b = new Bz2())
+                using (UnixCompress u = ChilkatUtils.CreateUnixCompress())
                 {
-                    //If lZ compressed .gz then uncompress to Memory as it won't match otherwise
-                    bytes = g.UncompressFileToMem(fileName);
+                    //If compressed then uncompress to Memory as it won't match otherwise
+                    bytes = compression == "GZ" ? g.UncompressFileToMem(fileName) : compression == "BZ" ? b.UncompressFileToMem(fileName) : u.UncompressFileToMem(fileName);
                 }
             }
 
@@ -815,7 +817,7 @@ namespace Zaldazo.Utilities
             {
                 return null;
             }
-            return ChilkatUtils.UntarFileToString(bytes, matchPattern);
+            return new System.Text.ASCIIEncoding().GetString(bytes);
         }
 
         /// <summary>

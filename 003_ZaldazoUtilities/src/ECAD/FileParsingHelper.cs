@@ -158,6 +158,13 @@ namespace Zaldazo.Utilities.ECAD
                     }
                     // the start of the tag.
                     strStart = idx;
+                    // a tag at the very start has no block start in front of it: search on past it
+                    if (idx == 0)
+                    {
+                        strStart = tag.Length;
+                        idx = -1;
+                        continue;
+                    }
                     
                     // if the tag begins with a tag delimiter, then it is tagged block
                     while (--idx > 0)
@@ -532,8 +539,9 @@ namespace Zaldazo.Utilities.ECAD
 
             int i = 0;
             // The line-end characters are added to result, and every CR or LF that follows
-            // directly is consumed too. The loop stops at the first ordinary character after the
-            // line end, so i ends at the start of the next line or at the length.
+            // directly is consumed too, unless allowBlankLine stops after the first CR LF. The loop
+            // stops at the first ordinary character after the line end, so i ends at the start of
+            // the next line or at the length.
             for (i = position; i < section.Length; i++)
             {
                 chr = section[i];
@@ -542,8 +550,8 @@ namespace Zaldazo.Utilities.ECAD
                     lineEndFound = true;
                     if (allowBlankLine)
                     {
-                        lineEndR = chr == '\r';
-                        lineEndN = chr == '\n';
+                        lineEndR |= chr == '\r';
+                        lineEndN |= chr == '\n';
                     }
                 }
                 else if (lineEndFound)

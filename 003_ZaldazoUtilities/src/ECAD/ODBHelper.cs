@@ -40,6 +40,7 @@ namespace Zaldazo.Utilities.ECAD
       string matrixSumFileContent = null;
       string destDir = null;
       byte[] fileZE = null;
+      TempDirectory extracted = null;
 
       string fileType2;
       if (ChilkatUtils.IsTar(fileName, out fileType2))
@@ -90,7 +91,7 @@ namespace Zaldazo.Utilities.ECAD
 
           if (succeeded)
           {
-            using (new TempDirectory(destinationDirectory, true))
+            extracted = new TempDirectory(destinationDirectory, true);
             {
               var baseDir = new DirectoryInfo(destinationDirectory);
 
@@ -130,6 +131,7 @@ namespace Zaldazo.Utilities.ECAD
 
       if (matrixFileContent == null)
       {
+        extracted?.Dispose();
         return;
       }
 
@@ -169,7 +171,7 @@ namespace Zaldazo.Utilities.ECAD
           {
             paramName = FileParsingHelper.DecodeParamLine(line, 1, out nextValue, false, "", "", "=");
 
-            if (paramName == "}")
+            if (line == "}")
             {
               break;
             }
@@ -209,14 +211,14 @@ namespace Zaldazo.Utilities.ECAD
       {
         if (steps.Any())
         {
-          var componentsDir = new DirectoryInfo(Path.Combine(destDir, "STEPS", steps[0], "LAYERS", topLayerName ?? "COMP_+_TOP"));
+          var componentsDir = new DirectoryInfo(Path.Combine(destDir, "steps", steps[0].ToLower(), "layers", (topLayerName ?? "COMP_+_TOP").ToLower()));
 
           if (componentsDir.Exists)
           {
-            componentFiles = componentsDir.EnumerateFiles("COMPONENTS*").Select(f => Path.GetFileNameWithoutExtension(f.Name).ToUpper()).Where(f => !string.IsNullOrEmpty(f)).Reverse().ToList();
+            componentFiles = componentsDir.EnumerateFiles("components*").Select(f => Path.GetFileNameWithoutExtension(f.Name).ToUpper()).Where(f => !string.IsNullOrEmpty(f)).OrderBy(f => f).Reverse().ToList();
           }
 
-          string profilePath = Path.Combine(destDir, "STEPS", steps[0], "PROFILE");
+          string profilePath = Path.Combine(destDir, "steps", steps[0].ToLower(), "profile");
           if (File.Exists(profilePath))
           {
             profileFileContent = ImportHelper.GetFileContent(profilePath);
@@ -249,16 +251,17 @@ namespace Zaldazo.Utilities.ECAD
         componentFiles.Add("COMPONENTS");
       }
 
+      extracted?.Dispose();
       lineIndex = 0;
 
       if (profileFileContent != null)
       {
         while (FileParsingHelper.GetNextLine(ref lineIndex, profileFileContent, out line, true, true, false))
         {
-          FileParsingHelper.DecodeParamLine(line, 0, out nextValue, false, "", "", "");
+          FileParsingHelper.DecodeParamLine(line, 0, out nextValue, false, "", "", " ");
           if (nextValue.ToUpper() == "U")
           {
-            FileParsingHelper.DecodeParamLine(line, 1, out nextValue, false, "", "", "");
+            FileParsingHelper.DecodeParamLine(line, 1, out nextValue, false, "", "", " ");
             if (nextValue.ToUpper() == "MM")
             {
               units = UnitSystem.Metric;
@@ -300,6 +303,7 @@ namespace Zaldazo.Utilities.ECAD
       string matrixSumFileContent = null;
       string destDir = null;
       byte[] fileZE = null;
+      TempDirectory extracted = null;
 
       if (ChilkatUtils.IsTar(fileBytes))
       {
@@ -313,7 +317,7 @@ namespace Zaldazo.Utilities.ECAD
             anErrorOccurred = true;
           }
 
-          if (!anErrorOccurred)
+          if (fileZE == null && !anErrorOccurred)
           {
             fileZE = fileBytes;
           }
@@ -343,7 +347,7 @@ namespace Zaldazo.Utilities.ECAD
 
           if (succeeded)
           {
-            using (new TempDirectory(destinationDirectory, true))
+            extracted = new TempDirectory(destinationDirectory, true);
             {
               var baseDir = new DirectoryInfo(destinationDirectory);
 
@@ -372,6 +376,7 @@ namespace Zaldazo.Utilities.ECAD
 
       if (matrixFileContent == null)
       {
+        extracted?.Dispose();
         return;
       }
 
@@ -411,7 +416,7 @@ namespace Zaldazo.Utilities.ECAD
           {
             paramName = FileParsingHelper.DecodeParamLine(line, 1, out nextValue, false, "", "", "=");
 
-            if (paramName == "}")
+            if (line == "}")
             {
               break;
             }
@@ -451,14 +456,14 @@ namespace Zaldazo.Utilities.ECAD
       {
         if (steps.Any())
         {
-          var componentsDir = new DirectoryInfo(Path.Combine(destDir, "STEPS", steps[0], "LAYERS", topLayerName ?? "COMP_+_TOP"));
+          var componentsDir = new DirectoryInfo(Path.Combine(destDir, "steps", steps[0].ToLower(), "layers", (topLayerName ?? "COMP_+_TOP").ToLower()));
 
           if (componentsDir.Exists)
           {
-            componentFiles = componentsDir.EnumerateFiles("COMPONENTS*").Select(f => Path.GetFileNameWithoutExtension(f.Name).ToUpper()).Where(f => !string.IsNullOrEmpty(f)).Reverse().ToList();
+            componentFiles = componentsDir.EnumerateFiles("components*").Select(f => Path.GetFileNameWithoutExtension(f.Name).ToUpper()).Where(f => !string.IsNullOrEmpty(f)).OrderBy(f => f).Reverse().ToList();
           }
 
-          string profilePath = Path.Combine(destDir, "STEPS", steps[0], "PROFILE");
+          string profilePath = Path.Combine(destDir, "steps", steps[0].ToLower(), "profile");
           if (File.Exists(profilePath))
           {
             profileFileContent = ImportHelper.GetFileContent(profilePath);
@@ -491,16 +496,17 @@ namespace Zaldazo.Utilities.ECAD
         componentFiles.Add("COMPONENTS");
       }
 
+      extracted?.Dispose();
       lineIndex = 0;
 
       if (profileFileContent != null)
       {
         while (FileParsingHelper.GetNextLine(ref lineIndex, profileFileContent, out line, true, true, false))
         {
-          FileParsingHelper.DecodeParamLine(line, 0, out nextValue, false, "", "", "");
+          FileParsingHelper.DecodeParamLine(line, 0, out nextValue, false, "", "", " ");
           if (nextValue.ToUpper() == "U")
           {
-            FileParsingHelper.DecodeParamLine(line, 1, out nextValue, false, "", "", "");
+            FileParsingHelper.DecodeParamLine(line, 1, out nextValue, false, "", "", " ");
             if (nextValue.ToUpper() == "MM")
             {
               units = UnitSystem.Metric;
