@@ -222,7 +222,7 @@ namespace CalroTix.xTend.API
         /// If this is set to true, the TransferMode is set to Streamed.</param>
         public static void Using<TServiceContract>(UseServiceDelegate<TServiceContract> codeBlock, InstanceContext callbackObject = null, TimeSpan? recieveTimeout = null, bool useStreaming = false)
         {
-            if (String.IsNullOrWhiteSpace(ServiceAddress)) return;
+            if (String.IsNullOrWhiteSpace(ServerName)) return;
 
             IClientChannel proxy = null;
             try
