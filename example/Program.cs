@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using CalroTix.xTend.Configuration;
 using CalroTix.xTend.Core;
 using CalroTix.xTend.DataObjects;
 using CalroTix.xTend.Logistics;
+using Zaldazo.Utilities.Logging;
 
 namespace xTendExample
 {
@@ -11,14 +13,22 @@ namespace xTendExample
     /// Connects to an xTend server, lists its database connections, stores and reads back a user and an item,
     /// shows the server's answer to a wrong password, and disconnects.
     /// Usage: mono xTendExample.exe SERVER[:PORT] USER PASSWORD
+    /// With --log-manager it shows the Log Manager screen in a window instead.
     /// </summary>
     public static class Program
     {
+        [STAThread]
         public static int Main(string[] args)
         {
+            if (args.Contains("--log-manager"))
+            {
+                Application.Run(new Form { Text = "Log Manager", ClientSize = new System.Drawing.Size(862, 625),
+                    Controls = { new LogManagerView { Dock = DockStyle.Fill } } });
+                return 0;
+            }
             if (args.Length < 3)
             {
-                Console.Error.WriteLine("usage: mono xTendExample.exe SERVER[:PORT] USER PASSWORD");
+                Console.Error.WriteLine("usage: mono xTendExample.exe SERVER[:PORT] USER PASSWORD | --log-manager");
                 return 2;
             }
             string server = args[0], user = args[1], password = args[2];
