@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using CalroTix.xTend;
 using CalroTix.xTend.DataObjects;
@@ -26,427 +27,524 @@ namespace xTendServer
 
     public static class Domain
     {
-        public static readonly Dictionary<string, Func<Call, object>> Effects = new Dictionary<string, Func<Call, object>>
+        /// <summary>The operations below, by name: each public method taking a <see cref="Call"/>.</summary>
+        public static readonly Dictionary<string, Func<Call, object>> Effects = typeof(Domain).GetMethods(BindingFlags.Public | BindingFlags.Static)
+            .Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Call))
+            .ToDictionary(m => m.Name, m => (Func<Call, object>)Delegate.CreateDelegate(typeof(Func<Call, object>), m));
+
+        // UserSecurityServices
+        public static object ValidateUserPassword(Call c) => Operations.IsLogin(c.Arg<string>("userName"), c.Arg<string>("password"));
+
+        // ItemServices
+        public static object GetItemParent(Call c) => ParentOf(c, Item(c, c.Arg<Guid>("itemId"))) ?? throw new ItemException(string.Format("Item {0} is in no other item.", c.Arg<Guid>("itemId")));
+
+        public static object GetItemHistoricalRelationships(Call c)
         {
-            // UserSecurityServices
-            { "ValidateUserPassword", c => Operations.IsLogin(c.Arg<string>("userName"), c.Arg<string>("password")) },
+            var item = Item(c, c.Arg<Guid>("itemId"));
+            var parent = ParentOf(c, item);
+            return (parent == null ? new List<HistoricalRelationship>() : new List<HistoricalRelationship> { Relation(parent, RelationshipType.Parent) })
+                .Concat(item.Children.Select(i => Relation(i, RelationshipType.Child))).ToList();
+        }
 
-            // ItemServices
-            { "GetItemParent", c => ParentOf(c, Item(c, c.Arg<Guid>("itemId"))) ?? throw new ItemException(string.Format("Item {0} is in no other item.", c.Arg<Guid>("itemId"))) },
-            { "GetItemHistoricalRelationships", c =>
-                {
-                    var item = Item(c, c.Arg<Guid>("itemId"));
-                    var parent = ParentOf(c, item);
-                    return (parent == null ? new List<HistoricalRelationship>() : new List<HistoricalRelationship> { Relation(parent, RelationshipType.Parent) })
-                        .Concat(item.Children.Select(i => Relation(i, RelationshipType.Child))).ToList();
-                } },
-            { "ConsumeItem", c =>
-                {
-                    var item = Item(c, c.Arg<Guid>("itemId"));
-                    var quantity = c.Arg<double>("quantity");
-                    if (quantity <= 0 || quantity > item.Quantity)
-                        throw new QuantityException(string.Format("Item {0} holds {1}; {2} cannot be consumed.", item.UID, item.Quantity, quantity));
-                    if (!string.IsNullOrEmpty(c.Arg<string>("batchName")))
-                        c.Find<Batch>(c.Arg<string>("batchName"));
-                    item.Quantity -= quantity;
-                    item.Usage += quantity;
-                    return Touch(item.Quantity == 0 ? Set(item, "Status", ItemStatus.Depleted) : item);
-                } },
-            { "MoveItem", c =>
-                {
-                    var item = Item(c, c.Arg<Guid>("itemId"));
-                    var location = c.Store.Find(typeof(StockLocation), c.Arg<string>("locationCode")) ?? throw Store.NotFound(typeof(StockLocation), c.Arg<string>("locationCode"));
-                    var stock = StockOf(c.Store, location.Entry, 0);
-                    return Touch(Set(item, "StockLocation", ((StockLocation)location.Obj).StockCode ?? ((StockLocation)location.Obj).Name,
-                        "StockName", stock == null ? null : stock.Name, "StockedDate", DateTime.Now, "Status", ItemStatus.ItemInStock));
-                } },
-            { "RemoveItemFromStock", c => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.RemovedFromStock, "StockName", null, "StockLocation", null, "StockedOutDate", DateTime.Now)) },
-            { "DecommissionItem", c => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.Depleted)) },
-            { "BlockItem", c => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.OnHold)) },
-            { "UnblockItem", c => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.Active)) },
-            { "SplitItem", c => Split(c, Item(c, c.Arg<Guid>("itemId")), c.Arg<double>("newItemQuantity"), null) },
-            { "SpliceItem", c =>
-                {
-                    var lead = Item(c, c.Arg<Guid>("leadingItemId"));
-                    var extension = Item(c, c.Arg<Guid>("extensionItemId"));
-                    if (lead.PartNumber != extension.PartNumber || lead.Id == extension.Id)
-                        throw new ItemException(string.Format("Item {0} cannot be spliced onto item {1}.", extension.UID, lead.UID));
-                    lead.Quantity += extension.Quantity;
-                    Touch(Set(extension, "Quantity", 0.0, "Status", ItemStatus.Spliced));
-                    Touch(Set(lead, "IsSpliced", true));
-                    return lead;
-                } },
-            { "OpenMSDItem", c => { var item = Item(c, c.Arg<Guid>("itemId")); return Touch(Set(item, "MSDOpenTime", DateTime.Now, "MSDOpenCounter", item.MSDOpenCounter + 1)); } },
-            { "SealMSDItem", c => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "MSDOpenTime", null)) },
-            { "ResetMSDExposureTime", c =>
-                {
-                    var item = Item(c, c.Arg<Guid>("itemId"));
-                    return Touch(Set(item, "MSDOpenTime", item.MSDOpenTime == null ? (DateTime?)null : DateTime.Now, "MSDOpenCounter", 0, "MSDExpiredDate", null));
-                } },
+        public static object ConsumeItem(Call c)
+        {
+            var item = Item(c, c.Arg<Guid>("itemId"));
+            var quantity = c.Arg<double>("quantity");
+            if (quantity <= 0 || quantity > item.Quantity)
+                throw new QuantityException(string.Format("Item {0} holds {1}; {2} cannot be consumed.", item.UID, item.Quantity, quantity));
+            if (!string.IsNullOrEmpty(c.Arg<string>("batchName")))
+                c.Find<Batch>(c.Arg<string>("batchName"));
+            item.Quantity -= quantity;
+            item.Usage += quantity;
+            return Touch(item.Quantity == 0 ? Set(item, "Status", ItemStatus.Depleted) : item);
+        }
 
-            // KittingServices
-            { "ReserveMaterialsForBatch", c => Reserve(c, new[] { c.Find<Batch>(c.Arg<Guid>("batchId")) }, null, null, null) },
-            { "ReserveMaterialsForBatchWithPickingList", c => Reserve(c, new[] { c.Find<Batch>(c.Arg<Guid>("batchId")) }, c.Arg<PickingList>("pickingList"), null, null) },
-            { "ReserveMaterialsForBatchGroup", c => Reserve(c, c.Arg<Guid[]>("batchIds").Select(id => c.Find<Batch>(id)).ToArray(), null, null, null) },
-            { "ReserveMaterials", c => Reserve(c, new Batch[0], c.Arg<PickingList>("pickingList"), c.Arg<string>("reservationName"), c.Arg<string>("destinationResource")) },
-            { "PickItem", c => { Pick(c, Line(c), Item(c, c.Arg<string>("UID"))); return null; } },
-            { "PickItemByQuantity", c =>
-                {
-                    var line = Line(c);
-                    var part = Split(c, Item(c, c.Arg<string>("UID")), c.Arg<double>("quantity"), c.Arg<string>("newUID"));
-                    Pick(c, line, part);
-                    return part;
-                } },
-            { "UnpickItem", c =>
-                {
-                    var line = Line(c);
-                    var item = (TransportOrderItem)line.Obj;
-                    if (item.Status != TransportOrderItemStatus.Picked)
-                        throw new TransportOrderException(string.Format("Transport order item {0} is not picked.", item.Id));
-                    Set(item, "Status", TransportOrderItemStatus.Pending);
-                    var picked = Item(c, item.UID).Id;
-                    c.Store.Entries.RemoveAll(e => e.Obj is PickedItem && ((PickedItem)e.Obj).ItemId == picked && e.Links.Contains(Store.Identity(line.Parent.Obj)));
-                    return null;
-                } },
-            { "ShortItem", c =>
-                {
-                    var item = (TransportOrderItem)Line(c).Obj;
-                    Reserved(c, item.UID, false);
-                    return Set(item, "Status", TransportOrderItemStatus.Short, "ReservedQuantity", 0.0) == null ? null : null;
-                } },
-            { "FindSubstituteItem", c =>
-                {
-                    var line = (TransportOrderItem)Line(c).Obj;
-                    return Free(c, line.PartNumber).Where(i => i.UID != line.UID).Select(i => New<ReplacementItem>("ItemId", i.Id, "ItemUID", i.UID, "PartNumber", i.PartNumber,
-                        "PartId", i.PartID ?? Guid.Empty, "ReplacementType", ReplacementPartType.Normal, "ItemQuantity", i.Quantity)).ToList();
-                } },
-            { "SwapItem", c =>
-                {
-                    var line = Line(c);
-                    var old = (TransportOrderItem)line.Obj;
-                    Reserved(c, old.UID, false);
-                    Set(old, "Status", TransportOrderItemStatus.Swapped);
-                    var items = (List<TransportOrderItem>)Store.Get(line.Parent.Obj, "ItemsList");
-                    var added = c.Arg<ReplacementItem[]>("items").Select(r => Reserved(c, Item(c, r.ItemId).UID, true)).Select(i => New<TransportOrderItem>("UID", i.UID,
-                        "PartNumber", i.PartNumber, "PartId", i.PartID ?? Guid.Empty, "ReservationType", ReservationType.UID, "Status", TransportOrderItemStatus.Pending,
-                        "Sequence", items.Count + 1, "ItemQuantity", i.Quantity, "RequiredQuantity", old.RequiredQuantity, "ReservedQuantity", Math.Min(i.Quantity, old.RequiredQuantity))).ToList();
-                    added.ForEach(Store.Prepare);
-                    items.AddRange(added);
-                    return added;
-                } },
+        public static object MoveItem(Call c)
+        {
+            var item = Item(c, c.Arg<Guid>("itemId"));
+            var location = c.Store.Find(typeof(StockLocation), c.Arg<string>("locationCode")) ?? throw Store.NotFound(typeof(StockLocation), c.Arg<string>("locationCode"));
+            var stock = StockOf(c.Store, location.Entry, 0);
+            return Touch(Set(item, "StockLocation", ((StockLocation)location.Obj).StockCode ?? ((StockLocation)location.Obj).Name,
+                "StockName", stock == null ? null : stock.Name, "StockedDate", DateTime.Now, "Status", ItemStatus.ItemInStock));
+        }
 
-            // ReceivingServices
-            { "ReceiveMatierials", c =>
-                {
-                    var material = c.Arg<ReceivedMaterial>("material");
-                    var part = c.Store.Entries.Select(e => e.Obj).OfType<InternalPart>().FirstOrDefault(p => Store.Like(p.PartNumber, material.InternalPartNumber)
-                        && (string.IsNullOrEmpty(material.InternalPartRevision) || Store.Like(p.Revision, material.InternalPartRevision)))
-                        ?? throw new ReceivingException(string.Format("Part {0} {1} is not defined.", material.InternalPartNumber, material.InternalPartRevision));
-                    if (!string.IsNullOrEmpty(material.Vendor))
-                        c.Find<Vendor>(material.Vendor);
-                    if (material.QuantityReceived <= 0)
-                        throw new QuantityException(string.Format("{0} cannot be received.", material.QuantityReceived));
-                    var batch = c.Store.Entries.Select(e => e.Obj).OfType<Batch>().FirstOrDefault(b => b.BatchType == BatchType.Receiving && b.Name == material.ReceivingNumber);
-                    if (batch == null)
-                        c.Store.Add(batch = New<Batch>("Name", material.ReceivingNumber, "BatchType", BatchType.Receiving, "Status", BatchStatus.Pending, "ReceivingPartId", part.Id,
-                            "ReceivingPartNumber", part.PartNumber, "ReceivingPartRevision", part.Revision, "Lot", material.MaterialPurchaseOrderNumber,
-                            "Description", string.Format("PO {0} line {1}, vendor {2}", material.MaterialPurchaseOrderNumber, material.MaterialPurchaseOrderLineItem, material.Vendor)));
-                    batch.Quantity += material.QuantityReceived;
-                    return batch;
-                } },
+        public static object RemoveItemFromStock(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.RemovedFromStock, "StockName", null, "StockLocation", null, "StockedOutDate", DateTime.Now));
 
-            // AlarmServices
-            { "RunAlarmReaction", c =>
-                {
-                    if (string.IsNullOrEmpty(c.Arg<string>("alarmReactionName")))
-                        throw new MissingInformationException("An alarm reaction name is needed.");
-                    var item = string.IsNullOrEmpty(c.Arg<string>("UID")) ? null : Item(c, c.Arg<string>("UID"));
-                    foreach (var name in new[] { "assemblyId", "processId", "batchId" })
-                        if (c.Arg<Guid?>(name).HasValue && c.Store.Find(null, c.Arg<Guid?>(name).Value) == null)
-                            throw Operations.Missing(name, c.Arg<Guid?>(name).Value);
-                    Console.WriteLine("Alarm reaction '{0}' run{1}: {2}", c.Arg<string>("alarmReactionName"), item == null ? "" : " for item " + item.UID, c.Arg<string>("cause"));
-                    return null;
-                } },
+        public static object DecommissionItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.Depleted));
 
-            // ReportingServices
-            { "RunDataTemplate", c =>
-                {
-                    var template = Template(c);
-                    var set = new DataSet(template.Name);
-                    foreach (var source in template.DataSources)
-                        set.Tables.Add(Table(c, template, source.Id));
-                    return set;
-                } },
-            { "RunDataSource", c => Table(c, Template(c), c.Arg<string>("dataSourceId")) },
-            { "RunReport", c => Render(c, "reportId", "ReportsList", c.Arg<ReportFormat>("format").ToString()) },
-            { "RunChart", c => Render(c, "chartId", "ChartsList", c.Arg<ChartFormat>("format").ToString()) },
+        public static object BlockItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.OnHold));
 
-            // BOMServices
-            { "ValidateBOM", c => Validate(c, c.Find<PartBase>(c.Arg<Guid>("partId")), c.Arg<BOM>("bom")) },
-            { "ImportAndPublishBOM", c =>
-                {
-                    var part = c.Find<PartBase>(c.Arg<Guid>("partId"));
-                    var result = Validate(c, part, c.Arg<BOM>("bom"));
-                    if (result.ResultCode == BOMOperationResultCode.Success)
-                    {
-                        foreach (var old in c.Store.Entries.Where(e => e.Obj is BOM && e.Links.Contains(part.Id.ToString())).ToList())
-                            c.Store.Unlink(old, part.Id.ToString());
-                        c.Store.Add(c.Arg<BOM>("bom"), new[] { part.Id.ToString() }, true);
-                        if (part is InternalPart)
-                            ((InternalPart)part).IsAssembly = true;
-                    }
-                    return result;
-                } },
+        public static object UnblockItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.Active));
 
-            // ProcessServices, BatchServices: approvals and release
-            { "InitiateAllProcessApprovals", c =>
-                {
-                    var process = c.Find<Process>(c.Arg<Guid>("processId"));
-                    Approval(c, process.Id, process.Name, ApprovalItemType.Process);
-                    process.ProductionStatus = ProcessProductionStatus.PendingApproval;
-                    return null;
-                } },
-            { "GetBatchApproval", c => { var batch = c.Find<Batch>(c.Arg<Guid>("batchId")); return Approval(c, batch.Id, batch.Name, ApprovalItemType.Batch); } },
-            { "GetPendingApprovals", c =>
-                {
-                    if (!Operations.IsUser(c.Arg<string>("userName")))
-                        c.Find<User>(c.Arg<string>("userName"));
-                    return c.Store.Entries.Select(e => e.Obj).OfType<ApprovalItem>().Where(a => a.ApprovalStatus == ApprovalStatus.PendingApproval).ToList();
-                } },
-            { "ExecuteApprovalItemAction", c =>
-                {
-                    var item = c.Find<ApprovalItem>(c.Arg<Guid>("approvalItemId"));
-                    if (item.ApprovalStatus != ApprovalStatus.PendingApproval)
-                        throw new ApprovalNotPendingException(string.Format("Approval of {0} is {1}, not pending.", item.RelatedName, item.ApprovalStatus));
-                    var steps = (List<ApprovalStep>)Store.Get(item, "ApprovalStepList");
-                    var step = steps.FirstOrDefault(s => s.UserGroupName == c.Arg<string>("userGroupName"));
-                    if (step == null)
-                        steps.Add(step = new ApprovalStep { UserGroupName = c.Arg<string>("userGroupName") });
-                    var action = c.Arg<ApprovalStatus>("action");
-                    ((List<ApprovalAction>)Store.Get(step, "ApprovalActionsList")).Add(new ApprovalAction
-                        { SignoffUser = c.Arg<string>("userName"), SignoffTime = DateTime.Now, Comments = c.Arg<string>("comments"), ApprovalStatus = action });
-                    step.ApprovalStatus = action;
-                    item.ApprovalStatus = steps.Any(s => s.ApprovalStatus == ApprovalStatus.Rejected) ? ApprovalStatus.Rejected
-                        : steps.All(s => s.ApprovalStatus == ApprovalStatus.Approved) ? ApprovalStatus.Approved : ApprovalStatus.PendingApproval;
-                    return null;
-                } },
-            { "ReleaseProcessForProduction", c =>
-                {
-                    var process = c.Find<Process>(c.Arg<Guid>("processId"));
-                    var open = c.Store.Entries.Where(e => e.Obj is ApprovalItem && e.Links.Contains(process.Id.ToString()) && ((ApprovalItem)e.Obj).ApprovalStatus != ApprovalStatus.Approved);
-                    if (open.Any())
-                        throw new NotApprovedException(string.Format("Process {0} is not approved.", process.Name));
-                    process.ProductionStatus = ProcessProductionStatus.ReleasedForProduction;
-                    return null;
-                } },
-            { "SetProcessUnderConstruction", c => { c.Find<Process>(c.Arg<Guid>("processId")).ProductionStatus = ProcessProductionStatus.UnderConstruction; return null; } },
+        public static object SplitItem(Call c) => Split(c, Item(c, c.Arg<Guid>("itemId")), c.Arg<double>("newItemQuantity"), null);
 
-            // PackoutServices
-            { "PackItem", c =>
-                {
-                    var line = c.Arg<PackingListItem>("listItem");
-                    var box = Item(c, c.Arg<string>("containerUID"));
-                    var item = Item(c, c.Arg<string>("itemUID"));
-                    var packed = (List<Item>)Store.Get(box, "ChildrenList");
-                    if (line != null && !string.IsNullOrEmpty(line.PartNumber) && line.PartNumber != item.PartNumber)
-                        throw new PackingException(string.Format("Item {0} is part {1}; the packing list asks for {2}.", item.UID, item.PartNumber, line.PartNumber));
-                    if (packed.Any(i => i.Id == item.Id) || ParentOf(c, item) != null)
-                        throw new PackingException(string.Format("Item {0} is packed already.", item.UID));
-                    if (line != null && line.Quantity > 0 && packed.Count(i => i.PartNumber == item.PartNumber) >= line.Quantity)
-                        throw new PackingException(string.Format("{0} holds {1} of part {2} already.", box.UID, line.Quantity, item.PartNumber));
-                    packed.Add(item);
-                    return Touch(box);
-                } },
-            { "UnpackItem", c =>
-                {
-                    var box = Item(c, c.Arg<string>("containerUID"));
-                    var item = Item(c, c.Arg<string>("itemUID"));
-                    if (((List<Item>)Store.Get(box, "ChildrenList")).RemoveAll(i => i.Id == item.Id) == 0)
-                        throw new PackingException(string.Format("Item {0} is not packed in {1}.", item.UID, box.UID));
-                    return Touch(box);
-                } },
+        public static object SpliceItem(Call c)
+        {
+            var lead = Item(c, c.Arg<Guid>("leadingItemId"));
+            var extension = Item(c, c.Arg<Guid>("extensionItemId"));
+            if (lead.PartNumber != extension.PartNumber || lead.Id == extension.Id)
+                throw new ItemException(string.Format("Item {0} cannot be spliced onto item {1}.", extension.UID, lead.UID));
+            lead.Quantity += extension.Quantity;
+            Touch(Set(extension, "Quantity", 0.0, "Status", ItemStatus.Spliced));
+            Touch(Set(lead, "IsSpliced", true));
+            return lead;
+        }
 
-            // StationSetupServices
-            { "GetCurrentSetup", c => Setup(c, null) },
-            { "GetCurrentSetupWithRequirements", c => Setup(c, Required(c, c.Arg<Guid>("operationId"))) },
-            { "LoadItem", c => Load(c, Item(c, c.Arg<Guid>("itemId"))) },
-            { "LoadItemByUID", c => Load(c, Item(c, c.Arg<string>("itemUID"))) },
-            { "UnloadLocation", c => Unload(c, (s, e) => s.Location != null && s.Location.UID == c.Arg<SetupLocation>("location").UID, c.Arg<SetupLocation>("location").UID) },
-            { "UnloadItem", c => Unload(c, (s, e) => s.ActualItem != null && s.ActualItem.Id == c.Arg<Guid>("itemId"), c.Arg<Guid>("itemId")) },
-            { "UnloadItemByUID", c => Unload(c, (s, e) => s.ActualItem != null && s.ActualItem.UID == c.Arg<string>("itemUID"), c.Arg<string>("itemUID")) },
-            { "UnloadStation", c => Unload(c, (s, e) => e.Links.Contains(c.Arg<Guid>("workstationId").ToString()), null) },
+        public static object OpenMSDItem(Call c)
+        {
+            var item = Item(c, c.Arg<Guid>("itemId"));
+            return Touch(Set(item, "MSDOpenTime", DateTime.Now, "MSDOpenCounter", item.MSDOpenCounter + 1));
+        }
 
-            // TrackingServices
-            { "InitializeProduct", c => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), c.Arg<string>("UID"), 1, ItemClassification.Assembly) },
-            { "InitializeProducts", c => c.Arg<string[]>("UIDs").Select(uid => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), uid, 1, ItemClassification.Assembly)).ToList() },
-            { "InitializeQuantity", c =>
-                {
-                    var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
-                    for (int n = 1, made = 0; made < c.Arg<int>("quantity"); n++)
-                        if (c.Store.Find(typeof(Item), batch.Name + "-" + n) == null && ++made > 0)
-                            Initialize(c, batch, batch.Name + "-" + n, 1, ItemClassification.Assembly);
-                    return null;
-                } },
-            { "InitializePanel", c =>
-                {
-                    var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
-                    var panel = c.Arg<PCBPanelItem>("panel");
-                    foreach (var circuit in (List<PCBCircuitItem>)Store.Get(panel, "CircuitList"))
-                        Initialize(c, batch, circuit.UID, 1, ItemClassification.Assembly, circuit);
-                    return Initialize(c, batch, panel.UID, 1, ItemClassification.PCBPanel, Set(panel, "IsPanel", true));
-                } },
-            { "InitializeMaterial", c => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), c.Arg<string>("UID"), c.Arg<double>("quantity"), ItemClassification.Part) },
-            { "InitializeMaterials", c => c.Arg<InitializationItem[]>("UIDs").Select(i => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), i.UID, i.Quantity, ItemClassification.Part)).ToList() },
-            { "ValidateWorkstationSetup", c =>
-                {
-                    var required = Required(c, c.Arg<Guid>("operationId"));
-                    var loaded = Setup(c, null).Items;
-                    var missing = required == null ? new string[0] : required.Items.Where(r => !loaded.Any(s => s.ActualItem != null && s.ActualItem.PartNumber == r.PartNumber)).Select(r => r.PartNumber).ToArray();
-                    return missing.Length == 0 ? Validation(StartValidationResultCode.Success, "The workstation is set up.")
-                        : Validation(StartValidationResultCode.NotAllowedAtResource, "Parts not loaded: " + string.Join(", ", missing));
-                } },
-            { "ValidateOperatorCertification", c =>
-                {
-                    c.Find<Operation>(c.Arg<Guid>("operationId"));
-                    var name = c.Arg<string>("operatorUserName");
-                    return Operations.IsUser(name) || c.Store.Find(typeof(User), name) != null ? Validation(StartValidationResultCode.Success, name + " may run the operation.")
-                        : Validation(StartValidationResultCode.OperatorNotCertified, string.Format("There is no user {0}.", name));
-                } },
-            { "ValidateStartOperation", c =>
-                {
-                    var node = c.Store.Find(typeof(Item), c.Arg<string>("UID"));
-                    if (node == null)
-                        return Validation(StartValidationResultCode.NotFound, string.Format("There is no item {0}.", c.Arg<string>("UID")));
-                    return Expect(c, Next(c, (Item)node.Obj), c.Arg<Guid>("operationId"));
-                } },
-            { "ValidateStartOperationQuantity", c =>
-                {
-                    var free = Unfinished(c, c.Find<Batch>(c.Arg<Guid>("batchId")).Id, c.Find<Operation>(c.Arg<Guid>("operationId")).Id);
-                    return c.Arg<int>("quantity") > free.Count || c.Arg<int>("quantity") <= 0
-                        ? Validation(StartValidationResultCode.InvalidQuantity, string.Format("{0} items of the batch can start the operation.", free.Count))
-                        : Validation(StartValidationResultCode.Success, "The quantity can start.");
-                } },
-            { "StartOperation", c => Start(c, c.Arg<Guid>("operationId"), new List<Item> { Item(c, c.Arg<string>("UID")) }, null) },
-            { "StartOperationQuantity", c => Start(c, c.Arg<Guid>("operationId"), Take(c), c.Arg<Guid>("batchId")) },
-            { "PauseOperation", c =>
-                {
-                    var transaction = Transaction(c);
-                    if (transaction.FinishTime != null)
-                        throw new OpenTransactionException(string.Format("Transaction {0} is finished.", transaction.Id));
-                    transaction.PauseTime = c.Arg<DateTime>("pauseTime");
-                    return null;
-                } },
-            { "FinishOperation", c => Finish(c, Transaction(c), c.Arg<DateTime>("finishTime")) },
-            { "FinishOperationQuantity", c =>
-                {
-                    var transaction = Transaction(c);
-                    if (c.Arg<int>("quantity") > transaction.Items.Count)
-                        throw new QuantityException(string.Format("Transaction {0} holds {1} items.", transaction.Id, transaction.Items.Count));
-                    return Finish(c, transaction, c.Arg<DateTime>("finishTime"));
-                } },
-            { "TrackThroughOperation", c => Track(c, Start(c, c.Arg<Guid>("operationId"), new List<Item> { Item(c, c.Arg<string>("UID")) }, null)) },
-            { "TrackQuantityThroughOperation", c => Track(c, Start(c, c.Arg<Guid>("operationId"), Take(c), c.Arg<Guid>("batchId"))) },
-            { "RecordNewItemData", c =>
-                {
-                    var first = Transaction(c).Items.First();
-                    foreach (var data in c.Arg<TrackedDataItem[]>("newDataItems").Where(d => d.ItemId == null))
-                    {
-                        data.ItemId = first.Id;
-                        data.ItemUID = first.UID;
-                    }
-                    return Operations.Generic(c);
-                } },
-            { "RecordUpdatedItemData", c =>
-                {
-                    Transaction(c);
-                    foreach (var data in c.Arg<TrackedDataItem[]>("updatedDataItems"))
-                        if (c.Store.Same(data) == null)
-                            throw Store.NotFound(data.GetType(), data);
-                    return Operations.Generic(c);
-                } },
-            { "LinkDefectsToSymptom", c => Symptoms(c, (list, s) => { if (!list.Any(x => x.Id == s.Id)) list.Add(s); }) },
-            { "UnlinkDefectsToSymptom", c => Symptoms(c, (list, s) => list.RemoveAll(x => x.Id == s.Id)) },
-            { "PrintLabel", c =>
-                {
-                    var transaction = Transaction(c);
-                    if (string.IsNullOrEmpty(c.Arg<string>("labelTemplateName")) || string.IsNullOrEmpty(c.Arg<string>("printerName")))
-                        throw new LabelPrintingException("A label template and a printer are needed.");
-                    Console.WriteLine("Label '{0}' for {1} sent to printer '{2}'.", c.Arg<string>("labelTemplateName"), string.Join(", ", transaction.Items.Select(i => i.UID)), c.Arg<string>("printerName"));
-                    return null;
-                } },
-            { "RecordCapturedMaterials", c =>
-                {
-                    var transaction = Transaction(c);
-                    var target = c.Arg<Guid?>("itemId").HasValue ? Item(c, c.Arg<Guid?>("itemId").Value) : transaction.Items.First();
-                    foreach (var material in c.Arg<RecordedMaterial[]>("materials"))
-                    {
-                        var item = material.ItemId.HasValue ? Item(c, material.ItemId.Value) : material.NewItem != null ? (Item)c.Store.Add(material.NewItem).Obj
-                            : throw new MissingInformationException("A recorded material needs an item or a new item.");
-                        if (material.NewAbsoluteQuantity.HasValue)
-                            item.Quantity = material.NewAbsoluteQuantity.Value;
-                        var used = (material.QuantityConsumed ?? 0) + (material.QuantityWasted ?? 0);
-                        if (used > item.Quantity)
-                            throw new QuantityException(string.Format("Item {0} holds {1}; {2} cannot be used.", item.UID, item.Quantity, used));
-                        item.Quantity -= used;
-                        Touch(item.Quantity == 0 ? Set(item, "Status", ItemStatus.Depleted) : item);
-                        var children = (List<Item>)Store.Get(target, "ChildrenList");
-                        if (!children.Any(i => i.Id == item.Id))
-                            children.Add(item);
-                    }
-                    return null;
-                } },
-            { "LoadSubAssembly", c => LoadSub(c, false) },
-            { "ReplaceSubAssembly", c => LoadSub(c, true) },
-            { "UnloadSubAssembly", c =>
-                {
-                    var sub = Item(c, c.Arg<Guid>("subAssyItemId"));
-                    var parent = ParentOf(c, sub);
-                    if (parent == null)
-                        return SubResult(TrackingResultType.Warning, SubAssemblyLoadResultDetail.AlreadyUnloaded, string.Format("Item {0} is not loaded.", sub.UID), 0);
-                    ((List<Item>)Store.Get(parent, "ChildrenList")).RemoveAll(i => i.Id == sub.Id);
-                    return SubResult(TrackingResultType.Success, SubAssemblyLoadResultDetail.Success, string.Format("Item {0} unloaded from {1}.", sub.UID, parent.UID), 0);
-                } },
-            { "LoadCarrier", c =>
-                {
-                    var carrier = Item(c, c.Arg<Guid>("carrierId"));
-                    var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
-                    if (loaded.Count > 0)
-                        throw new CarrierLoadedException(string.Format("Carrier {0} is loaded.", carrier.UID));
-                    loaded.AddRange(c.Arg<string[]>("itemUIDs").Select(uid => Item(c, uid)));
-                    return Touch(carrier);
-                } },
-            { "LoadCarrierPosition", c =>
-                {
-                    var carrier = Item(c, c.Arg<Guid>("carrierId"));
-                    var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
-                    if (c.Arg<int>("position") != loaded.Count + 1)
-                        throw new PositionException(string.Format("Carrier {0} holds {1} items; position {2} cannot be loaded.", carrier.UID, loaded.Count, c.Arg<int>("position")));
-                    loaded.Add(Item(c, c.Arg<string>("itemUID")));
-                    return Touch(carrier);
-                } },
-            { "UnloadCarrier", c => { var carrier = Item(c, c.Arg<Guid>("carrierId")); ((List<Item>)Store.Get(carrier, "ChildrenList")).Clear(); return Touch(carrier); } },
-            { "RemoveFromCarrierByPosition", c =>
-                {
-                    var carrier = Item(c, c.Arg<Guid>("carrierId"));
-                    var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
-                    if (c.Arg<int>("position") < 1 || c.Arg<int>("position") > loaded.Count)
-                        throw new PositionException(string.Format("Carrier {0} has no position {1}.", carrier.UID, c.Arg<int>("position")));
-                    loaded.RemoveAt(c.Arg<int>("position") - 1);
-                    return Touch(carrier);
-                } },
-            { "GetNextOperation", c => Next(c, Item(c, c.Arg<string>("UID"))) },
-            { "LookupOperationByWorkstation", c => { c.Find<ResourceBase>(c.Arg<Guid>("workstationId")); return Next(c, Item(c, c.Arg<string>("UID"))); } },
-            { "RecordIndirectTouchTime", c =>
-                {
-                    var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
-                    if (string.IsNullOrEmpty(c.Arg<string>("trackingCode")))
-                        throw new TrackingCodeNotFoundException("A tracking code is needed.");
-                    if (c.Arg<DateTime>("finish") < c.Arg<DateTime>("start"))
-                        throw new InvalidParameterException("The indirect time finishes before it starts.");
-                    Console.WriteLine("Indirect time '{0}' on batch {1}: {2} by {3}.", c.Arg<string>("trackingCode"), batch.Name, c.Arg<DateTime>("finish") - c.Arg<DateTime>("start"), c.Arg<string>("operatorUserName"));
-                    return null;
-                } },
-        };
+        public static object SealMSDItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "MSDOpenTime", null));
+
+        public static object ResetMSDExposureTime(Call c)
+        {
+            var item = Item(c, c.Arg<Guid>("itemId"));
+            return Touch(Set(item, "MSDOpenTime", item.MSDOpenTime == null ? (DateTime?)null : DateTime.Now, "MSDOpenCounter", 0, "MSDExpiredDate", null));
+        }
+
+        // KittingServices
+        public static object ReserveMaterialsForBatch(Call c) => Reserve(c, new[] { c.Find<Batch>(c.Arg<Guid>("batchId")) }, null, null, null);
+
+        public static object ReserveMaterialsForBatchWithPickingList(Call c) => Reserve(c, new[] { c.Find<Batch>(c.Arg<Guid>("batchId")) }, c.Arg<PickingList>("pickingList"), null, null);
+
+        public static object ReserveMaterialsForBatchGroup(Call c) => Reserve(c, c.Arg<Guid[]>("batchIds").Select(id => c.Find<Batch>(id)).ToArray(), null, null, null);
+
+        public static object ReserveMaterials(Call c) => Reserve(c, new Batch[0], c.Arg<PickingList>("pickingList"), c.Arg<string>("reservationName"), c.Arg<string>("destinationResource"));
+
+        public static object PickItem(Call c)
+        {
+            Pick(c, Line(c), Item(c, c.Arg<string>("UID")));
+            return null;
+        }
+
+        public static object PickItemByQuantity(Call c)
+        {
+            var line = Line(c);
+            var part = Split(c, Item(c, c.Arg<string>("UID")), c.Arg<double>("quantity"), c.Arg<string>("newUID"));
+            Pick(c, line, part);
+            return part;
+        }
+
+        public static object UnpickItem(Call c)
+        {
+            var line = Line(c);
+            var item = (TransportOrderItem)line.Obj;
+            if (item.Status != TransportOrderItemStatus.Picked)
+                throw new TransportOrderException(string.Format("Transport order item {0} is not picked.", item.Id));
+            Set(item, "Status", TransportOrderItemStatus.Pending);
+            var picked = Item(c, item.UID).Id;
+            c.Store.Entries.RemoveAll(e => e.Obj is PickedItem && ((PickedItem)e.Obj).ItemId == picked && e.Links.Contains(Store.Identity(line.Parent.Obj)));
+            return null;
+        }
+
+        public static object ShortItem(Call c)
+        {
+            var item = (TransportOrderItem)Line(c).Obj;
+            Reserved(c, item.UID, false);
+            return Set(item, "Status", TransportOrderItemStatus.Short, "ReservedQuantity", 0.0) == null ? null : null;
+        }
+
+        public static object FindSubstituteItem(Call c)
+        {
+            var line = (TransportOrderItem)Line(c).Obj;
+            return Free(c, line.PartNumber).Where(i => i.UID != line.UID).Select(i => New<ReplacementItem>("ItemId", i.Id, "ItemUID", i.UID, "PartNumber", i.PartNumber,
+                "PartId", i.PartID ?? Guid.Empty, "ReplacementType", ReplacementPartType.Normal, "ItemQuantity", i.Quantity)).ToList();
+        }
+
+        public static object SwapItem(Call c)
+        {
+            var line = Line(c);
+            var old = (TransportOrderItem)line.Obj;
+            Reserved(c, old.UID, false);
+            Set(old, "Status", TransportOrderItemStatus.Swapped);
+            var items = (List<TransportOrderItem>)Store.Get(line.Parent.Obj, "ItemsList");
+            var added = c.Arg<ReplacementItem[]>("items").Select(r => Reserved(c, Item(c, r.ItemId).UID, true)).Select(i => New<TransportOrderItem>("UID", i.UID,
+                "PartNumber", i.PartNumber, "PartId", i.PartID ?? Guid.Empty, "ReservationType", ReservationType.UID, "Status", TransportOrderItemStatus.Pending,
+                "Sequence", items.Count + 1, "ItemQuantity", i.Quantity, "RequiredQuantity", old.RequiredQuantity, "ReservedQuantity", Math.Min(i.Quantity, old.RequiredQuantity))).ToList();
+            added.ForEach(Store.Prepare);
+            items.AddRange(added);
+            return added;
+        }
+
+        // ReceivingServices
+        public static object ReceiveMatierials(Call c)
+        {
+            var material = c.Arg<ReceivedMaterial>("material");
+            var part = c.Store.Entries.Select(e => e.Obj).OfType<InternalPart>().FirstOrDefault(p => Store.Like(p.PartNumber, material.InternalPartNumber)
+                && (string.IsNullOrEmpty(material.InternalPartRevision) || Store.Like(p.Revision, material.InternalPartRevision)))
+                ?? throw new ReceivingException(string.Format("Part {0} {1} is not defined.", material.InternalPartNumber, material.InternalPartRevision));
+            if (!string.IsNullOrEmpty(material.Vendor))
+                c.Find<Vendor>(material.Vendor);
+            if (material.QuantityReceived <= 0)
+                throw new QuantityException(string.Format("{0} cannot be received.", material.QuantityReceived));
+            var batch = c.Store.Entries.Select(e => e.Obj).OfType<Batch>().FirstOrDefault(b => b.BatchType == BatchType.Receiving && b.Name == material.ReceivingNumber);
+            if (batch == null)
+                c.Store.Add(batch = New<Batch>("Name", material.ReceivingNumber, "BatchType", BatchType.Receiving, "Status", BatchStatus.Pending, "ReceivingPartId", part.Id,
+                    "ReceivingPartNumber", part.PartNumber, "ReceivingPartRevision", part.Revision, "Lot", material.MaterialPurchaseOrderNumber,
+                    "Description", string.Format("PO {0} line {1}, vendor {2}", material.MaterialPurchaseOrderNumber, material.MaterialPurchaseOrderLineItem, material.Vendor)));
+            batch.Quantity += material.QuantityReceived;
+            return batch;
+        }
+
+        // AlarmServices
+        public static object RunAlarmReaction(Call c)
+        {
+            if (string.IsNullOrEmpty(c.Arg<string>("alarmReactionName")))
+                throw new MissingInformationException("An alarm reaction name is needed.");
+            var item = string.IsNullOrEmpty(c.Arg<string>("UID")) ? null : Item(c, c.Arg<string>("UID"));
+            foreach (var name in new[] { "assemblyId", "processId", "batchId" })
+                if (c.Arg<Guid?>(name).HasValue && c.Store.Find(null, c.Arg<Guid?>(name).Value) == null)
+                    throw Operations.Missing(name, c.Arg<Guid?>(name).Value);
+            Console.WriteLine("Alarm reaction '{0}' run{1}: {2}", c.Arg<string>("alarmReactionName"), item == null ? "" : " for item " + item.UID, c.Arg<string>("cause"));
+            return null;
+        }
+
+        // ReportingServices
+        public static object RunDataTemplate(Call c)
+        {
+            var template = Template(c);
+            var set = new DataSet(template.Name);
+            foreach (var source in template.DataSources)
+                set.Tables.Add(Table(c, template, source.Id));
+            return set;
+        }
+
+        public static object RunDataSource(Call c) => Table(c, Template(c), c.Arg<string>("dataSourceId"));
+
+        public static object RunReport(Call c) => Render(c, "reportId", "ReportsList", c.Arg<ReportFormat>("format").ToString());
+
+        public static object RunChart(Call c) => Render(c, "chartId", "ChartsList", c.Arg<ChartFormat>("format").ToString());
+
+        // BOMServices
+        public static object ValidateBOM(Call c) => Validate(c, c.Find<PartBase>(c.Arg<Guid>("partId")), c.Arg<BOM>("bom"));
+
+        public static object ImportAndPublishBOM(Call c)
+        {
+            var part = c.Find<PartBase>(c.Arg<Guid>("partId"));
+            var result = Validate(c, part, c.Arg<BOM>("bom"));
+            if (result.ResultCode == BOMOperationResultCode.Success)
+            {
+                foreach (var old in c.Store.Entries.Where(e => e.Obj is BOM && e.Links.Contains(part.Id.ToString())).ToList())
+                    c.Store.Unlink(old, part.Id.ToString());
+                c.Store.Add(c.Arg<BOM>("bom"), new[] { part.Id.ToString() }, true);
+                if (part is InternalPart)
+                    ((InternalPart)part).IsAssembly = true;
+            }
+            return result;
+        }
+
+        // ProcessServices, BatchServices: approvals and release
+        public static object InitiateAllProcessApprovals(Call c)
+        {
+            var process = c.Find<Process>(c.Arg<Guid>("processId"));
+            Approval(c, process.Id, process.Name, ApprovalItemType.Process);
+            process.ProductionStatus = ProcessProductionStatus.PendingApproval;
+            return null;
+        }
+
+        public static object GetBatchApproval(Call c)
+        {
+            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            return Approval(c, batch.Id, batch.Name, ApprovalItemType.Batch);
+        }
+
+        public static object GetPendingApprovals(Call c)
+        {
+            if (!Operations.IsUser(c.Arg<string>("userName")))
+                c.Find<User>(c.Arg<string>("userName"));
+            return c.Store.Entries.Select(e => e.Obj).OfType<ApprovalItem>().Where(a => a.ApprovalStatus == ApprovalStatus.PendingApproval).ToList();
+        }
+
+        public static object ExecuteApprovalItemAction(Call c)
+        {
+            var item = c.Find<ApprovalItem>(c.Arg<Guid>("approvalItemId"));
+            if (item.ApprovalStatus != ApprovalStatus.PendingApproval)
+                throw new ApprovalNotPendingException(string.Format("Approval of {0} is {1}, not pending.", item.RelatedName, item.ApprovalStatus));
+            var steps = (List<ApprovalStep>)Store.Get(item, "ApprovalStepList");
+            var step = steps.FirstOrDefault(s => s.UserGroupName == c.Arg<string>("userGroupName"));
+            if (step == null)
+                steps.Add(step = new ApprovalStep { UserGroupName = c.Arg<string>("userGroupName") });
+            var action = c.Arg<ApprovalStatus>("action");
+            ((List<ApprovalAction>)Store.Get(step, "ApprovalActionsList")).Add(new ApprovalAction
+                { SignoffUser = c.Arg<string>("userName"), SignoffTime = DateTime.Now, Comments = c.Arg<string>("comments"), ApprovalStatus = action });
+            step.ApprovalStatus = action;
+            item.ApprovalStatus = steps.Any(s => s.ApprovalStatus == ApprovalStatus.Rejected) ? ApprovalStatus.Rejected
+                : steps.All(s => s.ApprovalStatus == ApprovalStatus.Approved) ? ApprovalStatus.Approved : ApprovalStatus.PendingApproval;
+            return null;
+        }
+
+        public static object ReleaseProcessForProduction(Call c)
+        {
+            var process = c.Find<Process>(c.Arg<Guid>("processId"));
+            var open = c.Store.Entries.Where(e => e.Obj is ApprovalItem && e.Links.Contains(process.Id.ToString()) && ((ApprovalItem)e.Obj).ApprovalStatus != ApprovalStatus.Approved);
+            if (open.Any())
+                throw new NotApprovedException(string.Format("Process {0} is not approved.", process.Name));
+            process.ProductionStatus = ProcessProductionStatus.ReleasedForProduction;
+            return null;
+        }
+
+        public static object SetProcessUnderConstruction(Call c)
+        {
+            c.Find<Process>(c.Arg<Guid>("processId")).ProductionStatus = ProcessProductionStatus.UnderConstruction;
+            return null;
+        }
+
+        // PackoutServices
+        public static object PackItem(Call c)
+        {
+            var line = c.Arg<PackingListItem>("listItem");
+            var box = Item(c, c.Arg<string>("containerUID"));
+            var item = Item(c, c.Arg<string>("itemUID"));
+            var packed = (List<Item>)Store.Get(box, "ChildrenList");
+            if (line != null && !string.IsNullOrEmpty(line.PartNumber) && line.PartNumber != item.PartNumber)
+                throw new PackingException(string.Format("Item {0} is part {1}; the packing list asks for {2}.", item.UID, item.PartNumber, line.PartNumber));
+            if (packed.Any(i => i.Id == item.Id) || ParentOf(c, item) != null)
+                throw new PackingException(string.Format("Item {0} is packed already.", item.UID));
+            if (line != null && line.Quantity > 0 && packed.Count(i => i.PartNumber == item.PartNumber) >= line.Quantity)
+                throw new PackingException(string.Format("{0} holds {1} of part {2} already.", box.UID, line.Quantity, item.PartNumber));
+            packed.Add(item);
+            return Touch(box);
+        }
+
+        public static object UnpackItem(Call c)
+        {
+            var box = Item(c, c.Arg<string>("containerUID"));
+            var item = Item(c, c.Arg<string>("itemUID"));
+            if (((List<Item>)Store.Get(box, "ChildrenList")).RemoveAll(i => i.Id == item.Id) == 0)
+                throw new PackingException(string.Format("Item {0} is not packed in {1}.", item.UID, box.UID));
+            return Touch(box);
+        }
+
+        // StationSetupServices
+        public static object GetCurrentSetup(Call c) => Setup(c, null);
+
+        public static object GetCurrentSetupWithRequirements(Call c) => Setup(c, Required(c, c.Arg<Guid>("operationId")));
+
+        public static object LoadItem(Call c) => Load(c, Item(c, c.Arg<Guid>("itemId")));
+
+        public static object LoadItemByUID(Call c) => Load(c, Item(c, c.Arg<string>("itemUID")));
+
+        public static object UnloadLocation(Call c) => Unload(c, (s, e) => s.Location != null && s.Location.UID == c.Arg<SetupLocation>("location").UID, c.Arg<SetupLocation>("location").UID);
+
+        public static object UnloadItem(Call c) => Unload(c, (s, e) => s.ActualItem != null && s.ActualItem.Id == c.Arg<Guid>("itemId"), c.Arg<Guid>("itemId"));
+
+        public static object UnloadItemByUID(Call c) => Unload(c, (s, e) => s.ActualItem != null && s.ActualItem.UID == c.Arg<string>("itemUID"), c.Arg<string>("itemUID"));
+
+        public static object UnloadStation(Call c) => Unload(c, (s, e) => e.Links.Contains(c.Arg<Guid>("workstationId").ToString()), null);
+
+        // TrackingServices
+        public static object InitializeProduct(Call c) => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), c.Arg<string>("UID"), 1, ItemClassification.Assembly);
+
+        public static object InitializeProducts(Call c) => c.Arg<string[]>("UIDs").Select(uid => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), uid, 1, ItemClassification.Assembly)).ToList();
+
+        public static object InitializeQuantity(Call c)
+        {
+            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            for (int n = 1, made = 0; made < c.Arg<int>("quantity"); n++)
+                if (c.Store.Find(typeof(Item), batch.Name + "-" + n) == null && ++made > 0)
+                    Initialize(c, batch, batch.Name + "-" + n, 1, ItemClassification.Assembly);
+            return null;
+        }
+
+        public static object InitializePanel(Call c)
+        {
+            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            var panel = c.Arg<PCBPanelItem>("panel");
+            foreach (var circuit in (List<PCBCircuitItem>)Store.Get(panel, "CircuitList"))
+                Initialize(c, batch, circuit.UID, 1, ItemClassification.Assembly, circuit);
+            return Initialize(c, batch, panel.UID, 1, ItemClassification.PCBPanel, Set(panel, "IsPanel", true));
+        }
+
+        public static object InitializeMaterial(Call c) => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), c.Arg<string>("UID"), c.Arg<double>("quantity"), ItemClassification.Part);
+
+        public static object InitializeMaterials(Call c) => c.Arg<InitializationItem[]>("UIDs").Select(i => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), i.UID, i.Quantity, ItemClassification.Part)).ToList();
+
+        public static object ValidateWorkstationSetup(Call c)
+        {
+            var required = Required(c, c.Arg<Guid>("operationId"));
+            var loaded = Setup(c, null).Items;
+            var missing = required == null ? new string[0] : required.Items.Where(r => !loaded.Any(s => s.ActualItem != null && s.ActualItem.PartNumber == r.PartNumber)).Select(r => r.PartNumber).ToArray();
+            return missing.Length == 0 ? Validation(StartValidationResultCode.Success, "The workstation is set up.")
+                : Validation(StartValidationResultCode.NotAllowedAtResource, "Parts not loaded: " + string.Join(", ", missing));
+        }
+
+        public static object ValidateOperatorCertification(Call c)
+        {
+            c.Find<Operation>(c.Arg<Guid>("operationId"));
+            var name = c.Arg<string>("operatorUserName");
+            return Operations.IsUser(name) || c.Store.Find(typeof(User), name) != null ? Validation(StartValidationResultCode.Success, name + " may run the operation.")
+                : Validation(StartValidationResultCode.OperatorNotCertified, string.Format("There is no user {0}.", name));
+        }
+
+        public static object ValidateStartOperation(Call c)
+        {
+            var node = c.Store.Find(typeof(Item), c.Arg<string>("UID"));
+            if (node == null)
+                return Validation(StartValidationResultCode.NotFound, string.Format("There is no item {0}.", c.Arg<string>("UID")));
+            return Expect(c, Next(c, (Item)node.Obj), c.Arg<Guid>("operationId"));
+        }
+
+        public static object ValidateStartOperationQuantity(Call c)
+        {
+            var free = Unfinished(c, c.Find<Batch>(c.Arg<Guid>("batchId")).Id, c.Find<Operation>(c.Arg<Guid>("operationId")).Id);
+            return c.Arg<int>("quantity") > free.Count || c.Arg<int>("quantity") <= 0
+                ? Validation(StartValidationResultCode.InvalidQuantity, string.Format("{0} items of the batch can start the operation.", free.Count))
+                : Validation(StartValidationResultCode.Success, "The quantity can start.");
+        }
+
+        public static object StartOperation(Call c) => Start(c, c.Arg<Guid>("operationId"), new List<Item> { Item(c, c.Arg<string>("UID")) }, null);
+
+        public static object StartOperationQuantity(Call c) => Start(c, c.Arg<Guid>("operationId"), Take(c), c.Arg<Guid>("batchId"));
+
+        public static object PauseOperation(Call c)
+        {
+            var transaction = Transaction(c);
+            if (transaction.FinishTime != null)
+                throw new OpenTransactionException(string.Format("Transaction {0} is finished.", transaction.Id));
+            transaction.PauseTime = c.Arg<DateTime>("pauseTime");
+            return null;
+        }
+
+        public static object FinishOperation(Call c) => Finish(c, Transaction(c), c.Arg<DateTime>("finishTime"));
+
+        public static object FinishOperationQuantity(Call c)
+        {
+            var transaction = Transaction(c);
+            if (c.Arg<int>("quantity") > transaction.Items.Count)
+                throw new QuantityException(string.Format("Transaction {0} holds {1} items.", transaction.Id, transaction.Items.Count));
+            return Finish(c, transaction, c.Arg<DateTime>("finishTime"));
+        }
+
+        public static object TrackThroughOperation(Call c) => Track(c, Start(c, c.Arg<Guid>("operationId"), new List<Item> { Item(c, c.Arg<string>("UID")) }, null));
+
+        public static object TrackQuantityThroughOperation(Call c) => Track(c, Start(c, c.Arg<Guid>("operationId"), Take(c), c.Arg<Guid>("batchId")));
+
+        public static object RecordNewItemData(Call c)
+        {
+            var first = Transaction(c).Items.First();
+            foreach (var data in c.Arg<TrackedDataItem[]>("newDataItems").Where(d => d.ItemId == null))
+            {
+                data.ItemId = first.Id;
+                data.ItemUID = first.UID;
+            }
+            return Operations.Generic(c);
+        }
+
+        public static object RecordUpdatedItemData(Call c)
+        {
+            Transaction(c);
+            foreach (var data in c.Arg<TrackedDataItem[]>("updatedDataItems"))
+                if (c.Store.Same(data) == null)
+                    throw Store.NotFound(data.GetType(), data);
+            return Operations.Generic(c);
+        }
+
+        public static object LinkDefectsToSymptom(Call c) => Symptoms(c, (list, s) => { if (!list.Any(x => x.Id == s.Id)) list.Add(s); });
+
+        public static object UnlinkDefectsToSymptom(Call c) => Symptoms(c, (list, s) => list.RemoveAll(x => x.Id == s.Id));
+
+        public static object PrintLabel(Call c)
+        {
+            var transaction = Transaction(c);
+            if (string.IsNullOrEmpty(c.Arg<string>("labelTemplateName")) || string.IsNullOrEmpty(c.Arg<string>("printerName")))
+                throw new LabelPrintingException("A label template and a printer are needed.");
+            Console.WriteLine("Label '{0}' for {1} sent to printer '{2}'.", c.Arg<string>("labelTemplateName"), string.Join(", ", transaction.Items.Select(i => i.UID)), c.Arg<string>("printerName"));
+            return null;
+        }
+
+        public static object RecordCapturedMaterials(Call c)
+        {
+            var transaction = Transaction(c);
+            var target = c.Arg<Guid?>("itemId").HasValue ? Item(c, c.Arg<Guid?>("itemId").Value) : transaction.Items.First();
+            foreach (var material in c.Arg<RecordedMaterial[]>("materials"))
+            {
+                var item = material.ItemId.HasValue ? Item(c, material.ItemId.Value) : material.NewItem != null ? (Item)c.Store.Add(material.NewItem).Obj
+                    : throw new MissingInformationException("A recorded material needs an item or a new item.");
+                if (material.NewAbsoluteQuantity.HasValue)
+                    item.Quantity = material.NewAbsoluteQuantity.Value;
+                var used = (material.QuantityConsumed ?? 0) + (material.QuantityWasted ?? 0);
+                if (used > item.Quantity)
+                    throw new QuantityException(string.Format("Item {0} holds {1}; {2} cannot be used.", item.UID, item.Quantity, used));
+                item.Quantity -= used;
+                Touch(item.Quantity == 0 ? Set(item, "Status", ItemStatus.Depleted) : item);
+                var children = (List<Item>)Store.Get(target, "ChildrenList");
+                if (!children.Any(i => i.Id == item.Id))
+                    children.Add(item);
+            }
+            return null;
+        }
+
+        public static object LoadSubAssembly(Call c) => LoadSub(c, false);
+
+        public static object ReplaceSubAssembly(Call c) => LoadSub(c, true);
+
+        public static object UnloadSubAssembly(Call c)
+        {
+            var sub = Item(c, c.Arg<Guid>("subAssyItemId"));
+            var parent = ParentOf(c, sub);
+            if (parent == null)
+                return SubResult(TrackingResultType.Warning, SubAssemblyLoadResultDetail.AlreadyUnloaded, string.Format("Item {0} is not loaded.", sub.UID), 0);
+            ((List<Item>)Store.Get(parent, "ChildrenList")).RemoveAll(i => i.Id == sub.Id);
+            return SubResult(TrackingResultType.Success, SubAssemblyLoadResultDetail.Success, string.Format("Item {0} unloaded from {1}.", sub.UID, parent.UID), 0);
+        }
+
+        public static object LoadCarrier(Call c)
+        {
+            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
+            if (loaded.Count > 0)
+                throw new CarrierLoadedException(string.Format("Carrier {0} is loaded.", carrier.UID));
+            loaded.AddRange(c.Arg<string[]>("itemUIDs").Select(uid => Item(c, uid)));
+            return Touch(carrier);
+        }
+
+        public static object LoadCarrierPosition(Call c)
+        {
+            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
+            if (c.Arg<int>("position") != loaded.Count + 1)
+                throw new PositionException(string.Format("Carrier {0} holds {1} items; position {2} cannot be loaded.", carrier.UID, loaded.Count, c.Arg<int>("position")));
+            loaded.Add(Item(c, c.Arg<string>("itemUID")));
+            return Touch(carrier);
+        }
+
+        public static object UnloadCarrier(Call c)
+        {
+            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            ((List<Item>)Store.Get(carrier, "ChildrenList")).Clear();
+            return Touch(carrier);
+        }
+
+        public static object RemoveFromCarrierByPosition(Call c)
+        {
+            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
+            if (c.Arg<int>("position") < 1 || c.Arg<int>("position") > loaded.Count)
+                throw new PositionException(string.Format("Carrier {0} has no position {1}.", carrier.UID, c.Arg<int>("position")));
+            loaded.RemoveAt(c.Arg<int>("position") - 1);
+            return Touch(carrier);
+        }
+
+        public static object GetNextOperation(Call c) => Next(c, Item(c, c.Arg<string>("UID")));
+
+        public static object LookupOperationByWorkstation(Call c)
+        {
+            c.Find<ResourceBase>(c.Arg<Guid>("workstationId"));
+            return Next(c, Item(c, c.Arg<string>("UID")));
+        }
+
+        public static object RecordIndirectTouchTime(Call c)
+        {
+            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            if (string.IsNullOrEmpty(c.Arg<string>("trackingCode")))
+                throw new TrackingCodeNotFoundException("A tracking code is needed.");
+            if (c.Arg<DateTime>("finish") < c.Arg<DateTime>("start"))
+                throw new InvalidParameterException("The indirect time finishes before it starts.");
+            Console.WriteLine("Indirect time '{0}' on batch {1}: {2} by {3}.", c.Arg<string>("trackingCode"), batch.Name, c.Arg<DateTime>("finish") - c.Arg<DateTime>("start"), c.Arg<string>("operatorUserName"));
+            return null;
+        }
 
         #region Helpers
 

@@ -184,7 +184,10 @@ namespace xTendServer
             return verb == "Get" || verb == "Find" || verb == "Lookup" ? Shape(c.Method.ReturnType, Read(c), c) : Write(c, verb);
         }
 
-        /// <summary>Objects of the type asked for, matching the arguments: an argument that names a member must equal it; the others tell the object or what it is linked to.</summary>
+        /// <summary>
+        /// Objects of the type asked for, matching the arguments: an argument that names a member must equal it (or a link of
+        /// the object, or, where the member is unset, what the object is linked to); the others tell the object or its links.
+        /// </summary>
         public static List<Node> Read(Call c)
         {
             var type = ElementOfReply(c.Method.ReturnType);
@@ -225,12 +228,13 @@ namespace xTendServer
                     }
                 else if (Store.IsKey(p.ParameterType) || Store.IsData(p.ParameterType) || (items != null && Store.IsKey(items)))
                 {
-                    var values = Store.IsData(p.ParameterType) ? new[] { Store.Identity(value) } : Store.Flatten(value).Select(v => v.ToString()).ToArray();
+                    var values = Store.IsData(p.ParameterType) ? new[] { Store.Identity(value) } : items == null ? new[] { value.ToString() } : Store.Flatten(value).Select(v => v.ToString()).ToArray();
                     if (values.Length == 0)
                         continue;
                     var strict = Store.IsData(p.ParameterType) ? null : found.Select(n => Store.Named(n.Obj.GetType(), p.Name)).FirstOrDefault(m => m != null);
                     if (strict != null)
-                        found = found.Where(n => values.Any(v => Equal(Store.Get(n.Obj, strict.Name), v))).ToList();
+                        found = found.Where(n => values.Any(v => Equal(Store.Get(n.Obj, strict.Name), v) || (n.Parent == null && n.Entry.Links.Contains(v))
+                            || ("" + Store.Get(n.Obj, strict.Name) == "" && store.Score(n, v) > 0))).ToList();
                     else
                     {
                         scored = true;

@@ -1,6 +1,8 @@
 // Stand-in for the xTend API server (CalroTix_xTendAPIService) that the facades of 001_CalroTixxTend call over net.tcp.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Threading;
@@ -42,6 +44,9 @@ namespace xTendServer
             binding.ReaderQuotas.MaxDepth = int.MaxValue;
             binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
             binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+            // Mono's TCP listener can miss the wake-up for a client accepted while it starts waiting; it then waits out
+            // the receive timeout before it takes the client, so that timeout is kept short.
+            binding.ReceiveTimeout = TimeSpan.FromSeconds(1);
             var listenUri = new Uri(string.Format("net.tcp://localhost:{0}/CalroTix_xTendAPIService/", port));
             var host = new ServiceHost(ServiceType.Build(contracts));
             foreach (var contract in contracts)
@@ -56,9 +61,28 @@ namespace xTendServer
             }
             host.Description.Behaviors.Add(new APIExceptionMarshallingBehavior());
             host.Open();
+            // Mono's TCP listener checks each client it takes against the channels it has accepted, and loses the client
+            // when one of them is closing; it keeps that list for nothing else, so it is given one that keeps nothing.
+            foreach (var dispatcher in host.ChannelDispatchers)
+            {
+                object listener = dispatcher.Listener;
+                var inner = listener.GetType().GetField("inner_listener", BindingFlags.Instance | BindingFlags.NonPublic);
+                listener = inner == null ? listener : inner.GetValue(listener);
+                var accepted = listener.GetType().GetField("accepted_channels", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (accepted != null)
+                    accepted.SetValue(listener, Activator.CreateInstance(typeof(Unkept<>).MakeGenericType(accepted.FieldType.GetGenericArguments()[0])));
+            }
             Console.WriteLine("xTend server stand-in listening on {0}", listenUri);
             Thread.Sleep(Timeout.Infinite);
             return 0;
+        }
+    }
+
+    /// <summary>A list that keeps nothing.</summary>
+    class Unkept<T> : SynchronizedCollection<T>
+    {
+        protected override void InsertItem(int index, T item)
+        {
         }
     }
 }

@@ -35,6 +35,7 @@ namespace xTendServer
     public class Store
     {
         public readonly List<Entry> Entries = new List<Entry>();
+        readonly HashSet<Type> stored = new HashSet<Type>();
 
         #region Reflection
 
@@ -300,11 +301,12 @@ namespace xTendServer
             return 0;
         }
 
-        /// <summary>The objects of a type that the store holds; where it holds none as entries, those nested in its entries.</summary>
+        /// <summary>The objects of a type that the store holds as entries; for a type it never held so, those nested in its entries.</summary>
         public List<Node> Candidates(Type type)
         {
-            var top = Entries.Where(e => type.IsInstanceOfType(e.Obj)).Select(e => new Node { Obj = e.Obj, Entry = e }).ToList();
-            return top.Count > 0 ? top : All().Where(n => type.IsInstanceOfType(n.Obj)).ToList();
+            if (stored.Any(type.IsAssignableFrom))
+                return Entries.Where(e => type.IsInstanceOfType(e.Obj)).Select(e => new Node { Obj = e.Obj, Entry = e }).ToList();
+            return All().Where(n => type.IsInstanceOfType(n.Obj)).ToList();
         }
 
         /// <summary>The object of a type (any, if null) whose own value is the key, else null.</summary>
@@ -351,6 +353,7 @@ namespace xTendServer
         {
             Prepare(o);
             var entry = new Entry { Obj = o, Owned = owned };
+            stored.Add(o.GetType());
             if (links != null)
                 entry.Links.UnionWith(links.Where(l => l != null));
             Entries.Add(entry);

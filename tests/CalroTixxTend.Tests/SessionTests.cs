@@ -33,7 +33,7 @@ namespace CalroTixxTend.Tests
             var connection = new ConnectionServices();
             Assert.Equal(new[] { XTendServerFixture.OtherDatabase, XTendServerFixture.Database }, connection.GetDatabaseConnections(server.ServerName).OrderBy(n => n));
             Assert.Equal(XTendServerFixture.Database, connection.GetDefaultDatabaseConnection(server.ServerName));
-            var session = connection.Connect(server.ServerName, XTendServerFixture.User, XTendServerFixture.Password, XTendServerFixture.Database);
+            var session = connection.Connect(server.ServerName, XTendServerFixture.Login, XTendServerFixture.Password, XTendServerFixture.Database);
             Assert.NotEqual(Guid.Empty, session);
             Assert.Equal(session, Session.SessionId);
             Assert.Contains("Soldering", new UserSecurityServices().GetAllCertifications(session).Select(c => c.CertificationName));
@@ -47,9 +47,9 @@ namespace CalroTixxTend.Tests
         public void ConnectRefusesAWrongPasswordUserOrDatabase()
         {
             var connection = new ConnectionServices();
-            XTendServerFixture.Fails<InvalidPasswordException>(() => connection.Connect(server.ServerName, XTendServerFixture.User, "wrong", XTendServerFixture.Database));
+            XTendServerFixture.Fails<InvalidPasswordException>(() => connection.Connect(server.ServerName, XTendServerFixture.Login, "wrong", XTendServerFixture.Database));
             XTendServerFixture.Fails<NotAuthorizedException>(() => connection.Connect(server.ServerName, "nobody", XTendServerFixture.Password, XTendServerFixture.Database));
-            XTendServerFixture.Fails<InvalidDatabaseException>(() => connection.Connect(server.ServerName, XTendServerFixture.User, XTendServerFixture.Password, "Missing"));
+            XTendServerFixture.Fails<InvalidDatabaseException>(() => connection.Connect(server.ServerName, XTendServerFixture.Login, XTendServerFixture.Password, "Missing"));
             XTendServerFixture.Fails<InvalidSessionException>(() => new UserSecurityServices().GetAllUsers(Guid.NewGuid()));
         }
 

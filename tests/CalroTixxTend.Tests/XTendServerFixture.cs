@@ -11,7 +11,7 @@ namespace CalroTixxTend.Tests
     /// <summary>Starts the xTend server stand-in (stubs/xTendServer) with mono on a free localhost port, with the settings below, and stops it.</summary>
     public sealed class XTendServerFixture : IDisposable
     {
-        public const string User = "operator", Password = "s3cret", Database = "Plant", OtherDatabase = "Archive";
+        public const string Login = "operator", Password = "s3cret", Database = "Plant", OtherDatabase = "Archive";
 
         const string Settings = @"<xTendServer>
   <Login Name='operator' Password='s3cret' />
@@ -20,6 +20,31 @@ namespace CalroTixxTend.Tests
     <Permission Name='Parts.Edit' PermissionCategory='Parts' />
     <Permission Name='Items.Move' PermissionCategory='Items' />
     <Certification CertificationName='Soldering' />
+    <Factory Name='Plant 1' />
+    <Stock Name='Main stock' Priority='1' />
+    <Workstation Name='SMT line' />
+    <Vendor Name='Acme' />
+    <InternalPart PartNumber='RES-10K' Revision='A' />
+    <InternalPart PartNumber='PCB-100' Revision='A' IsAssembly='true'>
+      <PCBPanel><CircuitsList><PCBCircuit CircuitOrder='1' IsRoot='true' /><PCBCircuit CircuitOrder='2' /></CircuitsList></PCBPanel>
+      <Process Name='Build PCB-100' Revision='1'>
+        <PrimaryProcessFlow Name='Main'>
+          <OperationsList>
+            <Operation Name='SMT' Sequence='1'>
+              <Step Name='Place parts' Sequence='1' />
+              <RequiredSetup Name='SMT setup'><Items><RequiredSetupItem PartNumber='RES-10K' Quantity='1' /></Items></RequiredSetup>
+            </Operation>
+            <Operation Name='Pack' Sequence='2'>
+              <PackingList Name='Two boards'><ItemsList><PackingListItem PartNumber='PCB-100' Quantity='2' /></ItemsList></PackingList>
+            </Operation>
+          </OperationsList>
+        </PrimaryProcessFlow>
+      </Process>
+    </InternalPart>
+    <DataTemplate Name='Stock report'>
+      <DataSourcesList><DataSource Id='Item' Name='Items' /></DataSourcesList>
+      <ReportsList><Report Name='Item list' /></ReportsList>
+    </DataTemplate>
   </Database>
 </xTendServer>";
 
@@ -54,6 +79,12 @@ namespace CalroTixxTend.Tests
                 Dispose();
                 throw new InvalidOperationException("The xTend server stand-in did not start.");
             }
+        }
+
+        /// <summary>Opens a session on the stand-in's default database.</summary>
+        public Guid Connect()
+        {
+            return new CalroTix.xTend.Core.ConnectionServices().Connect(ServerName, Login, Password, Database);
         }
 
         /// <summary>Asserts that the call fails with the exception, or, where Mono's WCF client cannot read the fault detail, with an error naming it.</summary>
