@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
@@ -33,6 +34,9 @@ namespace CalroTixxTend.Tests
 
         static DataManager PostgreSql(string table = null)
         {
+            // Mono's WCF client leaves a transaction (or a completed scope) as the calling thread's ambient one, which
+            // Npgsql would enlist in or refuse: clear it for the connections here.
+            typeof(System.Transactions.Transaction).GetField("ambient", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
             var dm = new DataManager();
             dm.AddPostgreSQLConnection("pg test", Host, Database, AuthType.DBAuth, User, Password);
             dm.ConnectionName = "pg test";

@@ -115,8 +115,6 @@ namespace CalroTixxTend.Tests
                 factory.Endpoint.Contract.Behaviors.Add(new ExceptionMarshallingBehavior());
                 factory.Endpoint.Behaviors.Add(probe);
                 Assert.Equal(0, factory.CreateChannel().Count());
-                // Mono's WCF client leaves a transaction as the calling thread's ambient one; later tests on this thread must not see it.
-                System.Transactions.Transaction.Current = null;
                 Assert.IsType<ExceptionMarshallingMessageInspector>(Assert.Single(probe.Runtime.MessageInspectors));
                 factory.Close();
             }
