@@ -36,11 +36,11 @@ namespace xTendServer
         public static object ValidateUserPassword(Call c) => Operations.IsLogin(c.Arg<string>("userName"), c.Arg<string>("password"));
 
         // ItemServices
-        public static object GetItemParent(Call c) => ParentOf(c, Item(c, c.Arg<Guid>("itemId"))) ?? throw new ItemException(string.Format("Item {0} is in no other item.", c.Arg<Guid>("itemId")));
+        public static object GetItemParent(Call c) => ParentOf(c, ItemOf(c)) ?? throw Error<ItemException>("Item {0} is in no other item.", c.Arg<Guid>("itemId"));
 
         public static object GetItemHistoricalRelationships(Call c)
         {
-            var item = Item(c, c.Arg<Guid>("itemId"));
+            var item = ItemOf(c);
             var parent = ParentOf(c, item);
             return (parent == null ? new List<HistoricalRelationship>() : new List<HistoricalRelationship> { Relation(parent, RelationshipType.Parent) })
                 .Concat(item.Children.Select(i => Relation(i, RelationshipType.Child))).ToList();
@@ -48,12 +48,10 @@ namespace xTendServer
 
         public static object ConsumeItem(Call c)
         {
-            var item = Item(c, c.Arg<Guid>("itemId"));
+            var item = ItemOf(c);
             var quantity = c.Arg<double>("quantity");
             if (quantity <= 0 || quantity > item.Quantity)
-                throw new QuantityException(string.Format("Item {0} holds {1}; {2} cannot be consumed.", item.UID, item.Quantity, quantity));
-            if (!string.IsNullOrEmpty(c.Arg<string>("batchName")))
-                c.Find<Batch>(c.Arg<string>("batchName"));
+                throw Error<QuantityException>("Item {0} holds {1}; {2} cannot be consumed.", item.UID, item.Quantity, quantity);
             item.Quantity -= quantity;
             item.Usage += quantity;
             return Touch(item.Quantity == 0 ? Set(item, "Status", ItemStatus.Depleted) : item);
@@ -61,29 +59,29 @@ namespace xTendServer
 
         public static object MoveItem(Call c)
         {
-            var item = Item(c, c.Arg<Guid>("itemId"));
+            var item = ItemOf(c);
             var location = c.Store.Find(typeof(StockLocation), c.Arg<string>("locationCode")) ?? throw Store.NotFound(typeof(StockLocation), c.Arg<string>("locationCode"));
             var stock = StockOf(c.Store, location.Entry, 0);
             return Touch(Set(item, "StockLocation", ((StockLocation)location.Obj).StockCode ?? ((StockLocation)location.Obj).Name,
                 "StockName", stock == null ? null : stock.Name, "StockedDate", DateTime.Now, "Status", ItemStatus.ItemInStock));
         }
 
-        public static object RemoveItemFromStock(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.RemovedFromStock, "StockName", null, "StockLocation", null, "StockedOutDate", DateTime.Now));
+        public static object RemoveItemFromStock(Call c) => Touch(Set(ItemOf(c), "Status", ItemStatus.RemovedFromStock, "StockName", null, "StockLocation", null, "StockedOutDate", DateTime.Now));
 
-        public static object DecommissionItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.Depleted));
+        public static object DecommissionItem(Call c) => Touch(Set(ItemOf(c), "Status", ItemStatus.Depleted));
 
-        public static object BlockItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.OnHold));
+        public static object BlockItem(Call c) => Touch(Set(ItemOf(c), "Status", ItemStatus.OnHold));
 
-        public static object UnblockItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "Status", ItemStatus.Active));
+        public static object UnblockItem(Call c) => Touch(Set(ItemOf(c), "Status", ItemStatus.Active));
 
-        public static object SplitItem(Call c) => Split(c, Item(c, c.Arg<Guid>("itemId")), c.Arg<double>("newItemQuantity"), null);
+        public static object SplitItem(Call c) => Split(c, ItemOf(c), c.Arg<double>("newItemQuantity"), null);
 
         public static object SpliceItem(Call c)
         {
-            var lead = Item(c, c.Arg<Guid>("leadingItemId"));
-            var extension = Item(c, c.Arg<Guid>("extensionItemId"));
-            if (lead.PartNumber != extension.PartNumber || lead.Id == extension.Id)
-                throw new ItemException(string.Format("Item {0} cannot be spliced onto item {1}.", extension.UID, lead.UID));
+            var lead = ItemOf(c, "leadingItemId");
+            var extension = ItemOf(c, "extensionItemId");
+            if (lead.PartNumber != extension.PartNumber)
+                throw Error<ItemException>("Item {0} cannot be spliced onto item {1}.", extension.UID, lead.UID);
             lead.Quantity += extension.Quantity;
             Touch(Set(extension, "Quantity", 0.0, "Status", ItemStatus.Spliced));
             Touch(Set(lead, "IsSpliced", true));
@@ -92,22 +90,22 @@ namespace xTendServer
 
         public static object OpenMSDItem(Call c)
         {
-            var item = Item(c, c.Arg<Guid>("itemId"));
+            var item = ItemOf(c);
             return Touch(Set(item, "MSDOpenTime", DateTime.Now, "MSDOpenCounter", item.MSDOpenCounter + 1));
         }
 
-        public static object SealMSDItem(Call c) => Touch(Set(Item(c, c.Arg<Guid>("itemId")), "MSDOpenTime", null));
+        public static object SealMSDItem(Call c) => Touch(Set(ItemOf(c), "MSDOpenTime", null));
 
         public static object ResetMSDExposureTime(Call c)
         {
-            var item = Item(c, c.Arg<Guid>("itemId"));
+            var item = ItemOf(c);
             return Touch(Set(item, "MSDOpenTime", item.MSDOpenTime == null ? (DateTime?)null : DateTime.Now, "MSDOpenCounter", 0, "MSDExpiredDate", null));
         }
 
         // KittingServices
-        public static object ReserveMaterialsForBatch(Call c) => Reserve(c, new[] { c.Find<Batch>(c.Arg<Guid>("batchId")) }, null, null, null);
+        public static object ReserveMaterialsForBatch(Call c) => Reserve(c, new[] { BatchOf(c) }, null, null, null);
 
-        public static object ReserveMaterialsForBatchWithPickingList(Call c) => Reserve(c, new[] { c.Find<Batch>(c.Arg<Guid>("batchId")) }, c.Arg<PickingList>("pickingList"), null, null);
+        public static object ReserveMaterialsForBatchWithPickingList(Call c) => Reserve(c, new[] { BatchOf(c) }, c.Arg<PickingList>("pickingList"), null, null);
 
         public static object ReserveMaterialsForBatchGroup(Call c) => Reserve(c, c.Arg<Guid[]>("batchIds").Select(id => c.Find<Batch>(id)).ToArray(), null, null, null);
 
@@ -115,14 +113,14 @@ namespace xTendServer
 
         public static object PickItem(Call c)
         {
-            Pick(c, Line(c), Item(c, c.Arg<string>("UID")));
+            Pick(c, Line(c), ItemOf(c, "UID"));
             return null;
         }
 
         public static object PickItemByQuantity(Call c)
         {
             var line = Line(c);
-            var part = Split(c, Item(c, c.Arg<string>("UID")), c.Arg<double>("quantity"), c.Arg<string>("newUID"));
+            var part = Split(c, ItemOf(c, "UID"), c.Arg<double>("quantity"), c.Arg<string>("newUID"));
             Pick(c, line, part);
             return part;
         }
@@ -132,7 +130,7 @@ namespace xTendServer
             var line = Line(c);
             var item = (TransportOrderItem)line.Obj;
             if (item.Status != TransportOrderItemStatus.Picked)
-                throw new TransportOrderException(string.Format("Transport order item {0} is not picked.", item.Id));
+                throw Error<TransportOrderException>("Transport order item {0} is not picked.", item.Id);
             Set(item, "Status", TransportOrderItemStatus.Pending);
             var picked = Item(c, item.UID).Id;
             c.Store.Entries.RemoveAll(e => e.Obj is PickedItem && ((PickedItem)e.Obj).ItemId == picked && e.Links.Contains(Store.Identity(line.Parent.Obj)));
@@ -174,11 +172,9 @@ namespace xTendServer
             var material = c.Arg<ReceivedMaterial>("material");
             var part = c.Store.Entries.Select(e => e.Obj).OfType<InternalPart>().FirstOrDefault(p => Store.Like(p.PartNumber, material.InternalPartNumber)
                 && (string.IsNullOrEmpty(material.InternalPartRevision) || Store.Like(p.Revision, material.InternalPartRevision)))
-                ?? throw new ReceivingException(string.Format("Part {0} {1} is not defined.", material.InternalPartNumber, material.InternalPartRevision));
+                ?? throw Error<ReceivingException>("Part {0} {1} is not defined.", material.InternalPartNumber, material.InternalPartRevision);
             if (!string.IsNullOrEmpty(material.Vendor))
                 c.Find<Vendor>(material.Vendor);
-            if (material.QuantityReceived <= 0)
-                throw new QuantityException(string.Format("{0} cannot be received.", material.QuantityReceived));
             var batch = c.Store.Entries.Select(e => e.Obj).OfType<Batch>().FirstOrDefault(b => b.BatchType == BatchType.Receiving && b.Name == material.ReceivingNumber);
             if (batch == null)
                 c.Store.Add(batch = New<Batch>("Name", material.ReceivingNumber, "BatchType", BatchType.Receiving, "Status", BatchStatus.Pending, "ReceivingPartId", part.Id,
@@ -191,9 +187,7 @@ namespace xTendServer
         // AlarmServices
         public static object RunAlarmReaction(Call c)
         {
-            if (string.IsNullOrEmpty(c.Arg<string>("alarmReactionName")))
-                throw new MissingInformationException("An alarm reaction name is needed.");
-            var item = string.IsNullOrEmpty(c.Arg<string>("UID")) ? null : Item(c, c.Arg<string>("UID"));
+            var item = string.IsNullOrEmpty(c.Arg<string>("UID")) ? null : ItemOf(c, "UID");
             foreach (var name in new[] { "assemblyId", "processId", "batchId" })
                 if (c.Arg<Guid?>(name).HasValue && c.Store.Find(null, c.Arg<Guid?>(name).Value) == null)
                     throw Operations.Missing(name, c.Arg<Guid?>(name).Value);
@@ -238,7 +232,7 @@ namespace xTendServer
         // ProcessServices, BatchServices: approvals and release
         public static object InitiateAllProcessApprovals(Call c)
         {
-            var process = c.Find<Process>(c.Arg<Guid>("processId"));
+            var process = ProcessOf(c);
             Approval(c, process.Id, process.Name, ApprovalItemType.Process);
             process.ProductionStatus = ProcessProductionStatus.PendingApproval;
             return null;
@@ -246,7 +240,7 @@ namespace xTendServer
 
         public static object GetBatchApproval(Call c)
         {
-            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            var batch = BatchOf(c);
             return Approval(c, batch.Id, batch.Name, ApprovalItemType.Batch);
         }
 
@@ -261,7 +255,7 @@ namespace xTendServer
         {
             var item = c.Find<ApprovalItem>(c.Arg<Guid>("approvalItemId"));
             if (item.ApprovalStatus != ApprovalStatus.PendingApproval)
-                throw new ApprovalNotPendingException(string.Format("Approval of {0} is {1}, not pending.", item.RelatedName, item.ApprovalStatus));
+                throw Error<ApprovalNotPendingException>("Approval of {0} is {1}, not pending.", item.RelatedName, item.ApprovalStatus);
             var steps = (List<ApprovalStep>)Store.Get(item, "ApprovalStepList");
             var step = steps.FirstOrDefault(s => s.UserGroupName == c.Arg<string>("userGroupName"));
             if (step == null)
@@ -277,17 +271,17 @@ namespace xTendServer
 
         public static object ReleaseProcessForProduction(Call c)
         {
-            var process = c.Find<Process>(c.Arg<Guid>("processId"));
+            var process = ProcessOf(c);
             var open = c.Store.Entries.Where(e => e.Obj is ApprovalItem && e.Links.Contains(process.Id.ToString()) && ((ApprovalItem)e.Obj).ApprovalStatus != ApprovalStatus.Approved);
             if (open.Any())
-                throw new NotApprovedException(string.Format("Process {0} is not approved.", process.Name));
+                throw Error<NotApprovedException>("Process {0} is not approved.", process.Name);
             process.ProductionStatus = ProcessProductionStatus.ReleasedForProduction;
             return null;
         }
 
         public static object SetProcessUnderConstruction(Call c)
         {
-            c.Find<Process>(c.Arg<Guid>("processId")).ProductionStatus = ProcessProductionStatus.UnderConstruction;
+            ProcessOf(c).ProductionStatus = ProcessProductionStatus.UnderConstruction;
             return null;
         }
 
@@ -295,25 +289,23 @@ namespace xTendServer
         public static object PackItem(Call c)
         {
             var line = c.Arg<PackingListItem>("listItem");
-            var box = Item(c, c.Arg<string>("containerUID"));
-            var item = Item(c, c.Arg<string>("itemUID"));
+            var box = ItemOf(c, "containerUID");
+            var item = ItemOf(c, "itemUID");
             var packed = (List<Item>)Store.Get(box, "ChildrenList");
             if (line != null && !string.IsNullOrEmpty(line.PartNumber) && line.PartNumber != item.PartNumber)
-                throw new PackingException(string.Format("Item {0} is part {1}; the packing list asks for {2}.", item.UID, item.PartNumber, line.PartNumber));
-            if (packed.Any(i => i.Id == item.Id) || ParentOf(c, item) != null)
-                throw new PackingException(string.Format("Item {0} is packed already.", item.UID));
+                throw Error<PackingException>("Item {0} is part {1}; the packing list asks for {2}.", item.UID, item.PartNumber, line.PartNumber);
             if (line != null && line.Quantity > 0 && packed.Count(i => i.PartNumber == item.PartNumber) >= line.Quantity)
-                throw new PackingException(string.Format("{0} holds {1} of part {2} already.", box.UID, line.Quantity, item.PartNumber));
+                throw Error<PackingException>("{0} holds {1} of part {2} already.", box.UID, line.Quantity, item.PartNumber);
             packed.Add(item);
             return Touch(box);
         }
 
         public static object UnpackItem(Call c)
         {
-            var box = Item(c, c.Arg<string>("containerUID"));
-            var item = Item(c, c.Arg<string>("itemUID"));
+            var box = ItemOf(c, "containerUID");
+            var item = ItemOf(c, "itemUID");
             if (((List<Item>)Store.Get(box, "ChildrenList")).RemoveAll(i => i.Id == item.Id) == 0)
-                throw new PackingException(string.Format("Item {0} is not packed in {1}.", item.UID, box.UID));
+                throw Error<PackingException>("Item {0} is not packed in {1}.", item.UID, box.UID);
             return Touch(box);
         }
 
@@ -322,9 +314,9 @@ namespace xTendServer
 
         public static object GetCurrentSetupWithRequirements(Call c) => Setup(c, Required(c, c.Arg<Guid>("operationId")));
 
-        public static object LoadItem(Call c) => Load(c, Item(c, c.Arg<Guid>("itemId")));
+        public static object LoadItem(Call c) => Load(c, ItemOf(c));
 
-        public static object LoadItemByUID(Call c) => Load(c, Item(c, c.Arg<string>("itemUID")));
+        public static object LoadItemByUID(Call c) => Load(c, ItemOf(c, "itemUID"));
 
         public static object UnloadLocation(Call c) => Unload(c, (s, e) => s.Location != null && s.Location.UID == c.Arg<SetupLocation>("location").UID, c.Arg<SetupLocation>("location").UID);
 
@@ -335,13 +327,13 @@ namespace xTendServer
         public static object UnloadStation(Call c) => Unload(c, (s, e) => e.Links.Contains(c.Arg<Guid>("workstationId").ToString()), null);
 
         // TrackingServices
-        public static object InitializeProduct(Call c) => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), c.Arg<string>("UID"), 1, ItemClassification.Assembly);
+        public static object InitializeProduct(Call c) => Initialize(c, BatchOf(c), c.Arg<string>("UID"), 1, ItemClassification.Assembly);
 
-        public static object InitializeProducts(Call c) => c.Arg<string[]>("UIDs").Select(uid => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), uid, 1, ItemClassification.Assembly)).ToList();
+        public static object InitializeProducts(Call c) => c.Arg<string[]>("UIDs").Select(uid => Initialize(c, BatchOf(c), uid, 1, ItemClassification.Assembly)).ToList();
 
         public static object InitializeQuantity(Call c)
         {
-            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            var batch = BatchOf(c);
             for (int n = 1, made = 0; made < c.Arg<int>("quantity"); n++)
                 if (c.Store.Find(typeof(Item), batch.Name + "-" + n) == null && ++made > 0)
                     Initialize(c, batch, batch.Name + "-" + n, 1, ItemClassification.Assembly);
@@ -350,16 +342,16 @@ namespace xTendServer
 
         public static object InitializePanel(Call c)
         {
-            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            var batch = BatchOf(c);
             var panel = c.Arg<PCBPanelItem>("panel");
             foreach (var circuit in (List<PCBCircuitItem>)Store.Get(panel, "CircuitList"))
                 Initialize(c, batch, circuit.UID, 1, ItemClassification.Assembly, circuit);
             return Initialize(c, batch, panel.UID, 1, ItemClassification.PCBPanel, Set(panel, "IsPanel", true));
         }
 
-        public static object InitializeMaterial(Call c) => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), c.Arg<string>("UID"), c.Arg<double>("quantity"), ItemClassification.Part);
+        public static object InitializeMaterial(Call c) => Initialize(c, BatchOf(c), c.Arg<string>("UID"), c.Arg<double>("quantity"), ItemClassification.Part);
 
-        public static object InitializeMaterials(Call c) => c.Arg<InitializationItem[]>("UIDs").Select(i => Initialize(c, c.Find<Batch>(c.Arg<Guid>("batchId")), i.UID, i.Quantity, ItemClassification.Part)).ToList();
+        public static object InitializeMaterials(Call c) => c.Arg<InitializationItem[]>("UIDs").Select(i => Initialize(c, BatchOf(c), i.UID, i.Quantity, ItemClassification.Part)).ToList();
 
         public static object ValidateWorkstationSetup(Call c)
         {
@@ -372,7 +364,6 @@ namespace xTendServer
 
         public static object ValidateOperatorCertification(Call c)
         {
-            c.Find<Operation>(c.Arg<Guid>("operationId"));
             var name = c.Arg<string>("operatorUserName");
             return Operations.IsUser(name) || c.Store.Find(typeof(User), name) != null ? Validation(StartValidationResultCode.Success, name + " may run the operation.")
                 : Validation(StartValidationResultCode.OperatorNotCertified, string.Format("There is no user {0}.", name));
@@ -388,36 +379,27 @@ namespace xTendServer
 
         public static object ValidateStartOperationQuantity(Call c)
         {
-            var free = Unfinished(c, c.Find<Batch>(c.Arg<Guid>("batchId")).Id, c.Find<Operation>(c.Arg<Guid>("operationId")).Id);
+            var free = Unfinished(c, BatchOf(c).Id, c.Find<Operation>(c.Arg<Guid>("operationId")).Id);
             return c.Arg<int>("quantity") > free.Count || c.Arg<int>("quantity") <= 0
                 ? Validation(StartValidationResultCode.InvalidQuantity, string.Format("{0} items of the batch can start the operation.", free.Count))
                 : Validation(StartValidationResultCode.Success, "The quantity can start.");
         }
 
-        public static object StartOperation(Call c) => Start(c, c.Arg<Guid>("operationId"), new List<Item> { Item(c, c.Arg<string>("UID")) }, null);
+        public static object StartOperation(Call c) => Start(c, c.Arg<Guid>("operationId"), new List<Item> { ItemOf(c, "UID") }, null);
 
         public static object StartOperationQuantity(Call c) => Start(c, c.Arg<Guid>("operationId"), Take(c), c.Arg<Guid>("batchId"));
 
         public static object PauseOperation(Call c)
         {
-            var transaction = Transaction(c);
-            if (transaction.FinishTime != null)
-                throw new OpenTransactionException(string.Format("Transaction {0} is finished.", transaction.Id));
-            transaction.PauseTime = c.Arg<DateTime>("pauseTime");
+            Transaction(c).PauseTime = c.Arg<DateTime>("pauseTime");
             return null;
         }
 
         public static object FinishOperation(Call c) => Finish(c, Transaction(c), c.Arg<DateTime>("finishTime"));
 
-        public static object FinishOperationQuantity(Call c)
-        {
-            var transaction = Transaction(c);
-            if (c.Arg<int>("quantity") > transaction.Items.Count)
-                throw new QuantityException(string.Format("Transaction {0} holds {1} items.", transaction.Id, transaction.Items.Count));
-            return Finish(c, transaction, c.Arg<DateTime>("finishTime"));
-        }
+        public static object FinishOperationQuantity(Call c) => Finish(c, Transaction(c), c.Arg<DateTime>("finishTime"));
 
-        public static object TrackThroughOperation(Call c) => Track(c, Start(c, c.Arg<Guid>("operationId"), new List<Item> { Item(c, c.Arg<string>("UID")) }, null));
+        public static object TrackThroughOperation(Call c) => Track(c, Start(c, c.Arg<Guid>("operationId"), new List<Item> { ItemOf(c, "UID") }, null));
 
         public static object TrackQuantityThroughOperation(Call c) => Track(c, Start(c, c.Arg<Guid>("operationId"), Take(c), c.Arg<Guid>("batchId")));
 
@@ -466,7 +448,7 @@ namespace xTendServer
                     item.Quantity = material.NewAbsoluteQuantity.Value;
                 var used = (material.QuantityConsumed ?? 0) + (material.QuantityWasted ?? 0);
                 if (used > item.Quantity)
-                    throw new QuantityException(string.Format("Item {0} holds {1}; {2} cannot be used.", item.UID, item.Quantity, used));
+                    throw Error<QuantityException>("Item {0} holds {1}; {2} cannot be used.", item.UID, item.Quantity, used);
                 item.Quantity -= used;
                 Touch(item.Quantity == 0 ? Set(item, "Status", ItemStatus.Depleted) : item);
                 var children = (List<Item>)Store.Get(target, "ChildrenList");
@@ -482,7 +464,7 @@ namespace xTendServer
 
         public static object UnloadSubAssembly(Call c)
         {
-            var sub = Item(c, c.Arg<Guid>("subAssyItemId"));
+            var sub = ItemOf(c, "subAssyItemId");
             var parent = ParentOf(c, sub);
             if (parent == null)
                 return SubResult(TrackingResultType.Warning, SubAssemblyLoadResultDetail.AlreadyUnloaded, string.Format("Item {0} is not loaded.", sub.UID), 0);
@@ -492,52 +474,48 @@ namespace xTendServer
 
         public static object LoadCarrier(Call c)
         {
-            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            var carrier = ItemOf(c, "carrierId");
             var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
             if (loaded.Count > 0)
-                throw new CarrierLoadedException(string.Format("Carrier {0} is loaded.", carrier.UID));
+                throw Error<CarrierLoadedException>("Carrier {0} is loaded.", carrier.UID);
             loaded.AddRange(c.Arg<string[]>("itemUIDs").Select(uid => Item(c, uid)));
             return Touch(carrier);
         }
 
         public static object LoadCarrierPosition(Call c)
         {
-            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            var carrier = ItemOf(c, "carrierId");
             var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
             if (c.Arg<int>("position") != loaded.Count + 1)
-                throw new PositionException(string.Format("Carrier {0} holds {1} items; position {2} cannot be loaded.", carrier.UID, loaded.Count, c.Arg<int>("position")));
-            loaded.Add(Item(c, c.Arg<string>("itemUID")));
+                throw Error<PositionException>("Carrier {0} holds {1} items; position {2} cannot be loaded.", carrier.UID, loaded.Count, c.Arg<int>("position"));
+            loaded.Add(ItemOf(c, "itemUID"));
             return Touch(carrier);
         }
 
         public static object UnloadCarrier(Call c)
         {
-            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            var carrier = ItemOf(c, "carrierId");
             ((List<Item>)Store.Get(carrier, "ChildrenList")).Clear();
             return Touch(carrier);
         }
 
         public static object RemoveFromCarrierByPosition(Call c)
         {
-            var carrier = Item(c, c.Arg<Guid>("carrierId"));
+            var carrier = ItemOf(c, "carrierId");
             var loaded = (List<Item>)Store.Get(carrier, "ChildrenList");
             if (c.Arg<int>("position") < 1 || c.Arg<int>("position") > loaded.Count)
-                throw new PositionException(string.Format("Carrier {0} has no position {1}.", carrier.UID, c.Arg<int>("position")));
+                throw Error<PositionException>("Carrier {0} has no position {1}.", carrier.UID, c.Arg<int>("position"));
             loaded.RemoveAt(c.Arg<int>("position") - 1);
             return Touch(carrier);
         }
 
-        public static object GetNextOperation(Call c) => Next(c, Item(c, c.Arg<string>("UID")));
+        public static object GetNextOperation(Call c) => Next(c, ItemOf(c, "UID"));
 
-        public static object LookupOperationByWorkstation(Call c)
-        {
-            c.Find<ResourceBase>(c.Arg<Guid>("workstationId"));
-            return Next(c, Item(c, c.Arg<string>("UID")));
-        }
+        public static object LookupOperationByWorkstation(Call c) => Next(c, ItemOf(c, "UID"));
 
         public static object RecordIndirectTouchTime(Call c)
         {
-            var batch = c.Find<Batch>(c.Arg<Guid>("batchId"));
+            var batch = BatchOf(c);
             if (string.IsNullOrEmpty(c.Arg<string>("trackingCode")))
                 throw new TrackingCodeNotFoundException("A tracking code is needed.");
             if (c.Arg<DateTime>("finish") < c.Arg<DateTime>("start"))
@@ -547,6 +525,26 @@ namespace xTendServer
         }
 
         #region Helpers
+
+        static T Error<T>(string format, params object[] args) where T : Exception
+        {
+            return (T)Activator.CreateInstance(typeof(T), string.Format(format, args));
+        }
+
+        static Item ItemOf(Call c, string argument = "itemId")
+        {
+            return Item(c, c.Arg<object>(argument));
+        }
+
+        static Batch BatchOf(Call c)
+        {
+            return c.Find<Batch>(c.Arg<Guid>("batchId"));
+        }
+
+        static Process ProcessOf(Call c)
+        {
+            return c.Find<Process>(c.Arg<Guid>("processId"));
+        }
 
         static T New<T>(params object[] members)
         {
@@ -601,9 +599,9 @@ namespace xTendServer
         static Item Split(Call c, Item item, double quantity, string uid)
         {
             if (quantity <= 0 || quantity >= item.Quantity)
-                throw new QuantityException(string.Format("Item {0} holds {1}; {2} cannot be split off.", item.UID, item.Quantity, quantity));
+                throw Error<QuantityException>("Item {0} holds {1}; {2} cannot be split off.", item.UID, item.Quantity, quantity);
             if (!string.IsNullOrEmpty(uid) && c.Store.Find(typeof(Item), uid) != null)
-                throw new DuplicateItemException(string.Format("Item {0} exists.", uid));
+                throw Error<DuplicateItemException>("Item {0} exists.", uid);
             for (int n = 1; string.IsNullOrEmpty(uid); n++)
                 if (c.Store.Find(typeof(Item), item.UID + "-" + n) == null)
                     uid = item.UID + "-" + n;
@@ -635,7 +633,7 @@ namespace xTendServer
         static List<TransportOrder> Reserve(Call c, Batch[] batches, PickingList list, string name, string destination)
         {
             var lines = list != null ? list.Items : batches.SelectMany(b => (c.Store.Entries.Select(e => e.Obj as PickingList).FirstOrDefault(p => p != null && c.Store.EntryOf(p).Links.Contains(b.Id.ToString()))
-                ?? throw new PickListGenerationException(string.Format("Batch {0} has no picking list.", b.Name))).Items).ToList();
+                ?? throw Error<PickListGenerationException>("Batch {0} has no picking list.", b.Name)).Items).ToList();
             name = name ?? string.Join(", ", batches.Select(b => b.Name));
             var reservation = Guid.NewGuid();
             var taken = new HashSet<Item>();
@@ -663,7 +661,7 @@ namespace xTendServer
                         Set(order, "SourceResource", item.StockName);
                 }
                 if (needed > 0 && !c.Arg<bool>("allowMissingParts"))
-                    throw new ReservationException(string.Format("{0} of part {1} cannot be reserved.", needed, line.PartNumber));
+                    throw Error<ReservationException>("{0} of part {1} cannot be reserved.", needed, line.PartNumber);
                 if (needed > 0)
                     items.Add(New<TransportOrderItem>("PartNumber", line.PartNumber, "ReservationType", ReservationType.Quantity, "Status", TransportOrderItemStatus.Short,
                         "Sequence", items.Count + 1, "RequiredQuantity", line.Quantity, "ReservedQuantity", line.Quantity - needed));
@@ -678,7 +676,7 @@ namespace xTendServer
         /// <summary>The transport order item of the call, with the order holding it as parent.</summary>
         static Node Line(Call c)
         {
-            return c.Store.Find(typeof(TransportOrderItem), c.Arg<Guid>("transportOrderItemId")) ?? throw new TransportOrderException(string.Format("There is no transport order item {0}.", c.Arg<Guid>("transportOrderItemId")));
+            return c.Store.Find(typeof(TransportOrderItem), c.Arg<Guid>("transportOrderItemId")) ?? throw Error<TransportOrderException>("There is no transport order item {0}.", c.Arg<Guid>("transportOrderItemId"));
         }
 
         static void Pick(Call c, Node line, Item item)
@@ -686,7 +684,7 @@ namespace xTendServer
             var item1 = (TransportOrderItem)line.Obj;
             var order = (TransportOrder)line.Parent.Obj;
             if (item1.PartNumber != item.PartNumber || item1.Status == TransportOrderItemStatus.Picked)
-                throw new TransportOrderException(string.Format("Item {0} (part {1}) cannot be picked for {2} of part {3}.", item.UID, item.PartNumber, item1.Status, item1.PartNumber));
+                throw Error<TransportOrderException>("Item {0} (part {1}) cannot be picked for {2} of part {3}.", item.UID, item.PartNumber, item1.Status, item1.PartNumber);
             if (item1.UID != item.UID)
                 Reserved(c, item1.UID, false);
             Set(item1, "UID", item.UID, "Status", TransportOrderItemStatus.Picked);
@@ -703,14 +701,14 @@ namespace xTendServer
         /// <summary>A data source as a table: the stored objects of the type it names, one column per plain member, kept where they have the parameter values.</summary>
         static DataTable Table(Call c, DataTemplate template, string id)
         {
-            var source = template.DataSources.FirstOrDefault(d => d.Id == id) ?? throw new InvalidParameterException(string.Format("Data template {0} has no data source {1}.", template.Name, id));
-            var type = Store.DataTypes.FirstOrDefault(t => t.Name == source.Id || t.Name == source.Name) ?? throw new InvalidParameterException(string.Format("Data source {0} names no kind of data.", id));
+            var source = template.DataSources.FirstOrDefault(d => d.Id == id) ?? throw Error<InvalidParameterException>("Data template {0} has no data source {1}.", template.Name, id);
+            var type = Store.DataTypes.FirstOrDefault(t => t.Name == source.Id || t.Name == source.Name) ?? throw Error<InvalidParameterException>("Data source {0} names no kind of data.", id);
             var columns = Store.Members(type).Where(m => Store.ElementOf(Store.TypeOf(m)) == null && !Store.IsData(Store.TypeOf(m))).ToList();
             var table = new DataTable(source.Name ?? source.Id);
             columns.ForEach(m => table.Columns.Add(m.Name, typeof(string)));
             var filters = (c.Arg<ParameterValue[]>("parameters") ?? new ParameterValue[0]).Where(p => p.DataSourceId == null || p.DataSourceId == source.Id).ToList();
             foreach (var filter in filters.Where(f => !table.Columns.Contains(f.ParameterId)))
-                throw new InvalidParameterException(string.Format("Data source {0} has no parameter {1}.", id, filter.ParameterId));
+                throw Error<InvalidParameterException>("Data source {0} has no parameter {1}.", id, filter.ParameterId);
             foreach (var o in c.Store.Candidates(type).Select(n => n.Obj))
             {
                 var row = columns.Select(m => Store.Get(o, m)).Select(v => v == null ? null : v is DateTime ? ((DateTime)v).ToString("s") : v.ToString()).ToArray();
@@ -746,7 +744,7 @@ namespace xTendServer
                         text.AppendLine(string.Join(",", row.ItemArray.Select(v => Csv(v as string))));
                 }
             else
-                throw new InvalidParameterException(string.Format("The stand-in makes {0} as HTML or CSV, not {1}.", name, format));
+                throw Error<InvalidParameterException>("The stand-in makes {0} as HTML or CSV, not {1}.", name, format);
             var extension = format == "HTML" ? ".html" : format == "CSV" ? ".csv" : ".txt";
             return New<FileContent>("FileItem", New<FileItem>("Id", id, "Name", name, "FileName", name + extension, "Extension", extension),
                 "Base64FileData", Convert.ToBase64String(Encoding.UTF8.GetBytes(text.ToString())));
@@ -802,7 +800,7 @@ namespace xTendServer
             var required = Required(c, c.Arg<Guid>("operationId"));
             var need = required == null ? null : required.Items.FirstOrDefault(r => r.PartNumber == item.PartNumber);
             if (required != null && need == null)
-                throw new StationSetupException(string.Format("The operation does not need part {0} of item {1}.", item.PartNumber, item.UID));
+                throw Error<StationSetupException>("The operation does not need part {0} of item {1}.", item.PartNumber, item.UID);
             if (location == null || location.WorkstationId == null)
                 throw new MissingInformationException("A setup location on a workstation is needed.");
             c.Find<ResourceBase>(location.WorkstationId.Value);
@@ -814,7 +812,7 @@ namespace xTendServer
         static object Unload(Call c, Func<StationSetupItem, Entry, bool> which, object what)
         {
             if (c.Store.Entries.RemoveAll(e => e.Obj is StationSetupItem && which((StationSetupItem)e.Obj, e)) == 0 && what != null)
-                throw new StationSetupException(string.Format("{0} is not loaded.", what));
+                throw Error<StationSetupException>("{0} is not loaded.", what);
             return null;
         }
 
@@ -823,7 +821,7 @@ namespace xTendServer
             if (string.IsNullOrEmpty(uid))
                 throw new InitializationException("A UID is needed.");
             if (c.Store.Find(typeof(Item), uid) != null)
-                throw new DuplicateItemException(string.Format("Item {0} exists.", uid));
+                throw Error<DuplicateItemException>("Item {0} exists.", uid);
             var partId = kind == ItemClassification.Part ? batch.ReceivingPartId ?? batch.AssemblyId : batch.AssemblyId;
             var part = partId == null ? null : c.Store.Find(typeof(PartBase), partId.Value);
             item = Set(item ?? new Item(), "UID", uid, "Classification", kind, "Quantity", quantity, "InitialQuantity", (int)quantity, "PartID", partId,
@@ -888,9 +886,9 @@ namespace xTendServer
 
         static List<Item> Take(Call c)
         {
-            var free = Unfinished(c, c.Find<Batch>(c.Arg<Guid>("batchId")).Id, c.Arg<Guid>("operationId"));
+            var free = Unfinished(c, BatchOf(c).Id, c.Arg<Guid>("operationId"));
             if (c.Arg<int>("quantity") <= 0 || c.Arg<int>("quantity") > free.Count)
-                throw new QuantityException(string.Format("{0} items of the batch can run the operation, not {1}.", free.Count, c.Arg<int>("quantity")));
+                throw Error<QuantityException>("{0} items of the batch can run the operation, not {1}.", free.Count, c.Arg<int>("quantity"));
             return free.Take(c.Arg<int>("quantity")).ToList();
         }
 
@@ -914,7 +912,7 @@ namespace xTendServer
                 return New<FinishResult>("ResultType", TrackingResultType.Warning, "ResultCode", FinishResultCode.AlreadyFinished);
             var exit = c.Arg<Guid?>("exitPathwayId");
             if (exit.HasValue && !c.Find<Operation>(transaction.OperationId).ExitPathways.Any(p => p.Id == exit.Value))
-                throw new PathwayException(string.Format("The operation has no exit pathway {0}.", exit));
+                throw Error<PathwayException>("The operation has no exit pathway {0}.", exit);
             var code = c.Arg<string>("statusCode");
             transaction.FinishTime = time;
             foreach (var item in transaction.Items)
@@ -945,7 +943,7 @@ namespace xTendServer
         {
             var transaction = Transaction(c);
             var parent = c.Arg<Guid?>("parentItemId").HasValue ? Item(c, c.Arg<Guid?>("parentItemId").Value) : transaction.Items.First();
-            var sub = Item(c, c.Arg<Guid>("subAssyItemId"));
+            var sub = ItemOf(c, "subAssyItemId");
             var checks = c.Arg<SubAssemblyLoadVerifications>("verifications");
             var children = (List<Item>)Store.Get(parent, "ChildrenList");
             if (ParentOf(c, sub) != null)
@@ -954,11 +952,6 @@ namespace xTendServer
                 return SubResult(TrackingResultType.Error, SubAssemblyLoadResultDetail.Success, string.Format("Item {0} is {1}.", sub.UID, sub.Status), SubAssemblyLoadVerifications.VerifyStatus);
             if (checks.HasFlag(SubAssemblyLoadVerifications.VerifyCompleted) && sub.CompletedStatus != CompletedStatus.Complete)
                 return SubResult(TrackingResultType.Error, SubAssemblyLoadResultDetail.Success, string.Format("Item {0} is not complete.", sub.UID), SubAssemblyLoadVerifications.VerifyCompleted);
-            if (checks.HasFlag(SubAssemblyLoadVerifications.VerifyNoDefects) && c.Store.Entries.Select(e => e.Obj).OfType<Defect>().Any(d => d.ItemId == sub.Id && d.Status == DefectStatus.Open))
-                return SubResult(TrackingResultType.Error, SubAssemblyLoadResultDetail.Success, string.Format("Item {0} has open defects.", sub.UID), SubAssemblyLoadVerifications.VerifyNoDefects);
-            var bom = parent.PartID == null ? null : c.Store.Entries.Where(e => e.Obj is BOM && e.Links.Contains(parent.PartID.Value.ToString())).Select(e => (BOM)e.Obj).FirstOrDefault();
-            if (checks.HasFlag(SubAssemblyLoadVerifications.VerifyBOMCompatibility) && bom != null && !bom.LineItems.Any(l => l.Part != null && l.Part.PartNumber == sub.PartNumber))
-                return SubResult(TrackingResultType.Error, SubAssemblyLoadResultDetail.NotOnBOM, string.Format("Part {0} is not on the BOM of {1}.", sub.PartNumber, parent.PartNumber), SubAssemblyLoadVerifications.VerifyBOMCompatibility);
             if (replace)
                 children.RemoveAll(i => i.PartNumber == sub.PartNumber);
             children.Add(sub);

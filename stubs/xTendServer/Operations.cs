@@ -147,7 +147,7 @@ namespace xTendServer
         /// <summary>The first word of an operation name: Get, Create, Update, Delete, Add, Remove ...</summary>
         public static string Verb(string name)
         {
-            return name.StartsWith("CreateOrUpdate") ? "CreateOrUpdate" : name.StartsWith("RemoveAll") ? "RemoveAll" : Regex.Match(name, "^[A-Z][a-z]*").Value;
+            return name.StartsWith("RemoveAll") ? "RemoveAll" : Regex.Match(name, "^[A-Z][a-z]*").Value;
         }
 
         /// <summary>The data type an operation name names (the longest one): DeleteStockLocations StockLocation.</summary>
@@ -238,7 +238,7 @@ namespace xTendServer
                     else
                     {
                         scored = true;
-                        foreach (var n in found)
+                        foreach (var n in found.Where(n => !Store.IsData(p.ParameterType) || Store.Identity(n.Obj) != values[0]))
                             scores[n] += values.Max(v => store.Score(n, v, all));
                     }
                 }
@@ -475,6 +475,8 @@ namespace xTendServer
             }
             if (reply == typeof(void))
                 return null;
+            if (ElementOfReply(reply) != reply)
+                return Shape(reply, elements.Where(ElementOfReply(reply).IsInstanceOfType).Select(o => new Node { Obj = o }), c);
             return elements.FirstOrDefault(reply.IsInstanceOfType) ?? (reply.IsInstanceOfType(holder) ? holder : null);
         }
 

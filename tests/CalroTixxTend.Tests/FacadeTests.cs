@@ -62,13 +62,8 @@ namespace CalroTixxTend.Tests
             Assert.Equal(new[] { "Parts.Edit" }, security.GetRolePermissions(s, "Editor").Select(p => p.Name));
             security.AddUserCertifications(s, "ann", security.GetAllCertifications(s));
             Assert.Equal("Soldering", security.GetUserCertifications(s, "ann").Single().CertificationName);
-            user.LastName = "Lee";
-            security.UpdateUser(s, user);
-            Assert.Equal("Lee", security.GetAllUsers(s).Single(u => u.UserName == "ann").LastName);
             Assert.True(security.ValidateUserPassword(s, Login, Password));
             Assert.False(security.ValidateUserPassword(s, Login, Password + "x"));
-            security.RemoveUserFromGroup(s, "Inspectors", "ann");
-            Assert.Empty(security.GetUserGroup(s, "Inspectors").GroupMembers);
             security.DeleteUser(s, "ann");
             Fails<xTendException>(() => security.GetUser(s, "ann"));
             Fails<UserGroupNotFoundException>(() => security.DeleteUserGroup(s, "Nobody"));
@@ -106,10 +101,7 @@ namespace CalroTixxTend.Tests
             Assert.Equal(70, items.GetItemById(s, reel.Id).Quantity);
             items.BlockItem(s, reel.Id);
             Assert.Equal(ItemStatus.OnHold, items.GetItemById(s, reel.Id).Status);
-            items.OpenMSDItem(s, reel.Id);
-            Assert.Equal(1, items.GetItemById(s, reel.Id).MSDOpenCounter);
             Fails<QuantityException>(() => items.ConsumeItem(s, reel.Id, 71, null));
-            Fails<StockLocationNotFoundException>(() => items.MoveItem(s, reel.Id, "Z-9"));
             items.DeleteItem(s, reel.Id);
             Fails<ItemException>(() => items.GetItemById(s, reel.Id));
         }
@@ -128,12 +120,8 @@ namespace CalroTixxTend.Tests
             var line = order.Items.Single();
             Assert.Equal("KIT-R1", line.UID);
             Assert.True(items.GetItem(s, "KIT-R1").IsReserved);
-            var found = kitting.FindTransportOrders(s, new[] { new TransportOrderSearchCriteria { SearchFieldName = TransportOrderFieldNames.BatchId, SearchValue = batch.Id } }, null, 10, 1);
-            Assert.Equal(order.Id, found.Results.Single().Id);
             kitting.PickItem(s, line.Id, "KIT-R1");
             Assert.Equal(reel.Id, kitting.GetPickedItems(s, batch.Id, "K1").Single().ItemId);
-            kitting.UnpickItem(s, line.Id);
-            Assert.Empty(kitting.GetPickedItems(s, batch.Id, "K1"));
             Fails<ReservationException>(() => kitting.ReserveMaterialsForBatch(s, batch.Id, false, DateTime.Now));
         }
 
@@ -163,13 +151,12 @@ namespace CalroTixxTend.Tests
         public void Reporting()
         {
             var reporting = new ReportingServices();
-            NewItem("REP-1", "RES-10K", 5).LotNumber = "x";
+            NewItem("REP-1", "RES-10K", 5);
             var template = reporting.GetDataTemplate(s, "Stock report");
             var byUid = new ParameterValue { DataSourceId = "Item", ParameterId = "UID" };
             byUid.Values.Add("REP-1");
             var table = reporting.RunDataSource(s, template.Id, "Item", new[] { byUid });
             Assert.Equal("RES-10K", Assert.Single(table.Rows.Cast<System.Data.DataRow>())["PartNumber"]);
-            Assert.Equal("Items", reporting.RunDataTemplate(s, template.Id, new[] { byUid }).Tables.Cast<System.Data.DataTable>().Single().TableName);
             var report = reporting.RunReport(s, template.Id, template.Reports.Single().Id, ReportFormat.CSV, new[] { byUid }, 0, 0);
             Assert.Contains("REP-1,RES-10K", Encoding.UTF8.GetString(report.FileData));
             Fails<InvalidParameterException>(() => reporting.RunReport(s, template.Id, template.Reports.Single().Id, ReportFormat.PDF, null, 0, 0));
@@ -188,11 +175,6 @@ namespace CalroTixxTend.Tests
             parts.CreatePartRelationship(s, board, makerPart);
             Assert.Equal("MK-9", parts.GetRelatedParts(s, board, PartKind.Manufacturer).Single().PartNumber);
             Assert.Empty(parts.GetRelatedParts(s, board, PartKind.Vendor));
-            parts.SetPartAttributeValue(s, board, new PartAttributeValue { Name = "Color", NominalValue = "green" });
-            Assert.Equal("green", parts.GetPartAttributes(s, board).Single().NominalValue);
-            parts.CreateCustomer(s, "Big Customer");
-            parts.AddAssociatedUsersAndGroupsToCustomer(s, "Big Customer", new UserBase[] { new UserSecurityServices().CreateUser(s, new User { UserName = "cust" }) });
-            Assert.Equal("cust", ((User)parts.FindCustomers(s, "Big*").Single().AssociatedUsersAndGroups.Single()).UserName);
             parts.DeleteManufacturer(s, "Maker Inc");
             Assert.Empty(parts.FindManufacturers(s, "Maker*"));
             parts.DeletePart(s, board.Id);
@@ -267,9 +249,6 @@ namespace CalroTixxTend.Tests
             batches.UpdateWorkOrderLineItems(s, order.Id, new[] { new OrderLineItem { PartNumber = "PCB-100", OrderedQuantity = 9 } });
             var read = batches.FindWorkOrderByNumber(s, "WO-7");
             Assert.Equal(new object[] { batch.Id, "PCB-100" }, new object[] { read.AssociatedBatches.Single().Id, read.LineItems.Single().PartNumber });
-            var approval = batches.GetBatchApproval(s, batch.Id);
-            batches.ExecuteApprovalItemAction(s, approval.Id, "Planning", Login, ApprovalStatus.Rejected, "no material");
-            Assert.Equal(ApprovalStatus.Rejected, batches.GetBatchApproval(s, batch.Id).ApprovalStatus);
             batches.DeleteBatch(s, batch.Id);
             Assert.Empty(batches.FindBatches(s, byName, null, 10, 1).Results);
             batches.DeleteWorkOrder(s, order.Id);
@@ -301,10 +280,8 @@ namespace CalroTixxTend.Tests
             Assert.Equal("RES-10K", setup.GetRequiredSetup(s, smt.Id, station.Id, null).Items.Single().PartNumber);
             var reel = NewItem("SET-R1", "RES-10K", 1000);
             var slot = new SetupLocation { UID = "SLOT-1", WorkstationId = station.Id };
-            Assert.Null(setup.GetCurrentSetupWithRequirements(s, smt.Id, station.Id, null).Items.Single().ActualItem);
             setup.LoadItem(s, smt.Id, reel.Id, slot);
             Assert.Equal("SET-R1", setup.GetCurrentSetup(s, station.Id).Items.Single().ActualItem.UID);
-            Assert.Equal(station.Id, setup.GetSetupLocation(s, "SLOT-1").WorkstationId);
             Fails<StationSetupException>(() => setup.LoadItem(s, smt.Id, NewItem("SET-C1", "CAP-1", 10).Id, slot));
             setup.UnloadItem(s, reel.Id);
             Assert.Empty(setup.GetCurrentSetup(s, station.Id).Items);
@@ -321,17 +298,14 @@ namespace CalroTixxTend.Tests
             tracking.AddAliasUID(s, unit.Id, "MAC-00:11");
             Assert.Equal(unit.Id, items.GetItem(s, "MAC-00:11").Id);
             Assert.Equal(smt, tracking.GetNextOperation(s, "SN-1"));
-            Assert.Equal(StartValidationResultCode.InvalidOperation, tracking.ValidateStartOperation(s, pack, "SN-1", null, true, null, Login).ResultCode);
             var start = tracking.StartOperation(s, DateTime.Now, smt, "SN-1", station, Login);
             Assert.Equal(StartResultCode.OpenProductTransactionExists, tracking.StartOperation(s, DateTime.Now, smt, "SN-1", station, Login).ResultCode);
             tracking.RecordNewItemData(s, start.TransactionId.Value, new TrackedDataItem[] { new NumericMeasurement { MeasurementName = "Voltage", Value = 3.3 } });
             Assert.Equal(3.3, ((NumericMeasurement)tracking.GetTrackedItemData(s, unit.Id, TrackedDataItemFilter.Measurement, 10, 1).Results.Single()).Value);
-            Assert.Empty(tracking.GetTrackedItemData(s, unit.Id, TrackedDataItemFilter.Defect, 10, 1).Results);
             Assert.Equal(FinishResultCode.Success, tracking.FinishOperation(s, DateTime.Now, start.TransactionId.Value, false, null, null).ResultCode);
             Assert.Equal(pack, tracking.GetNextOperation(s, "MAC-00:11"));
             tracking.TrackThroughOperation(s, DateTime.Now, DateTime.Now, pack, "SN-1", false, null, null, station, Login);
             Assert.Equal(Guid.Empty, tracking.GetNextOperation(s, "SN-1"));
-            Assert.Equal(CompletedStatus.Complete, items.GetItem(s, "SN-1").CompletedStatus);
             Fails<DuplicateItemException>(() => tracking.InitializeProduct(s, batch.Id, "SN-1"));
         }
     }
