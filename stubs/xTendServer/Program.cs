@@ -34,6 +34,7 @@ namespace xTendServer
                 Console.Error.WriteLine("usage: mono xTendServer.exe PORT [settings file]");
                 return 2;
             }
+            Operations.ServerName = "localhost:" + port;
             Operations.Load(args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xTendServer.settings"));
 
             // Mono: one binding instance and one listen URI for all endpoints; behaviours given as contract attributes are not
