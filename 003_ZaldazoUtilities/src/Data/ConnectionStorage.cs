@@ -94,12 +94,6 @@ namespace Zaldazo.Utilities.Data
                         // Try to save the connections found
                         SaveConnections(regSettings); 
                     }
-
-                    // Already created at the top of the constructor, before the registry migration uses it.
-                    if (inMemoryConnections == null)
-                    {
-                        inMemoryConnections = new Dictionary<string, DataConnection>();
-                    }
                 }
                 catch (ConfigurationErrorsException err)
                 {
