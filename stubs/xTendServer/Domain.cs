@@ -38,6 +38,8 @@ namespace xTendServer
         // ItemServices
         public static object GetItemParent(Call c) => ParentOf(c, ItemOf(c)) ?? throw Error<ItemException>("Item {0} is in no other item.", c.Arg<Guid>("itemId"));
 
+        public static object GetItemChildren(Call c) => Descendants(ItemOf(c), c.Arg<bool>("allDescendants")).ToList();
+
         public static object GetItemHistoricalRelationships(Call c)
         {
             var item = ItemOf(c);
@@ -577,6 +579,12 @@ namespace xTendServer
         static Item ParentOf(Call c, Item item)
         {
             return c.Store.All().Select(n => n.Obj).OfType<Item>().FirstOrDefault(i => i.Children.Any(child => child.Id == item.Id));
+        }
+
+        /// <summary>The items an item holds; with all, those they hold in turn after each.</summary>
+        static IEnumerable<Item> Descendants(Item item, bool all)
+        {
+            return item.Children.SelectMany(i => new[] { i }.Concat(all ? Descendants(i, true) : new Item[0]));
         }
 
         static HistoricalRelationship Relation(Item item, RelationshipType type)

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using CalroTix.xTend;
@@ -102,6 +103,7 @@ namespace xTendServer
                         Func<Call, object> effect;
                         reply = Domain.Effects.TryGetValue(method.Name, out effect) ? effect(call) : Generic(call);
                     }
+                    reply = Declared(method.ReturnType, reply);
                     Store.Sanitize(reply);
                     return reply ?? (method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null);
                 }
@@ -111,6 +113,24 @@ namespace xTendServer
                     throw;
                 }
             }
+        }
+
+        /// <summary>
+        /// The reply as the wire carries it: an object (or one in a list or page) of a type derived from the declared one, which
+        /// names no known types, as an object of the declared type with the same values.
+        /// </summary>
+        static object Declared(Type declared, object reply)
+        {
+            var type = ElementOfReply(declared);
+            var list = type == declared ? null : reply as IList ?? Store.Get(reply, "Results") as IList;
+            for (int i = 0; list != null && i < list.Count; i++)
+                list[i] = Declared(type, list[i]);
+            if (reply == null || list != null || reply.GetType() == type || !Store.IsData(type) || type.IsDefined(typeof(KnownTypeAttribute), true))
+                return reply;
+            var copy = Activator.CreateInstance(type, true);
+            foreach (var m in Store.Members(type))
+                Store.Set(copy, m, Store.Get(reply, m));
+            return copy;
         }
 
         static object Connection(Call c)
@@ -186,7 +206,8 @@ namespace xTendServer
 
         /// <summary>
         /// Objects of the type asked for, matching the arguments: an argument that names a member must equal it (or a link of
-        /// the object, or, where the member is unset, what the object is linked to); the others tell the object or its links.
+        /// the object, or, where the member is unset, what the object is linked to); the others tell the object or its links: a
+        /// value that tells nothing stored finds nothing, and one that tells none of the objects the named ones leave is passed over.
         /// </summary>
         public static List<Node> Read(Call c)
         {
@@ -210,7 +231,7 @@ namespace xTendServer
                 }
             found = found ?? store.Candidates(type);
             var scores = found.ToDictionary(n => n, n => 0);
-            var scored = false;
+            bool scored = false, narrowed = false;
             foreach (var i in Given(c).Where(i => i != held))
             {
                 var p = c.Parameters[i];
@@ -232,9 +253,12 @@ namespace xTendServer
                     if (values.Length == 0)
                         continue;
                     var strict = Store.IsData(p.ParameterType) ? null : found.Select(n => Store.Named(n.Obj.GetType(), p.Name)).FirstOrDefault(m => m != null);
+                    narrowed |= strict != null;
                     if (strict != null)
                         found = found.Where(n => values.Any(v => Equal(Store.Get(n.Obj, strict.Name), v) || (n.Parent == null && n.Entry.Links.Contains(v))
                             || ("" + Store.Get(n.Obj, strict.Name) == "" && store.Score(n, v) > 0))).ToList();
+                    else if (!values.Any(v => all.Any(n => store.Score(n, v) > 0)))
+                        found = new List<Node>();
                     else
                     {
                         scored = true;
@@ -246,14 +270,14 @@ namespace xTendServer
             if (scored)
             {
                 var best = found.Select(n => scores[n]).DefaultIfEmpty(0).Max();
-                found = found.Where(n => best > 0 && scores[n] == best).ToList();
+                found = found.Where(n => scores[n] == best && (best > 0 || narrowed)).ToList();
             }
             foreach (var i in Given(c).Where(i => Store.ElementOf(c.Parameters[i].ParameterType) != null && Store.Member(Store.ElementOf(c.Parameters[i].ParameterType), "SortMode") != null))
                 foreach (var sort in Store.Flatten(c.Args[i]).Reverse())
                 {
                     var field = (Store.Get(sort, "FieldName") ?? Store.Get(sort, "FieldNames")).ToString();
                     var down = Store.Get(sort, "SortMode").ToString() == "DESC";
-                    Func<Node, object> key = n => Store.Field(n.Obj.GetType(), field) == null ? null : Store.Get(n.Obj, Store.Field(n.Obj.GetType(), field));
+                    Func<Node, object> key = n => Store.Field(n.Obj.GetType(), field) == null ? Store.Name(n.Obj) : Store.Get(n.Obj, Store.Field(n.Obj.GetType(), field));
                     found = (down ? found.OrderByDescending(key) : found.OrderBy(key)).ToList();
                 }
             if (found.Count == 0 && type == c.Method.ReturnType)
@@ -416,7 +440,7 @@ namespace xTendServer
                 if (newMember != null)
                     Store.Set(holder, newMember, value);
                 else if (isData(i))
-                    elements.AddRange(Store.Flatten(value).Select(o => store.Same(o) == null ? o : Copied(store.Same(o).Obj, o)));
+                    elements.AddRange(Store.Flatten(value).Select(o => Stored(store, holder, o) == null ? o : Copied(Stored(store, holder, o).Obj, o)));
                 else if (Store.IsKey(p.ParameterType) || (Store.ElementOf(p.ParameterType) != null && Store.IsKey(Store.ElementOf(p.ParameterType))))
                     elements.AddRange((value is string ? new[] { value } : Store.Flatten(value)).Select(v => (Linked(store, holder, v) ?? store.Find(null, v) ?? new Node { Obj = v.ToString() }).Obj));
             }
@@ -486,6 +510,18 @@ namespace xTendServer
             var link = Store.Identity(holder);
             return store.All().FirstOrDefault(n => (n.Parent == null ? n.Entry.Links.Contains(link) : ReferenceEquals(n.Parent.Obj, holder))
                 && Store.Own(n.Obj).Any(k => Store.Like(k, key.ToString())));
+        }
+
+        /// <summary>
+        /// The stored object a given one stands for: the one with its Id; for a kind without Id, the one of its name that the
+        /// holder holds or is linked to, else one kept for itself (not one that belongs to another holder).
+        /// </summary>
+        static Node Stored(Store store, object holder, object o)
+        {
+            var same = store.Same(o);
+            if (Store.Member(o.GetType(), "Id") != null || Store.Identity(o) == null)
+                return same;
+            return Linked(store, holder, Store.Identity(o)) ?? (same != null && same.Parent == null && !same.Entry.Owned ? same : null);
         }
 
         static object Copied(object stored, object given)

@@ -117,7 +117,7 @@ namespace xTendServer
 
         public static bool IsData(Type t)
         {
-            return t != null && t.IsClass && (t.Namespace == typeof(Item).Namespace || t.Assembly == typeof(Store).Assembly);
+            return t != null && t.IsClass && !t.IsArray && (t.Namespace == typeof(Item).Namespace || t.Assembly == typeof(Store).Assembly);
         }
 
         public static bool IsKey(Type t)

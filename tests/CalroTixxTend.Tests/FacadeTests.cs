@@ -93,7 +93,10 @@ namespace CalroTixxTend.Tests
             Assert.Equal(reel.Id, items.GetItem(s, "REEL-1").Id);
             reel.LotNumber = "LOT-77";
             items.UpdateItem(s, reel);
-            Assert.Equal("REEL-1", items.FindItems(s, new[] { new ItemSearchCriteria { SearchFieldName = ItemSearchFieldNames.LotNumber, SearchValue = "LOT-77" } }, null, 10, 1).Results.Single().UID);
+            var byLot = new[] { new ItemSearchCriteria { SearchFieldName = ItemSearchFieldNames.LotNumber, SearchValue = "LOT-77" } };
+            Assert.Equal("REEL-1", items.FindItems(s, byLot, null, 10, 1).Results.Single().UID);
+            items.CreateItem(s, new Item { UID = "REEL-2", PartNumber = "CAP-1", Quantity = 400, LotNumber = "LOT-77", Classification = ItemClassification.Part });
+            Assert.Equal("REEL-1", items.FindItems(s, byLot, new[] { new ItemSortDirective { FieldName = ItemSortFieldNames.Quantity, SortMode = SortMode.DESC } }, 1, 2).Results.Single().UID);
             items.ConsumeItem(s, reel.Id, 30, null);
             var part = items.SplitItem(s, reel.Id, 20);
             Assert.Equal(new[] { 50.0, 20.0 }, new[] { items.GetItemById(s, reel.Id).Quantity, items.GetItem(s, part.UID).Quantity });
@@ -169,6 +172,10 @@ namespace CalroTixxTend.Tests
             var board = (InternalPart)parts.CreatePart(s, new InternalPart { PartNumber = "PRT-1", Revision = "B", Description = "Board" });
             board.Description = "Main board";
             parts.UpdatePart(s, board);
+            var resistor = (InternalPart)parts.FindParts(s, PartKind.Internal, RevisionKind.AllRevisions, AssemblyKind.All, "RES-10K", null, null, 0, 1).Results.Single();
+            parts.SetPartAttributeValue(s, board, new PartAttributeValue { Name = "Tolerance", NominalValue = 1 });
+            parts.SetPartAttributeValue(s, resistor, new PartAttributeValue { Name = "Tolerance", NominalValue = 10 });
+            Assert.Equal(1, parts.GetPartAttributes(s, board).Single().NominalValue);
             Assert.Equal("Main board", parts.GetInternalParts(s, RevisionKind.AllRevisions, AssemblyKind.All, new[] { "PRT-1" }, new[] { "B" }, 10, 1).Results.Single().Description);
             var maker = parts.CreateManufacturer(s, "Maker Inc");
             var makerPart = parts.CreatePart(s, new ManufacturerPart { PartNumber = "MK-9", Manufacturer = maker });
@@ -214,6 +221,7 @@ namespace CalroTixxTend.Tests
             Assert.Equal(BOMOperationResultCode.ValidationFailure, result.ResultCode);
             Assert.Equal(BOMIssueType.MissingIntenralPartNumber, result.BOMIssues.Single().IssueType);
             Fails<xTendException>(() => boms.GetBOM(s, resistor.Id));
+            Fails<xTendException>(() => boms.GetBOMByPartNumber(s, "NO-SUCH-ASY", "C"));
         }
 
         [Fact]
@@ -233,6 +241,7 @@ namespace CalroTixxTend.Tests
             processes.ReleaseProcessForProduction(s, process.Id);
             Assert.Equal(ProcessProductionStatus.ReleasedForProduction, processes.GetProcess(s, process.Id).ProductionStatus);
             Fails<ProcessDoesNotExistException>(() => processes.GetProcess(s, Guid.NewGuid()));
+            Assert.Empty(processes.FindProductionProcesses(s, "NO-SUCH-ASY", "A", "1"));
         }
 
         [Fact]
@@ -260,6 +269,7 @@ namespace CalroTixxTend.Tests
         {
             var packout = new PackoutServices();
             var list = packout.GetPackingList(s, Op("Pack").Id, null, null);
+            Assert.Equal(list.Name, packout.GetPackingList(s, Op("Pack").Id, null, NewBatch("Pack batch").Id).Name);
             var line = list.Items.Single();
             var box = items.CreateItem(s, new Item { UID = "BOX-1", Classification = ItemClassification.Box });
             foreach (var uid in new[] { "PK-1", "PK-2", "PK-3" })
@@ -269,6 +279,9 @@ namespace CalroTixxTend.Tests
             Fails<PackingException>(() => packout.PackItem(s, line, "BOX-1", "PK-3", null, null, null));
             packout.UnpackItem(s, line, "BOX-1", "PK-1");
             Assert.Equal("PK-2", items.GetItemChildren(s, box.Id, false).Single().UID);
+            var pallet = items.CreateItem(s, new Item { UID = "PALLET-1", Classification = ItemClassification.Box });
+            packout.PackItem(s, null, "PALLET-1", "BOX-1", null, null, null);
+            Assert.Equal(new[] { "BOX-1", "PK-2" }, items.GetItemChildren(s, pallet.Id, true).Select(i => i.UID));
         }
 
         [Fact]
@@ -307,6 +320,10 @@ namespace CalroTixxTend.Tests
             tracking.TrackThroughOperation(s, DateTime.Now, DateTime.Now, pack, "SN-1", false, null, null, station, Login);
             Assert.Equal(Guid.Empty, tracking.GetNextOperation(s, "SN-1"));
             Fails<DuplicateItemException>(() => tracking.InitializeProduct(s, batch.Id, "SN-1"));
+            var panel = new PCBPanelItem { UID = "PNL-1", Classification = ItemClassification.PCBPanel };
+            panel.Circuits.Add(new PCBCircuitItem { UID = "PNL-1-1", CircuitOrder = 1, Classification = ItemClassification.Assembly });
+            tracking.InitializePanel(s, batch.Id, panel);
+            Assert.Equal("PCB-100", items.GetItem(s, "PNL-1").PartNumber);
         }
     }
 }
