@@ -458,15 +458,9 @@ namespace Zaldazo.Utilities
         public static DateTimeRange GetDateTimeRangeForLastYear()
         {
             var date3 = System.DateTime.Now;
-            var oneSecond = new System.TimeSpan(0, 0, 1);
             var date = new System.DateTime(date3.Year, 1, 1, 0, 0, 0);
 
-            // Subtracting one second from this year's 1 January gives 31 December 23:59:59 of the
-            // previous year, and start is 1 January of that same year. This end is the year's last
-            // second, not the following midnight as in ThisYear.
-            date = date - oneSecond;
-
-            var date2 = new System.DateTime(date.Year, 1, 1, 0, 0, 0);
+            var date2 = new System.DateTime(date.Year - 1, 1, 1, 0, 0, 0);
 
             return new DateTimeRange(date2, date);
         }

@@ -71,10 +71,10 @@ namespace Zaldazo.Utilities
         public static void RestoreLayoutFromXmlString(this DataControlBase dataControl, string layoutXML)
         {
             // Null, empty or whitespace-only strings are ignored, leaving the current layout as it
-            // is; other text is turned into ASCII bytes for RestoreLayoutFromStream.
+            // is; other text is turned into UTF-8 bytes, as GetLayoutXML read it, for RestoreLayoutFromStream.
             if (!string.IsNullOrWhiteSpace(layoutXML))
             {
-                byte[] byteArray = Encoding.ASCII.GetBytes(layoutXML);
+                byte[] byteArray = Encoding.UTF8.GetBytes(layoutXML);
                 using(MemoryStream ms = new MemoryStream(byteArray))
                 {
                     dataControl.RestoreLayoutFromStream(ms);

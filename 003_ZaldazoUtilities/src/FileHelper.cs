@@ -441,7 +441,7 @@ namespace Zaldazo.Utilities{
         #region Extension info
 
         public static bool HasExecutable(string extension){
-            return string.IsNullOrWhiteSpace(FileExtentionInfo(AssocStr.Executable, extension));
+            return !string.IsNullOrWhiteSpace(FileExtentionInfo(AssocStr.Executable, extension));
         }
 
         /// <summary>

@@ -143,7 +143,7 @@ namespace Chilkat
             return Read(tar, pattern, (entry, input) =>
             {
                 string path = Path.GetFullPath(Path.Combine(root, noAbsolutePaths ? entry.Name.TrimStart('/') : entry.Name));
-                if (!path.StartsWith(root))
+                if (!(path + Path.DirectorySeparatorChar).StartsWith(root.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                 {
                     throw new InvalidDataException(entry.Name + " lies outside " + root);
                 }

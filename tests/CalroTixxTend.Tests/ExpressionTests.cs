@@ -57,6 +57,21 @@ namespace CalroTixxTend.Tests
         }
 
         [Fact]
+        public void RemakesATreeAsTextAndReadsRegisteredTokens()
+        {
+            var parser = new ExpParser();
+            string text = parser.ReMakeExpression(parser.ParseExpression("(1+2)*3-(4-2)"));
+            Assert.Equal("(1 + 2) * 3 - (4 - 2)", text);
+            Assert.Equal(7, new Evaluator().Eval(parser.ParseExpression(text)));
+
+            Assert.True(parser.RegisterToken("%", Token.Operator));
+            Assert.False(parser.RegisterToken("%", Token.Operator));
+            Assert.False(parser.RegisterToken("+", Token.Operator));
+            var tree = parser.ParseExpression("7%4");
+            Assert.Equal(new object[] { "%", 7.0, 4.0 }, new[] { tree._value, tree._left._value, tree._right._value });
+        }
+
+        [Fact]
         public void OneParserServesManyExpressions()
         {
             var parser = new ExpParser();

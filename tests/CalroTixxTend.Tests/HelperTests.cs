@@ -220,14 +220,15 @@ namespace CalroTixxTend.Tests
         [InlineData(AisDateTime.RelativeDateSelections.ThisWeek)]
         [InlineData(AisDateTime.RelativeDateSelections.LastMonth)]
         [InlineData(AisDateTime.RelativeDateSelections.ThisMonth)]
+        [InlineData(AisDateTime.RelativeDateSelections.LastYear)]
         public void CalendarRangesRunFromMidnightToMidnight(AisDateTime.RelativeDateSelections selection)
         {
             var range = AisDateTime.GetDateTimeRangeForRelativeSelection(selection);
-            var days = selection == AisDateTime.RelativeDateSelections.Yesterday ? 1
-                : selection == AisDateTime.RelativeDateSelections.ThisWeek ? 7
-                : DateTime.DaysInMonth(range.Start.Year, range.Start.Month);
+            var end = selection == AisDateTime.RelativeDateSelections.Yesterday ? range.Start.AddDays(1)
+                : selection == AisDateTime.RelativeDateSelections.ThisWeek ? range.Start.AddDays(7)
+                : selection == AisDateTime.RelativeDateSelections.LastYear ? range.Start.AddYears(1) : range.Start.AddMonths(1);
             Assert.Equal(range.Start.Date, range.Start);
-            Assert.Equal(range.Start.AddDays(days), range.End);
+            Assert.Equal(end, range.End);
         }
 
         [Fact]

@@ -119,6 +119,8 @@ namespace CalroTixxTend.Tests
             Call(options, "LoadProfile", profile);
             Assert.Equal(1234, Get(options, "DiskspaceThresholdMB"));
             Assert.Equal(LogFormatType.TextLog, Get(Get(options, "AppLogFormat"), "Format"));
+            Assert.ThrowsAny<Exception>(() => Call(options, "LoadProfile", Path.Combine(dir, "missing.xml")));
+            Assert.Equal(1234, Get(options, "DiskspaceThresholdMB"));
             Call(options, "Update");
 
             Assert.Equal(dir, Call(Options, "GetLogPath"));
@@ -144,6 +146,15 @@ namespace CalroTixxTend.Tests
             string current = (string)Call(options, "GetFileName", file, LogType.AppLog);
             Assert.StartsWith("CurrentAppLog-", Path.GetFileName(current));
             Assert.Equal(0, new FileInfo(current).Length);
+
+            // A CSV log that rolls over starts its new file with the header.
+            SetLogType("App", LogFormatType.CSVLog, true, LogLevel.Error);
+            File.WriteAllText(Path.Combine(dir, "AppLog.csv"), new string('x', 1100 * 1024));
+            ILog log = LogFactory.GetInstance(LogType.AppLog);
+            log.GetType().GetField("options", Any).SetValue(null, options); // CSV logs share the options the first one read
+            Call(log, "WriteMessage", LogType.AppLog, LogLevel.Error, "error-" + id, null);
+            string[] lines = File.ReadAllLines(Directory.GetFiles(dir, "CurrentAppLog-*.csv").Single());
+            Assert.Equal(new[] { "Message", "\"error-" + id + "\"" }, lines.Select(l => l.Split(',').Last()));
         }
 
         [Fact]
@@ -152,7 +163,7 @@ namespace CalroTixxTend.Tests
             SetLogType("App", LogFormatType.CSVLog, true, LogLevel.Error);
             SetLogType("Soap", LogFormatType.CSVLog, false, LogLevel.Error);
             SetValue("", "DiskSpaceThresholdMB", 4321);
-            SetValue("", "RolloverType", (int)RolloverType.SizeBased);
+            SetValue("", "RolloverType", (int)RolloverType.TimeBased);
             SetValue("", "RolloverSize", 7);
 
             using (var form = new Form())
@@ -167,7 +178,8 @@ namespace CalroTixxTend.Tests
                 Assert.Equal(dir, Find("logPathBox").Text);
                 Assert.Equal("4321", Find("thresholdBox").Text);
                 Assert.Equal("7", Find("rolloverMB").Text);
-                Assert.True(((RadioButton)Find("rolloverByFilesize")).Checked);
+                Assert.True(((RadioButton)Find("rolloverByTime")).Checked);
+                Assert.True(Find("rolloverTimeSelection").Enabled);
                 Assert.True(types.Items[0].Checked);
                 Assert.False(types.Items[1].Checked);
 

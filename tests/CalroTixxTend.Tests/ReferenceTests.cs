@@ -47,6 +47,7 @@ namespace CalroTixxTend.Tests
             Assert.Equal(12, ReferenceHelper.GetReferenceNumber("C12"));
             Assert.Equal("R1, R2, R3", ReferenceHelper.ManageReferences("R1, R2", "R3", false));
             Assert.Equal("R2", ReferenceHelper.ManageReferences("R1, R2", "R1", true));
+            Assert.Equal("R2", ReferenceHelper.ManageReferences("", "R2", false));
         }
 
         [Theory]

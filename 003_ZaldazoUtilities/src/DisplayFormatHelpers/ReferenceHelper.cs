@@ -646,17 +646,14 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             IList<string> list = references.Replace(ReferenceHelper.JoinDelimiter, ','.ToString()).Split(new char[]
             {
                 ','
-            }).ToList<string>();
-            if (list.Count > 0)
+            }, StringSplitOptions.RemoveEmptyEntries).ToList<string>();
+            if (!isRemove)
             {
-                if (!isRemove)
-                {
-                    list.Add(reference);
-                }
-                else
-                {
-                    list.Remove(reference);
-                }
+                list.Add(reference);
+            }
+            else
+            {
+                list.Remove(reference);
             }
             text = string.Join(ReferenceHelper.JoinDelimiter, list);
             return text;

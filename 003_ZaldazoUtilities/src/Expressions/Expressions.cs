@@ -34,6 +34,8 @@ namespace Zaldazo.Utilities.Expressions
         private Regex reOps;
         private Regex reLit;
         private Regex reSym;
+        private Regex reUser; // the tokens registered by RegisterToken, longest first
+        private Dictionary<string, Token> userTokens = new Dictionary<string, Token>();
 
         //private variables
         private Token current;  // token value of the current token
@@ -54,7 +56,27 @@ namespace Zaldazo.Utilities.Expressions
         /// <returns></returns>
         public string ReMakeExpression( ExpTreeNode Tree)
         {
-            return "";
+            if (Tree == null)
+                return "";
+            if (Tree._ndType == ExpTreeNode.NodeType.Literal)
+                return Convert.ToDouble(Tree._value).ToString("0.###############", CultureInfo.InvariantCulture);
+            if (Tree._ndType == ExpTreeNode.NodeType.Symbol)
+                return Tree._symbol;
+            string op = Tree._value.ToString();
+            return ReMakeOperand(Tree._left, op, false) + " " + op + " " + ReMakeOperand(Tree._right, op, true);
+        }
+
+        /// <summary>
+        /// Remakes an operand of an operator, in parentheses where ParseExpression would join it
+        /// otherwise: an operator of lower priority, or, on the right, of the same priority.
+        /// </summary>
+        private string ReMakeOperand(ExpTreeNode Node, string Op, bool Right)
+        {
+            string text = ReMakeExpression(Node);
+            if (Node != null && Node._ndType == ExpTreeNode.NodeType.Operator
+                && (Priority(Node._value.ToString()) < Priority(Op) || (Right && Priority(Node._value.ToString()) == Priority(Op))))
+                return "(" + text + ")";
+            return text;
         }
 
  
@@ -122,6 +144,16 @@ namespace Zaldazo.Utilities.Expressions
         /// <returns></returns>
         public bool RegisterToken(string Token, Token tk_type)
         {
+            // A text that NextToken already reads as one whole token is known.
+            Match m = reOps.Match(Token);
+            if (m.Length == 0)
+                m = reSym.Match(Token);
+            if (m.Length == 0)
+                m = reLit.Match(Token);
+            if (m.Length == Token.Length || userTokens.ContainsKey(Token))
+                return false;
+            userTokens[Token] = tk_type;
+            reUser = new Regex(@"^\s*(" + string.Join("|", userTokens.Keys.OrderByDescending(k => k.Length).Select(Regex.Escape)) + ")");
             return true;
         }
 
@@ -333,11 +365,24 @@ namespace Zaldazo.Utilities.Expressions
 
         protected Token NextToken()
         {
-            // Operators are tried before symbols and literals, so x, n or e in either case at the
-            // start of a token is always an operator. E.g. 2e3 reads as 2, e, 3 and evaluates to
-            // 2000.
-            Match m = reOps.Match(_exp);
+            // Registered tokens are tried first. Operators are tried before symbols and literals, so
+            // x, n or e in either case at the start of a token is always an operator. E.g. 2e3 reads
+            // as 2, e, 3 and evaluates to 2000.
+            Match m = reUser == null ? Match.Empty : reUser.Match(_exp);
             if (m.Length != 0)
+            {
+                // A registered token is read as the kind it was registered with.
+                current = userTokens[m.Groups[1].Value];
+                if (current == Token.Operator)
+                    Curr_op = m.Groups[1].Value;
+                else if (current == Token.Symbol)
+                    symbol = m.Groups[1].Value;
+                else if (current == Token.Literal)
+                    literal = Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture);
+                Curr_idx += m.Length;
+                _exp = _exp.Substring(m.Length);
+            }
+            else if ((m = reOps.Match(_exp)).Length != 0)
             {
                 Curr_op = m.Groups[1].Value;
                 // Group 1 leaves out the skipped whitespace while m.Length includes it, so the cut

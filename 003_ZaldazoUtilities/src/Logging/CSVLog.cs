@@ -2,8 +2,8 @@
  * Implements ILog by turning each public call into a closure, queuing it with the time of the
  * call, and running it later on this instance's own background thread. The worker calls
  * WriteMessage. It checks the module's level mask and a disk-space flag that is refreshed every
- * few hundred messages. It writes a header when the file is empty, builds the CSV columns the
- * log's format selects, checks rollover and appends the line. All writes hold one lock shared by
+ * few hundred messages. It checks rollover, writes a header when the file is empty, builds the
+ * CSV columns the log's format selects and appends the line. All writes hold one lock shared by
  * every instance. Environment dumps gather details through WMI, DNS and the disk API, and long
  * text goes to a temporary file whose path is logged. Failures go to Trace or the event log and
  * never reach callers.
@@ -331,6 +331,9 @@ namespace Zaldazo.Utilities.Logging
                     if (this.thresholdExceeded)
                         return;
 
+                    // method to check to see for rollover before logging message
+                    options.ValidateRollover(logPath, type, fileLock);
+
                     // write header if there is nothing in the file.
                     if (GetLogSize() == 0)
                         WriteCSVHeader(type);
@@ -397,9 +400,6 @@ namespace Zaldazo.Utilities.Logging
 
                     // The message column is always quoted, even when it holds no comma or quote.
                     logMessage += CsvDelimit(message);
-
-                    // method to check to see for rollover before logging message
-                    options.ValidateRollover(logPath, type, fileLock);
 
                     // Writes synchronously on this thread. WriteLogProc looks up the file name
                     // again under the lock.

@@ -234,7 +234,6 @@ namespace Zaldazo.Utilities.Logging
             // rolloverTimeSelection
             // 
             this.rolloverTimeSelection.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.rolloverTimeSelection.Enabled = false;
             this.rolloverTimeSelection.FormattingEnabled = true;
             this.rolloverTimeSelection.Items.AddRange(new object[] {
             "Hourly",

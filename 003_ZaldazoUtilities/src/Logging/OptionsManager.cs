@@ -1140,13 +1140,13 @@ namespace Zaldazo.Utilities.Logging
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2122")]
 		public void LoadProfile(string path)
         {
-            Clear();
-
             XmlDocument doc = new XmlDocument();
             doc.Load(path);
             XmlElement rootEl = (XmlElement)doc.SelectSingleNode("ZaldazoLogProfile");
             if (rootEl == null)
                 throw new Exception("OptionsManager.LoadProfile - invalid profile file");
+
+            Clear();
 
             logPath = rootEl.SelectSingleNode("Path").InnerText;
             diskspaceThresholdMB = Convert.ToInt32(rootEl.SelectSingleNode("DiskSpaceThreshold").InnerText);
