@@ -440,7 +440,7 @@ namespace xTendServer
                 if (newMember != null)
                     Store.Set(holder, newMember, value);
                 else if (isData(i))
-                    elements.AddRange(Store.Flatten(value).Select(o => Stored(store, holder, o) == null ? o : Copied(Stored(store, holder, o).Obj, o)));
+                    elements.AddRange(Store.Flatten(value).Select(o => Stored(store, holder, o) is Node same ? Copied(same.Obj, o) : o));
                 else if (Store.IsKey(p.ParameterType) || (Store.ElementOf(p.ParameterType) != null && Store.IsKey(Store.ElementOf(p.ParameterType))))
                     elements.AddRange((value is string ? new[] { value } : Store.Flatten(value)).Select(v => (Linked(store, holder, v) ?? store.Find(null, v) ?? new Node { Obj = v.ToString() }).Obj));
             }
@@ -518,10 +518,10 @@ namespace xTendServer
         /// </summary>
         static Node Stored(Store store, object holder, object o)
         {
-            var same = store.Same(o);
-            if (Store.Member(o.GetType(), "Id") != null || Store.Identity(o) == null)
-                return same;
-            return Linked(store, holder, Store.Identity(o)) ?? (same != null && same.Parent == null && !same.Entry.Owned ? same : null);
+            var key = Store.Identity(o);
+            if (Store.Member(o.GetType(), "Id") != null || key == null)
+                return store.Same(o);
+            return Linked(store, holder, key) ?? (store.Same(o) is Node same && same.Parent == null && !same.Entry.Owned ? same : null);
         }
 
         static object Copied(object stored, object given)
