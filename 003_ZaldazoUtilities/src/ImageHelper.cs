@@ -63,6 +63,13 @@ namespace Zaldazo.Utilities
             {
                 Imaging.ImageFormat imageFormat = image.RawFormat;
 
+                // An image made in memory (MemoryBmp) has no encoder for its raw format; like Image.Save to
+                // a file, such an image is saved as PNG.
+                if (!Imaging.ImageCodecInfo.GetImageEncoders().Any(codec => codec.FormatID == imageFormat.Guid))
+                {
+                    imageFormat = Imaging.ImageFormat.Png;
+                }
+
                 if (newSize.Height > 0 && newSize.Width > 0)
                 {
                     image = image.GetThumbnailImage(newSize.Width, newSize.Height, null, IntPtr.Zero);
@@ -103,11 +110,17 @@ namespace Zaldazo.Utilities
             {
                 Stream stream = imageSource.StreamSource;
 
-                // Verify data and reset position to head of stream
+                // Verify data and reset position to head of stream; a MemoryStream, as the images made
+                // here have, gives its bytes even once closed, and the image's stream is left open
                 byte[] buffer = null;
-                if (stream != null && stream.Length > 0)
+                if (stream is MemoryStream memoryStream)
                 {
-                    using (BinaryReader br = new BinaryReader(stream))
+                    buffer = memoryStream.ToArray();
+                }
+                else if (stream != null && stream.Length > 0)
+                {
+                    stream.Position = 0;
+                    using (BinaryReader br = new BinaryReader(stream, System.Text.Encoding.UTF8, true))
                     {
                         //BinaryReader - inherits Stream - simple retrieval
                         buffer = br.ReadBytes((int)stream.Length);
@@ -127,12 +140,11 @@ namespace Zaldazo.Utilities
         {
             if (byteArray != null)
             {
-                using (MemoryStream stream = new MemoryStream(byteArray))
-                {
-                    Drawing.Image image = Drawing.Image.FromStream(stream);
+                // The stream stays open: GDI+ reads from it for the lifetime of the image.
+                MemoryStream stream = new MemoryStream(byteArray);
+                Drawing.Image image = Drawing.Image.FromStream(stream);
 
-                    return image;
-                }
+                return image;
             }
             return null;
         }
@@ -146,17 +158,16 @@ namespace Zaldazo.Utilities
         {
             if (bitmapSource != null)
             {
-                using (MemoryStream stream = new MemoryStream())
-                {
-                    BmpBitmapEncoder bitmapEncoder = new BmpBitmapEncoder();
-                    bitmapEncoder.Frames.Add(BitmapFrame.Create(bitmapSource));
-                    bitmapEncoder.Save(stream);
-                    stream.Flush();
-                    stream.Position = 0;
+                // The stream stays open: GDI+ reads from it for the lifetime of the image.
+                MemoryStream stream = new MemoryStream();
+                BmpBitmapEncoder bitmapEncoder = new BmpBitmapEncoder();
+                bitmapEncoder.Frames.Add(BitmapFrame.Create(bitmapSource));
+                bitmapEncoder.Save(stream);
+                stream.Flush();
+                stream.Position = 0;
 
-                    Drawing.Image image = Drawing.Image.FromStream(stream);
-                    return image;
-                }
+                Drawing.Image image = Drawing.Image.FromStream(stream);
+                return image;
             }
             return null;
         }
@@ -442,7 +453,8 @@ namespace Zaldazo.Utilities
 
             thumbnailBytes = ImageHelper.GetByteArrayFromImageSource(renderedBitmap);
 
-            if (renderedBitmap != null)
+            // CreateRenderTargetBitmap freezes the bitmap, and a frozen bitmap cannot be cleared.
+            if (renderedBitmap != null && !renderedBitmap.IsFrozen)
             {
                 renderedBitmap.Clear();
             }
@@ -508,7 +520,7 @@ namespace Zaldazo.Utilities
             }
 
             RenderTargetBitmap bmp = new RenderTargetBitmap(
-                (int)Math.Ceiling(width), (int)Math.Ceiling(height),
+                (int)Math.Ceiling(width * m.M11), (int)Math.Ceiling(height * m.M22),
                 dpiX, dpiY,
                 PixelFormats.Pbgra32);
 
@@ -532,10 +544,9 @@ namespace Zaldazo.Utilities
             encoder.Save(ms);
             ms.Position = 0;
 
+            // The stream stays open: GDI+ reads from it for the lifetime of the bitmap.
             Drawing.Bitmap bitmap = new Drawing.Bitmap(ms);
 
-            ms.Close();
-            ms.Dispose();
             return bitmap;
         }
 
