@@ -18,9 +18,12 @@ namespace Zaldazo.Utilities
 
         private BitmapSource imageSource;
 
+        private byte[] imageBytes;
+
+        // Decoded on first read, which the async binding makes away from the UI thread.
         public BitmapSource ImageSource 
         {
-            get { return this.imageSource; }
+            get { return this.imageSource ?? (this.imageSource = ImageHelper.GetImageSourceFromByteArray(this.imageBytes)); }
         }
 
         public static readonly DependencyProperty SourceProperty = DependencyProperty.RegisterAttached("Source", typeof(IList<byte>), typeof(ImageAsyncHelper), new PropertyMetadata()
@@ -30,7 +33,7 @@ namespace Zaldazo.Utilities
                 Binding binding = new Binding("ImageSource");
                 ImageAsyncHelper imageAsyncHelper = new ImageAsyncHelper();
 
-                imageAsyncHelper.imageSource = ImageHelper.GetImageSourceFromByteArray(((IList<byte>)e.NewValue).ToArray());
+                imageAsyncHelper.imageBytes = ((IList<byte>)e.NewValue)?.ToArray();
                 binding.Source = imageAsyncHelper;
                 binding.IsAsync = true;
                 ((Image)obj).SetBinding(Image.SourceProperty, binding);
