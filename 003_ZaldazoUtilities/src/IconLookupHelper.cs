@@ -36,13 +36,15 @@ namespace Zaldazo.Utilities
             ImageSource imageSource = null;
             try
             {
-                if (!imageSourceLookup.ContainsKey(extension))
+                // Icons are cached per extension and size.
+                string key = $"{extension}|{size}";
+                if (!imageSourceLookup.ContainsKey(key))
                 {
                     Icon icon = IconLookup.GetFileIcon(extension, size, false);
-                    imageSourceLookup.Add(extension, icon);
+                    imageSourceLookup.Add(key, icon);
                 }
 
-                imageSource = ImageHelper.GetImageSourceFromIcon(imageSourceLookup[extension]);
+                imageSource = ImageHelper.GetImageSourceFromIcon(imageSourceLookup[key]);
             }
             catch (Exception ex)
             {
