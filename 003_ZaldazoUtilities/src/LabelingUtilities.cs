@@ -116,8 +116,7 @@ namespace Zaldazo.Utilities
             Size paperSize = new Size();
             if (barcodeSoftwareType == BarcodeSoftwareType.Bartender)
             {
-                var labelDoc = GetLabelFormatDocumentFromByteArray(byteArray);
-                paperSize = new Size(labelDoc.PageSetup.PaperWidth, labelDoc.PageSetup.PaperHeight);
+                GetLabelFormatDocumentFromByteArray(byteArray, labelDoc => paperSize = new Size(labelDoc.PageSetup.PaperWidth, labelDoc.PageSetup.PaperHeight));
             }
             return paperSize;
         }
@@ -168,7 +167,7 @@ namespace Zaldazo.Utilities
             }
             return isInstalled;
         }
-        public static LabelFormatDocument GetLabelFormatDocumentFromByteArray(byte[] byteArray)
+        public static LabelFormatDocument GetLabelFormatDocumentFromByteArray(byte[] byteArray, Action<LabelFormatDocument> readDocument = null)
         {
             LabelFormatDocument labelDocument = null;
 
@@ -187,6 +186,8 @@ namespace Zaldazo.Utilities
                         using (Engine btEngine = new Engine(true))
                         {
                             labelDocument = btEngine.Documents.Open(filePath);
+                            //Read the document while it is open: stopping the engine closes it, and its file is deleted below
+                            readDocument?.Invoke(labelDocument);
                             btEngine.Stop();
                         }
                     }

@@ -5,6 +5,7 @@
  *   FIELD <name>[=<value>]     a named substring and its starting value
  * Printing writes the job (name, printer, copies, field values) to a new .job file in the folder named by the
  * environment variable BARTENDER_PRINT_FOLDER. There is no licence server: LicenseServer.IsConnected is always false.
+ * A document that is closed, by itself or by stopping its engine, no longer gives its page setup.
  */
 using System;
 using System.Collections.Generic;
@@ -67,6 +68,7 @@ namespace Seagull.BarTender.Print
 
         internal void CloseAll()
         {
+            open.ForEach(document => document.IsClosed = true);
             open.Clear();
             running = false;
         }
@@ -104,9 +106,17 @@ namespace Seagull.BarTender.Print
 
         public PrintSetup PrintSetup { get; } = new PrintSetup();
 
-        public PageSetup PageSetup { get; } = new PageSetup();
+        private readonly PageSetup pageSetup = new PageSetup();
 
-        public void Close(SaveOptions saveOptions) => owner.Remove(this);
+        internal bool IsClosed { get; set; }
+
+        public PageSetup PageSetup => IsClosed ? throw new InvalidOperationException("The label format is closed.") : pageSetup;
+
+        public void Close(SaveOptions saveOptions)
+        {
+            IsClosed = true;
+            owner.Remove(this);
+        }
 
         public Result Print(string printJobName, out Messages messages)
         {
