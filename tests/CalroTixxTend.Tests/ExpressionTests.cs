@@ -30,6 +30,7 @@ namespace CalroTixxTend.Tests
         [InlineData("1+1.5e3", 1501)]
         [InlineData("1 && 0", 0)]
         [InlineData("2 || 0", 1)]
+        [InlineData("-2x-3", 6)]
         public void ParsesByOperatorPriorityAndApplies(string text, double expected)
         {
             Assert.Equal(expected, Evaluate(text), 9);
@@ -45,6 +46,13 @@ namespace CalroTixxTend.Tests
 
             var error = Assert.Throws<ErrorException>(() => new ExpParser().ParseExpression("3=a"));
             Assert.Contains("lvalue", error.Message);
+        }
+
+        [Fact]
+        public void SymbolsMayStartWithTheOperatorLetters()
+        {
+            var tree = new ExpParser().ParseExpression("x+name");
+            Assert.Equal(new[] { "+", "x", "name" }, new[] { tree._value, tree._left._symbol, tree._right._symbol });
         }
 
         [Fact]

@@ -366,8 +366,11 @@ namespace Zaldazo.Utilities.Expressions
         protected Token NextToken()
         {
             // Registered tokens are tried first. Operators are tried before symbols and literals, so
-            // x, n or e in either case at the start of a token is always an operator. E.g. 2e3 reads
-            // as 2, e, 3 and evaluates to 2000.
+            // x, n or e in either case after an operand is an operator. E.g. 2e3 reads as 2, e, 3
+            // and evaluates to 2000. Where an operand is due (at the start, after '(' or another
+            // operator) a symbol or a number goes first, so x and name are symbols there and -3 is
+            // a literal.
+            bool operand = current == Token.InValid || (current == Token.Operator && Curr_op != ")");
             Match m = reUser == null ? Match.Empty : reUser.Match(_exp);
             if (m.Length != 0)
             {
@@ -382,7 +385,7 @@ namespace Zaldazo.Utilities.Expressions
                 Curr_idx += m.Length;
                 _exp = _exp.Substring(m.Length);
             }
-            else if ((m = reOps.Match(_exp)).Length != 0)
+            else if ((m = reOps.Match(_exp)).Length != 0 && !(operand && (reSym.IsMatch(_exp) || reLit.IsMatch(_exp))))
             {
                 Curr_op = m.Groups[1].Value;
                 // Group 1 leaves out the skipped whitespace while m.Length includes it, so the cut
@@ -423,7 +426,7 @@ namespace Zaldazo.Utilities.Expressions
             // token and not as < followed by =.
             reOps = new Regex(@"^\s*(&&|\|\||<=|>=|==|!=|[=+\-*xXnNeE/^()!<>])", RegexOptions.Compiled);
             reSym = new Regex(@"^\s*(\-?\b*[_a-zA-Z]+[_a-zA-Z0-9]*)", RegexOptions.Compiled);
-            reLit = new Regex(@"^\s*([0-9.]+(\.[0-9]+)?)", RegexOptions.Compiled);
+            reLit = new Regex(@"^\s*(-?[0-9.]+(\.[0-9]+)?)", RegexOptions.Compiled);
             // Each stack holds at most 100 nodes.
             TreeStack os = new TreeStack(100);
             TreeStack node = new TreeStack(100);
