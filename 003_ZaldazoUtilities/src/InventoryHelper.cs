@@ -12,6 +12,12 @@ namespace Zaldazo.Utilities
     /// </summary>
     public static class InventoryHelper
     {
+        /// <summary>
+        /// The last ID handed out, in ticks.
+        /// </summary>
+        private static long lastTicks;
+        private static readonly object ticksLock = new object();
+
         #region Methods
 
         /// <summary>
@@ -20,7 +26,20 @@ namespace Zaldazo.Utilities
         /// <returns></returns>
         public static string CreateUniqueID()
         {
-            return DateTime.Now.Ticks.ToString();
+            return NextTicks().ToString();
+        }
+
+        /// <summary>
+        /// Gives the current time in ticks, or one tick past the last ID handed out where the clock
+        /// has not passed it, so no two IDs are the same.
+        /// </summary>
+        private static long NextTicks()
+        {
+            lock (ticksLock)
+            {
+                lastTicks = Math.Max(DateTime.Now.Ticks, lastTicks + 1);
+                return lastTicks;
+            }
         }
 
         /// <summary>
@@ -31,12 +50,10 @@ namespace Zaldazo.Utilities
         public static List<string> CreateUniqueIDs(int qty)
         {
             List<string> uniqueIDs = new List<string>();
-            long lastTime = DateTime.Now.Ticks;
 
 			for (int i = 0; i < qty; i++)
 			{
-				lastTime += i;
-				uniqueIDs.Add(lastTime.ToString());
+				uniqueIDs.Add(NextTicks().ToString());
 			}
 
             return uniqueIDs;

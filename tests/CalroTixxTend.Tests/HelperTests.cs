@@ -45,6 +45,14 @@ namespace CalroTixxTend.Tests
             Assert.Equal(qty, ids.Count);
         }
 
+        [Fact]
+        public void IdsStayUniqueAcrossCalls()
+        {
+            var ids = InventoryHelper.CreateUniqueIDs(1000).Concat(InventoryHelper.CreateUniqueIDs(1000)).ToList();
+            ids.AddRange(Enumerable.Range(0, 1000).Select(i => InventoryHelper.CreateUniqueID()));
+            Assert.Equal(ids.Count, ids.Distinct().Count());
+        }
+
         [Theory]
         [InlineData(0, 0, 4, 4, 0, 4, 4, 0, true)]
         [InlineData(0, 0, 0.4, 0.4, 0, 0.1, 0.3, 0.4, false)]
