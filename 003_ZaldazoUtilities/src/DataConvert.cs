@@ -128,6 +128,11 @@ namespace Zaldazo.Utilities
             int len = value.Length;
             for (int i=0; i<len ;i++)
             {
+                // The digits after a decimal point are no part of the whole number.
+                if (value[i] == '.' && output.Length > 0)
+                {
+                    break;
+                }
                 if (match.IndexOf((char)value[i]) >= 0)
                 {
                     output = (string)output + (char)value[i];                   

@@ -97,6 +97,7 @@ namespace CalroTixxTend.Tests
         public void ConvertsLooseData()
         {
             Assert.Equal(12, DataConvert.ToInt("12 pcs"));
+            Assert.Equal(12, DataConvert.ToInt("12.5"));
             Assert.Equal(0, DataConvert.ToLong(DBNull.Value));
             Assert.Equal(1234.5, DataConvert.ToDouble("1,234.5"));
             Assert.True(DataConvert.ToBoolean("Yes"));
