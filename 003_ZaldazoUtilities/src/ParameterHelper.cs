@@ -30,6 +30,9 @@ namespace Zaldazo.Utilities
             }
             catch
             {
+                // Text that does not load leaves an empty parameter list, as the other constructor
+                // makes, so Add, token and dsn still work.
+                Clear();
             }
         }
         #endregion

@@ -126,6 +126,15 @@ namespace CalroTixxTend.Tests
         }
 
         [Fact]
+        public void ParametersFromUnreadableTextStartEmpty()
+        {
+            var parameters = new ParameterHelper("");
+            parameters.Add("Qty", 5);
+            parameters.token("t1");
+            Assert.Equal("<Parameters token=\"t1\"><Parameter name=\"Qty\">5</Parameter></Parameters>", parameters.xml());
+        }
+
+        [Fact]
         public void QueriesCollections()
         {
             var names = new[] { "Reel", "reel", "Tray", "Tube" };
