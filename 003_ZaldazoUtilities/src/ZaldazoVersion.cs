@@ -58,12 +58,14 @@ namespace Zaldazo.Utilities
 
         public static bool operator ==(ZaldazoVersion x, ZaldazoVersion y)
         {
+            if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+                return ReferenceEquals(x, y);
             return x.Compare(x,y) == 0;
         }
 
         public static bool operator !=(ZaldazoVersion x, ZaldazoVersion y)
         {
-            return (x.Compare(x,y) != 0);
+            return !(x == y);
         }
 
         public static bool operator >(ZaldazoVersion x, ZaldazoVersion y)
@@ -130,12 +132,12 @@ namespace Zaldazo.Utilities
 
         public override bool Equals(object obj)
         {
-            return base.Equals(obj);
+            return this == (obj as ZaldazoVersion);
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (major * 397 ^ minor) * 397 ^ patch;
         }
 
         /// <summary>

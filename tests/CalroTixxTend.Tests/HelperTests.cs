@@ -218,6 +218,8 @@ namespace CalroTixxTend.Tests
             Assert.Equal("1.2.10", (string)newer);
             Assert.Equal("4.1.3", ZaldazoVersion.Format4CharacterDBVersion("04.01.0003"));
             Assert.Throws<ArgumentException>(() => { ZaldazoVersion bad = "1.2.3.4"; });
+            Assert.True(newer != null && !(newer == null));
+            Assert.Contains(new ZaldazoVersion(1, 2, 10), new List<ZaldazoVersion> { newer });
         }
 
         [Fact]
