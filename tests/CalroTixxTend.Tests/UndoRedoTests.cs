@@ -91,5 +91,18 @@ namespace CalroTixxTend.Tests
             manager.ProcessRedoActions();
             Assert.Equal(-45, first.Angle);
         }
+
+        [Fact]
+        public void KeepsAHistoryForAClientRegisteredBeforePerClientMode()
+        {
+            var board = new Board();
+            var manager = new UndoRedoManager { IsEnabled = true };
+            manager.RegisterClient(board);
+            manager.ManagePerClient = true;
+            manager.ActiveClient = board;
+            manager.AddAction(new RotateAction { Rotate = 30 });
+            manager.ProcessUndoActions();
+            Assert.Equal(-30, board.Angle);
+        }
     }
 }

@@ -152,10 +152,12 @@ namespace Zaldazo.Utilities.UndoRedo
                 if (!clients.Contains(client))
                 {
                     clients.Add(client);
+                    // Each client gets its lists even while per-client mode is off, so it has them
+                    // once the mode is turned on.
+                    clientUndoMap[client] = new List<ActionBase>();
+                    clientRedoMap[client] = new List<ActionBase>();
                     if (managePerClient)
                     {
-                        clientUndoMap[client] = new List<ActionBase>();
-                        clientRedoMap[client] = new List<ActionBase>();
                         NotifyUndoRedoListUpdated();
                     }
                 }
