@@ -70,6 +70,9 @@ namespace Zaldazo.Utilities
             {
 
                 PrincipalContext DomainSearcher = new PrincipalContext(ContextType.Domain, domain, contextUserName, contextPassword);
+                // An empty password would make an unauthenticated bind, which succeeds for any user.
+                if (string.IsNullOrWhiteSpace(decryptedPassword))
+                    decryptedPassword = " ";
                 bool userNamePasswordMatch = DomainSearcher.ValidateCredentials(userNameHolder, decryptedPassword);
                 if (userNamePasswordMatch == true)
                     retVal = DomainSearcher;
