@@ -45,6 +45,14 @@ namespace CalroTixxTend.Tests
             Assert.Equal(qty, ids.Count);
         }
 
+        [Fact]
+        public void IdsStayUniqueAcrossCalls()
+        {
+            var ids = InventoryHelper.CreateUniqueIDs(1000).Concat(InventoryHelper.CreateUniqueIDs(1000)).ToList();
+            ids.AddRange(Enumerable.Range(0, 1000).Select(i => InventoryHelper.CreateUniqueID()));
+            Assert.Equal(ids.Count, ids.Distinct().Count());
+        }
+
         [Theory]
         [InlineData(0, 0, 4, 4, 0, 4, 4, 0, true)]
         [InlineData(0, 0, 0.4, 0.4, 0, 0.1, 0.3, 0.4, false)]
@@ -89,6 +97,7 @@ namespace CalroTixxTend.Tests
         public void ConvertsLooseData()
         {
             Assert.Equal(12, DataConvert.ToInt("12 pcs"));
+            Assert.Equal(12, DataConvert.ToInt("12.5"));
             Assert.Equal(0, DataConvert.ToLong(DBNull.Value));
             Assert.Equal(1234.5, DataConvert.ToDouble("1,234.5"));
             Assert.True(DataConvert.ToBoolean("Yes"));
@@ -114,6 +123,15 @@ namespace CalroTixxTend.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void ParametersFromUnreadableTextStartEmpty()
+        {
+            var parameters = new ParameterHelper("");
+            parameters.Add("Qty", 5);
+            parameters.token("t1");
+            Assert.Equal("<Parameters token=\"t1\"><Parameter name=\"Qty\">5</Parameter></Parameters>", parameters.xml());
         }
 
         [Fact]
@@ -200,6 +218,8 @@ namespace CalroTixxTend.Tests
             Assert.Equal("1.2.10", (string)newer);
             Assert.Equal("4.1.3", ZaldazoVersion.Format4CharacterDBVersion("04.01.0003"));
             Assert.Throws<ArgumentException>(() => { ZaldazoVersion bad = "1.2.3.4"; });
+            Assert.True(newer != null && !(newer == null));
+            Assert.Contains(new ZaldazoVersion(1, 2, 10), new List<ZaldazoVersion> { newer });
         }
 
         [Fact]
