@@ -15,8 +15,11 @@ namespace Zaldazo.Utilities {
          }
          set {
             if (Directory.Exists(value)) {
-               Delete();
+               if (CanDelete) {
+                  Delete();
+               }
                _baseDir = new DirectoryInfo(value);
+               CanDelete = false;
             } else {
                _baseDir = new DirectoryInfo(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
                _baseDir.Create();

@@ -61,6 +61,11 @@ namespace CalroTixxTend.Tests
                 using (var existing = new TempDirectory(made))
                 {
                     Assert.Equal(made, existing.BaseDir);
+                    existing.BaseDir = Directory.CreateDirectory(Path.Combine(made, "sub")).FullName;
+                }
+                using (var other = new TempDirectory())
+                {
+                    other.BaseDir = made;
                 }
                 Assert.True(File.Exists(Path.Combine(made, "x.txt")));
             }
