@@ -123,6 +123,10 @@ namespace CalroTixxTend.Tests
             File.WriteAllBytes(cpf + ".txt", jet);
             CPFHelper.GetFileInfo(cpf, out type, out _, out _);
             Assert.Equal(ECADFileType.CPF, type);
+            using (File.Open(cpf, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.True(CPFHelper.IsCPFFile(cpf));
+            }
             Assert.False(CPFHelper.IsCPFFile(cpf + ".txt"));
             File.WriteAllBytes(cpf, new byte[32]);
             Assert.False(CPFHelper.IsCPFFile(cpf));

@@ -17,7 +17,7 @@ namespace Zaldazo.Utilities.ECAD
 
       if (string.Compare(System.IO.Path.GetExtension(fileName), ".cpf", ignoreCase: true) == 0)
       {
-        using (System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+        using (System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
         using (System.IO.BinaryReader br = new System.IO.BinaryReader(fs))
         {
           byte[] bytes = br.ReadBytes(32);
