@@ -146,6 +146,11 @@ namespace CalroTixxTend.Tests
             start = 0;
             Assert.True(FileParsingHelper.GetBlock("x { name \"}\" }", ref start, out block, "", true, false, "\"", "{", "}"));
             Assert.Equal("name \"}\"", block);
+            start = 0;
+            Assert.True(FileParsingHelper.GetBlock("X ( RULES ( A ) )", ref start, out block, "RULES", "(", ")", '"', false, true));
+            Assert.Equal("( A )", block);
+            start = 0;
+            Assert.False(FileParsingHelper.GetBlock("  RULES (A)", ref start, out block, "RULES", "(", ")", '"', false, true));
 
             var lines = new List<string>();
             foreach (bool allowBlankLine in new[] { true, false })

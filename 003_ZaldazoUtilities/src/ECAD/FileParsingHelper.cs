@@ -167,14 +167,12 @@ namespace Zaldazo.Utilities.ECAD
                     }
                     
                     // if the tag begins with a tag delimiter, then it is tagged block
-                    while (--idx > 0)
+                    while (--idx >= 0)
                     {
                         // Walks backward from the character before the tag, skipping whitespace. A
                         // block-start char there accepts the tag and picks its closer; any other
-                        // character rejects this occurrence, and the outer loop searches again
-                        // from past the tag. Index 0 is never read: when every character from
-                        // index 1 up to the tag is whitespace, the loop ends with idx 0, which
-                        // counts as accepted.
+                        // character, or only whitespace back to index 0, rejects this occurrence,
+                        // and the outer loop searches again from past the tag.
                         char c = char.ToUpper(source[idx]);
                         // if the begin block or end block chars are found, the must have them contiguious
                         if (bstart.Any(ch => ch == c))
@@ -187,7 +185,7 @@ namespace Zaldazo.Utilities.ECAD
                             blockend = bend[Array.IndexOf(bstart, blockstart)];
                             break;
                         }
-                        if (!char.IsWhiteSpace(c))
+                        if (!char.IsWhiteSpace(c) || idx == 0)
                         {
                             // not found
                             strStart = strStart + tag.Length;
@@ -324,11 +322,11 @@ namespace Zaldazo.Utilities.ECAD
             // all blocks begin with a tag
             if (tag != "")
             {
-                // The tag's length is cut from the front of the builder as it stands after the
-                // block-char trim and before whitespace is trimmed. Any space left behind the
-                // removed block char therefore counts toward that length.
+                // The tag's length is cut from the front of the builder once the whitespace left
+                // behind the removed block char is trimmed, so the tag starts the builder.
                 if (removeTag == true)
                 {
+                    Trim(rzBuilder);
                     rzBuilder.Remove(0, tag.Length);
                 }
             }
