@@ -346,10 +346,10 @@ namespace Zaldazo.Utilities{
 
                             if(filterEmptyRows && dt.Rows.Count > 0){
                                 //filter all rows that are empty toss it back over
-                                dt = dt.AsEnumerable()
+                                var rows = dt.AsEnumerable()
                                     .Where(row =>
-                        row.ItemArray.Any(field => !(field is System.DBNull) && !string.IsNullOrWhiteSpace(field.ToString())))
-                                    .CopyToDataTable();
+                        row.ItemArray.Any(field => !(field is System.DBNull) && !string.IsNullOrWhiteSpace(field.ToString())));
+                                dt = rows.Any() ? rows.CopyToDataTable() : dt.Clone();
                             }
                         }
                     }
@@ -441,7 +441,9 @@ namespace Zaldazo.Utilities{
         #region Extension info
 
         public static bool HasExecutable(string extension){
-            return !string.IsNullOrWhiteSpace(FileExtentionInfo(AssocStr.Executable, extension));
+            //nothing registered answers the "EXT File" placeholder
+            var executable = FileExtentionInfo(AssocStr.Executable, extension);
+            return !string.IsNullOrWhiteSpace(executable) && executable != extension.Trim('.').ToUpper()+" File";
         }
 
         /// <summary>
