@@ -181,6 +181,7 @@ namespace CalroTixxTend.Tests
             string missing = Path.Combine(work.BaseDir, "missing.tar");
             string dest = string.Empty;
             Assert.False(ChilkatUtils.Untar(text, ref dest));
+            Assert.False(ChilkatUtils.Untar(File.ReadAllBytes(text), ref dest));
             Assert.False(ChilkatUtils.TryUntar(text, ref dest));
             Assert.False(ChilkatUtils.IsTar(text));
             Assert.False(ChilkatUtils.IsTar(File.ReadAllBytes(text)));
