@@ -123,6 +123,10 @@ namespace CalroTixxTend.Tests
             File.WriteAllBytes(cpf + ".txt", jet);
             CPFHelper.GetFileInfo(cpf, out type, out _, out _);
             Assert.Equal(ECADFileType.CPF, type);
+            using (File.Open(cpf, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.True(CPFHelper.IsCPFFile(cpf));
+            }
             Assert.False(CPFHelper.IsCPFFile(cpf + ".txt"));
             File.WriteAllBytes(cpf, new byte[32]);
             Assert.False(CPFHelper.IsCPFFile(cpf));
@@ -142,6 +146,11 @@ namespace CalroTixxTend.Tests
             start = 0;
             Assert.True(FileParsingHelper.GetBlock("x { name \"}\" }", ref start, out block, "", true, false, "\"", "{", "}"));
             Assert.Equal("name \"}\"", block);
+            start = 0;
+            Assert.True(FileParsingHelper.GetBlock("X ( RULES ( A ) )", ref start, out block, "RULES", "(", ")", '"', false, true));
+            Assert.Equal("( A )", block);
+            start = 0;
+            Assert.False(FileParsingHelper.GetBlock("  RULES (A)", ref start, out block, "RULES", "(", ")", '"', false, true));
 
             var lines = new List<string>();
             foreach (bool allowBlankLine in new[] { true, false })
