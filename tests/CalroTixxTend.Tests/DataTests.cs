@@ -5,6 +5,8 @@ using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Microsoft.Win32;
 using Npgsql;
 using Zaldazo.Utilities;
 using Zaldazo.Utilities.Data;
@@ -200,6 +202,33 @@ namespace CalroTixxTend.Tests
             ConnectionStorage.DeleteConnection(name);
             Assert.Null(ConnectionStorage.GetConnection(name));
             Assert.DoesNotContain("connectionname=\"" + name + "\"", File.ReadAllText(ConfigurationManager.OpenMachineConfiguration().FilePath));
+        }
+
+        [Fact]
+        public void FirstStartMovesRegistryConnectionsIntoTheMachineConfig()
+        {
+            // (lower case: Mono's registry answers key names in lower case)
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\Zaldazo Industrial Software Corporation\Data Connections\from registry"))
+            {
+                key.SetValue("ServerName", "srv");
+                key.SetValue("AuthenticationType", (int)AuthType.NTAuth);
+            }
+            // No section yet (Mono's Sections.Remove keeps its declaration, so it is cut from the file).
+            string machine = ConfigurationManager.OpenMachineConfiguration().FilePath;
+            File.WriteAllText(machine, Regex.Replace(File.ReadAllText(machine), "<section name=\"calroTixDataConnections\"[^>]*>|<calroTixDataConnections\\s*/>|<calroTixDataConnections>[\\s\\S]*?</calroTixDataConnections>", ""));
+
+            // A new domain starts ConnectionStorage afresh, as a first start does, and moves the registry's connections in.
+            AppDomain domain = AppDomain.CreateDomain("first start", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(() => ConnectionStorage.GetConnection("from registry"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Registry.LocalMachine.DeleteSubKeyTree(@"Software\Zaldazo Industrial Software Corporation", false);
+            }
+            Assert.Contains("connectionname=\"from registry\"", File.ReadAllText(machine));
         }
 
         [Theory]

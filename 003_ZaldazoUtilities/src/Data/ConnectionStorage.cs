@@ -92,7 +92,7 @@ namespace Zaldazo.Utilities.Data
                         List<DataConnection> regSettings = GetAllRegistryConnections();
 
                         // Try to save the connections found
-                        SaveConnections(regSettings); 
+                        SaveConnections(regSettings, true); 
                     }
                 }
                 catch (ConfigurationErrorsException err)
