@@ -4,8 +4,8 @@
  * constructor opens the machine configuration, creates and saves the section when it is missing,
  * and hands any connections found under rootKey in the registry to SaveConnections. Lookups try
  * the section first and the dictionary second. Every save writes the whole configuration, directly
- * for an administrator and otherwise through a temporary file copied over the original by a CMD
- * process. All state is static and shared across the process.
+ * for an administrator and otherwise through a temporary file copied over the original by an
+ * elevated XCOPY process. All state is static and shared across the process.
  */
 using System;
 using System.Collections.Generic;
@@ -262,7 +262,7 @@ namespace Zaldazo.Utilities.Data
 
                 // try to save the settings
                 // we should have elevated privileges here but if we do not save under an admin,
-                // then copy the file to the machine.config file using a batch CMD file
+                // then copy the file to the machine.config file using an elevated XCOPY
                 if (IsAdministrator())
                 {
                     // just save it - things shoudl be OK
@@ -285,20 +285,21 @@ namespace Zaldazo.Utilities.Data
                     ProcessStartInfo processInfo;
                     Process process = null;
 
-                    // Create the new process that will kickoff the batch file to replace the config file      
+                    // Create the new process that will kickoff XCOPY to replace the config file      
                     processInfo = new ProcessStartInfo();
 
                     // set up the shell to be ADMIN and execute XCOPY on the data
-                    processInfo.FileName = "CMD.exe";
-                    processInfo.UseShellExecute = false;
+                    // (the runas verb needs the shell, which allows no redirected streams)
+                    processInfo.FileName = "XCOPY.EXE";
+                    processInfo.UseShellExecute = true;
                     processInfo.CreateNoWindow = true;
-                    processInfo.RedirectStandardInput = true;
-                    processInfo.RedirectStandardOutput = true;
+                    processInfo.RedirectStandardInput = false;
+                    processInfo.RedirectStandardOutput = false;
                     processInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     processInfo.Verb = "runas";
                     // For XCOPY, /Y suppresses the overwrite prompt and /R allows replacing a
                     // read-only file; both paths are quoted because they may contain spaces.
-                    processInfo.Arguments = string.Format("XCOPY.EXE /Y /R \"{0}\" \"{1}\"", tempConfigFile.FullName, machineConfigFileName);
+                    processInfo.Arguments = string.Format("/Y /R \"{0}\" \"{1}\"", tempConfigFile.FullName, machineConfigFileName);
 
                     try
                     {
