@@ -89,7 +89,7 @@ namespace Zaldazo.Utilities
                 DSNregKey = Registry.LocalMachine.OpenSubKey(@"Software\ODBC\ODBC.ini\" + dsnName, false);
                 if (DSNregKey != null)
                 {
-                    DBType = DSNregKey.GetValue("Driver").ToString();
+                    DBType = DataConvert.ToString(DSNregKey.GetValue("Driver"));
                     DSNregKey.Close();
                 }
             }
@@ -110,8 +110,8 @@ namespace Zaldazo.Utilities
                         DSNregKey = Registry.LocalMachine.OpenSubKey(@"Software\ODBC\ODBC.ini\" + dsnName, false);
                         if (DSNregKey != null)
                         {
-                            dbServer = DSNregKey.GetValue("Server").ToString();
-                            dbName = DSNregKey.GetValue("Database").ToString();
+                            dbServer = DataConvert.ToString(DSNregKey.GetValue("Server"));
+                            dbName = DataConvert.ToString(DSNregKey.GetValue("Database"));
                             DSNregKey.Close();
 
                             if (dbName != "" && dbServer != "")

@@ -272,6 +272,15 @@ namespace CalroTixxTend.Tests
             Assert.Equal("Data Source = SRV1; Initial Catalog = Prod; Integrated Security=SSPI;", new ConnectionStringBuilder("SRV1", "Prod").GetMSSqlConnectionStringDotNet());
             Assert.Equal("Data Source = SRV1; Initial Catalog = Prod; User Id = sa; Password = pw;", new ConnectionStringBuilder("SRV1", "Prod", "sa", "pw").GetMSSqlConnectionStringDotNet());
 
+            // A SQL Server DSN without a default database builds no connection string.
+            using (var dsn = Registry.LocalMachine.CreateSubKey(@"Software\ODBC\ODBC.ini\No database"))
+            {
+                dsn.SetValue("Driver", "SQLSRV32.DLL");
+                dsn.SetValue("Server", "SRV1");
+            }
+            Assert.Equal("", ConnectionStringBuilder.BuildLegacyVersion7ConnectionString("No database", AuthType.NTAuth, "", "", out string provider));
+            Assert.Equal("", provider);
+
             var set = new DataSet("Parts");
             set.Tables.Add("Part").Columns.Add("Qty", typeof(int));
             set.Tables[0].Rows.Add(42);
