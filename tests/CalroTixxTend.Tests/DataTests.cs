@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -264,6 +265,28 @@ namespace CalroTixxTend.Tests
             Assert.Equal("NULL", new Guid[0].ToSQLString());
             Assert.Equal("NULL", ((string)null).ToSQLString());
             Assert.Equal("NULL", new DateTime(1700, 1, 1).ToSqlTime());
+        }
+
+        [Fact]
+        public void SqlLiteralsKeepTheirFormatUnderAnotherCulture()
+        {
+            var dm = PostgreSql("dm_culture");
+            var rows = new DataTable();
+            rows.Columns.Add("id", typeof(int));
+            rows.Columns.Add("qty", typeof(decimal));
+            rows.Rows.Add(1, 2.5m);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                dm.DynamicBulkInsert("dm_culture", rows);
+                Assert.Equal("'2020-01-02T03:04:05.678'", new DateTime(2020, 1, 2, 3, 4, 5, 678).ToSqlTime());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(2.5, dm.GetSingleField<double>("SELECT qty FROM dm_culture"));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ namespace Zaldazo.Utilities.Data
     using System.Data.OleDb;
     using System.Data.SqlClient;
     using System.Diagnostics;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Text;
@@ -991,7 +992,7 @@ namespace Zaldazo.Utilities.Data
                 return DataConvert.ToString(((bool)row[col]).ToSqlBool());
             }
 
-            return row[col].ToString();
+            return Convert.ToString(row[col], CultureInfo.InvariantCulture);
         }
 
         public void UpdateVarBinaryField(string tableName, string fieldName, string whereClause, byte[] data)
@@ -1657,7 +1658,7 @@ namespace Zaldazo.Utilities.Data
                 return "NULL";
             }
 
-            return string.Format("'{0}'", time.Value.ToString(string.Format("yyyy-MM-dd{0}HH:mm:ss.fff", SQLToStringExtensions.GetDateTimeSeperator(this.useISO8601DateTimeFormat))));
+            return string.Format("'{0}'", time.Value.ToString(string.Format("yyyy-MM-dd{0}HH:mm:ss.fff", SQLToStringExtensions.GetDateTimeSeperator(this.useISO8601DateTimeFormat)), CultureInfo.InvariantCulture));
         }
 
         /// <summary>

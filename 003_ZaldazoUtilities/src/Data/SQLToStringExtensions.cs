@@ -141,7 +141,7 @@ namespace Zaldazo.Utilities.Data
         {
             if (time.Year < 1753)
                 return "NULL";
-            return String.Format("'{0}'", time.ToString("yyyy-MM-ddTHH:mm:ss.fff"));
+            return String.Format("'{0}'", time.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace Zaldazo.Utilities.Data
             var utcTime = time.ToUniversalTime();
             if (utcTime.Year < 1753)
                 return "NULL";
-            return String.Format("'{0}'", utcTime.ToString(string.Format("yyyy-MM-dd" + GetDateTimeSeperator(useISO8601Format) + "HH:mm:ss.fff")));
+            return String.Format("'{0}'", utcTime.ToString(string.Format("yyyy-MM-dd" + GetDateTimeSeperator(useISO8601Format) + "HH:mm:ss.fff"), CultureInfo.InvariantCulture));
         }
 
         public static char GetDateTimeSeperator(bool useISO8601Format)
@@ -185,14 +185,14 @@ namespace Zaldazo.Utilities.Data
             var utcTime = time.ToUniversalTime();
             if (utcTime.Year < 1753)
                 return "NULL";
-            return String.Format("TO_DATE('{0}', 'yyyy-mm-dd hh24:mi:ss')", utcTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            return String.Format("TO_DATE('{0}', 'yyyy-mm-dd hh24:mi:ss')", utcTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
         public static string ToOracleTime(this DateTime time)
         {
             if (time.Year < 1753)
                 return "NULL";
-            return String.Format("TO_DATE('{0}', 'yyyy-mm-dd hh24:mi:ss')", time.ToString("yyyy-MM-dd HH:mm:ss"));
+            return String.Format("TO_DATE('{0}', 'yyyy-mm-dd hh24:mi:ss')", time.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
         public static string ToGmtDB2Time(this DateTime time)
@@ -200,7 +200,7 @@ namespace Zaldazo.Utilities.Data
             var utcTime = time.ToUniversalTime();
             if (utcTime.Year < 1753)
                 return "NULL";
-            return String.Format("'{0}'", utcTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            return String.Format("'{0}'", utcTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
 
