@@ -113,6 +113,7 @@ namespace CalroTixxTend.Tests
             if (dedicated)
             {
                 dm.OpenConnection();
+                dm.OpenConnection();
             }
             var connection = dm.CurrentConnection;
 
@@ -130,6 +131,8 @@ namespace CalroTixxTend.Tests
             Assert.Equal(dedicated ? ConnectionState.Open : ConnectionState.Closed, dm.GetState());
             dm.Disconnect();
             Assert.Equal(ConnectionState.Broken, dm.GetState());
+            Assert.Equal("after", dm.GetSingleField<string>("SELECT name FROM dm_tx"));
+            Assert.Equal(ConnectionState.Closed, dm.GetState());
         }
 
         [Fact]

@@ -322,7 +322,10 @@ namespace Zaldazo.Utilities.Data
         public void OpenConnection()
         {
             DbConnection conn = this.GetConnection(this.mProviderName);
-            conn.Open();
+            if (conn.State == ConnectionState.Closed)
+            {
+                conn.Open();
+            }
             this.dedicatedConnection = true;
         }
 
@@ -1815,6 +1818,7 @@ namespace Zaldazo.Utilities.Data
             }
 
             this.mConnection = null;
+            this.dedicatedConnection = false;
         }
 
         /// <summary>
