@@ -1640,7 +1640,7 @@ namespace Zaldazo.Utilities.Data
                     return true; // Request Terminated, Server Shutting Down.
                 }
 
-                if (e2.Number == 2)
+                if (e2.Number == -2)
                 {
                     return true; // Timeout
                 }
