@@ -3,8 +3,11 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Microsoft.Win32;
 using Npgsql;
 using Zaldazo.Utilities;
 using Zaldazo.Utilities.Data;
@@ -110,6 +113,7 @@ namespace CalroTixxTend.Tests
             if (dedicated)
             {
                 dm.OpenConnection();
+                dm.OpenConnection();
             }
             var connection = dm.CurrentConnection;
 
@@ -127,6 +131,8 @@ namespace CalroTixxTend.Tests
             Assert.Equal(dedicated ? ConnectionState.Open : ConnectionState.Closed, dm.GetState());
             dm.Disconnect();
             Assert.Equal(ConnectionState.Broken, dm.GetState());
+            Assert.Equal("after", dm.GetSingleField<string>("SELECT name FROM dm_tx"));
+            Assert.Equal(ConnectionState.Closed, dm.GetState());
         }
 
         [Fact]
@@ -202,6 +208,33 @@ namespace CalroTixxTend.Tests
             Assert.DoesNotContain("connectionname=\"" + name + "\"", File.ReadAllText(ConfigurationManager.OpenMachineConfiguration().FilePath));
         }
 
+        [Fact]
+        public void FirstStartMovesRegistryConnectionsIntoTheMachineConfig()
+        {
+            // (lower case: Mono's registry answers key names in lower case)
+            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\Zaldazo Industrial Software Corporation\Data Connections\from registry"))
+            {
+                key.SetValue("ServerName", "srv");
+                key.SetValue("AuthenticationType", (int)AuthType.NTAuth);
+            }
+            // No section yet (Mono's Sections.Remove keeps its declaration, so it is cut from the file).
+            string machine = ConfigurationManager.OpenMachineConfiguration().FilePath;
+            File.WriteAllText(machine, Regex.Replace(File.ReadAllText(machine), "<section name=\"calroTixDataConnections\"[^>]*>|<calroTixDataConnections\\s*/>|<calroTixDataConnections>[\\s\\S]*?</calroTixDataConnections>", ""));
+
+            // A new domain starts ConnectionStorage afresh, as a first start does, and moves the registry's connections in.
+            AppDomain domain = AppDomain.CreateDomain("first start", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(() => ConnectionStorage.GetConnection("from registry"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                Registry.LocalMachine.DeleteSubKeyTree(@"Software\Zaldazo Industrial Software Corporation", false);
+            }
+            Assert.Contains("connectionname=\"from registry\"", File.ReadAllText(machine));
+        }
+
         [Theory]
         [InlineData("secret")]
         [InlineData("pässwörd with spaces")]
@@ -238,10 +271,41 @@ namespace CalroTixxTend.Tests
         }
 
         [Fact]
+        public void SqlLiteralsKeepTheirFormatUnderAnotherCulture()
+        {
+            var dm = PostgreSql("dm_culture");
+            var rows = new DataTable();
+            rows.Columns.Add("id", typeof(int));
+            rows.Columns.Add("qty", typeof(decimal));
+            rows.Rows.Add(1, 2.5m);
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                dm.DynamicBulkInsert("dm_culture", rows);
+                Assert.Equal("'2020-01-02T03:04:05.678'", new DateTime(2020, 1, 2, 3, 4, 5, 678).ToSqlTime());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(2.5, dm.GetSingleField<double>("SELECT qty FROM dm_culture"));
+        }
+
+        [Fact]
         public void ConnectionStringBuilderAndDataSetFactory()
         {
             Assert.Equal("Data Source = SRV1; Initial Catalog = Prod; Integrated Security=SSPI;", new ConnectionStringBuilder("SRV1", "Prod").GetMSSqlConnectionStringDotNet());
             Assert.Equal("Data Source = SRV1; Initial Catalog = Prod; User Id = sa; Password = pw;", new ConnectionStringBuilder("SRV1", "Prod", "sa", "pw").GetMSSqlConnectionStringDotNet());
+
+            // A SQL Server DSN without a default database builds no connection string.
+            using (var dsn = Registry.LocalMachine.CreateSubKey(@"Software\ODBC\ODBC.ini\No database"))
+            {
+                dsn.SetValue("Driver", "SQLSRV32.DLL");
+                dsn.SetValue("Server", "SRV1");
+            }
+            Assert.Equal("", ConnectionStringBuilder.BuildLegacyVersion7ConnectionString("No database", AuthType.NTAuth, "", "", out string provider));
+            Assert.Equal("", provider);
 
             var set = new DataSet("Parts");
             set.Tables.Add("Part").Columns.Add("Qty", typeof(int));

@@ -7,6 +7,7 @@ namespace Zaldazo.Utilities.Data
     using System.Data.OleDb;
     using System.Data.SqlClient;
     using System.Diagnostics;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Text;
@@ -321,7 +322,10 @@ namespace Zaldazo.Utilities.Data
         public void OpenConnection()
         {
             DbConnection conn = this.GetConnection(this.mProviderName);
-            conn.Open();
+            if (conn.State == ConnectionState.Closed)
+            {
+                conn.Open();
+            }
             this.dedicatedConnection = true;
         }
 
@@ -991,7 +995,7 @@ namespace Zaldazo.Utilities.Data
                 return DataConvert.ToString(((bool)row[col]).ToSqlBool());
             }
 
-            return row[col].ToString();
+            return Convert.ToString(row[col], CultureInfo.InvariantCulture);
         }
 
         public void UpdateVarBinaryField(string tableName, string fieldName, string whereClause, byte[] data)
@@ -1636,7 +1640,7 @@ namespace Zaldazo.Utilities.Data
                     return true; // Request Terminated, Server Shutting Down.
                 }
 
-                if (e2.Number == 2)
+                if (e2.Number == -2)
                 {
                     return true; // Timeout
                 }
@@ -1657,7 +1661,7 @@ namespace Zaldazo.Utilities.Data
                 return "NULL";
             }
 
-            return string.Format("'{0}'", time.Value.ToString(string.Format("yyyy-MM-dd{0}HH:mm:ss.fff", SQLToStringExtensions.GetDateTimeSeperator(this.useISO8601DateTimeFormat))));
+            return string.Format("'{0}'", time.Value.ToString(string.Format("yyyy-MM-dd{0}HH:mm:ss.fff", SQLToStringExtensions.GetDateTimeSeperator(this.useISO8601DateTimeFormat)), CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -1814,6 +1818,7 @@ namespace Zaldazo.Utilities.Data
             }
 
             this.mConnection = null;
+            this.dedicatedConnection = false;
         }
 
         /// <summary>
