@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Zaldazo.Utilities.Logging;
@@ -89,6 +90,33 @@ namespace CalroTixxTend.Tests
             Assert.Contains(string.Format(errorLine, id), text);
             Assert.Contains(string.Format(debugLine, id), text);
             Assert.DoesNotContain("warn-" + id, text);
+        }
+
+        [Theory]
+        [InlineData(LogType.AppLog, "App", LogFormatType.TextLog, "AppLog.txt", "{0}\terror-{1}")]
+        [InlineData(LogType.SoapLog, "Soap", LogFormatType.CSVLog, "SoapLog.csv", "{0},\"error-{1}\"")]
+        public void ALineShowsTheThreadThatLoggedIt(LogType type, string subKey, LogFormatType format, string file, string line)
+        {
+            SetLogType(subKey, format, true, LogLevel.Error);
+            SetValue("\\" + subKey, "ThreadID", 1);
+            ILog log = LogFactory.GetInstance(type);
+            log.GetType().GetField("options", Any).SetValue(null, Activator.CreateInstance(Options, true));
+
+            log.Error(type, "error-" + id);
+
+            Assert.Contains(string.Format(line, Thread.CurrentThread.GetHashCode(), id), ReadWhenWritten(Path.Combine(dir, file), "error-" + id));
+        }
+
+        [Theory]
+        [InlineData(LogType.AppLog, "App", LogFormatType.TextLog)]
+        [InlineData(LogType.SqlLog, "Sql", LogFormatType.SqlTraceLog)]
+        public void AWriteIntoAFolderWhereNoFileCanBeMadeGivesUp(LogType type, string subKey, LogFormatType format)
+        {
+            SetValue("", "LogPath", "/proc");
+            SetLogType(subKey, format, true, LogLevel.Error);
+            ILog log = LogFactory.GetInstance(type);
+
+            Assert.True(Task.Run(() => Call(log, "WriteMessage", type, LogLevel.Error, "error-" + id, null)).Wait(5000));
         }
 
         [Fact]

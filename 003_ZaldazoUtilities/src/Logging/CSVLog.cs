@@ -89,6 +89,13 @@ namespace Zaldazo.Utilities.Logging
         private Thread logThread;
 
         /// <summary>
+        /// Id of the thread that queued the message the worker is writing. Set on the worker only,
+        /// so a direct call on another thread sees 0 and shows its own id.
+        /// </summary>
+        [ThreadStatic]
+        private static int queuedThreadId;
+
+        /// <summary>
         /// Constructor method - takes one attribute which represents the name to give the log file
         /// </summary>
         /// <param name="logName">specifies the logging name of the file</param>
@@ -165,8 +172,9 @@ namespace Zaldazo.Utilities.Logging
         void LoadQueue(Action<DateTime> action)
         {
             // DateTime.Now is read on the caller's thread, so the timestamp doesn't depend on how
-            // far behind the worker is.
-            var item = new Tuple<Action<DateTime>, DateTime>(action, DateTime.Now);
+            // far behind the worker is. So is the thread id, which the worker shows for the item.
+            int threadId = Thread.CurrentThread.GetHashCode();
+            var item = new Tuple<Action<DateTime>, DateTime>(dt => { queuedThreadId = threadId; action(dt); }, DateTime.Now);
             logQueue.Enqueue(item);
             // Set comes after Enqueue, so the worker it wakes finds the item.
             queueSignal.Set();
@@ -380,9 +388,9 @@ namespace Zaldazo.Utilities.Logging
 
                     if (lf.ShowThreadId)
                     {
-                        // The current thread's hash code serves as the thread id. For queued calls
-                        // this runs on the worker, so it is the worker thread's value.
-                        logMessage += (String)(Thread.CurrentThread.GetHashCode() + ",");
+                        // A thread's hash code serves as the thread id. For queued calls this runs
+                        // on the worker, so it is the value LoadQueue took on the calling thread.
+                        logMessage += (String)((queuedThreadId != 0 ? queuedThreadId : Thread.CurrentThread.GetHashCode()) + ",");
                     }
 
                     if (lf.ShowWorkingSet)
@@ -497,8 +505,9 @@ namespace Zaldazo.Utilities.Logging
                     path = options.GetFileName(path, msgInfo.MessageType);
 
                     Boolean fileInUse = false;
-                    // Retries every 300 ms for as long as AppendText throws IOException. fileLock
-                    // stays held the whole time, so every other writer in the process waits. Other
+                    // Retries every 300 ms for as long as AppendText fails because the file is in use
+                    // elsewhere. fileLock stays held the whole time, so every other writer in the
+                    // process waits. Other IO errors end the loop and lose the message; other
                     // exception types leave the loop and reach WriteMessage's catch.
                     do
                     {
@@ -529,7 +538,8 @@ namespace Zaldazo.Utilities.Logging
                                 sel.WriteToEventLog(ioe.Message, System.Diagnostics.EventLogEntryType.Warning);
                             }
 
-                            fileInUse = true;
+                            // A sharing or lock violation; any other IO error fails every time.
+                            fileInUse = (ioe.HResult & 0xFFFF) == 32 || (ioe.HResult & 0xFFFF) == 33;
                         }
                     } while (fileInUse);
                 }
@@ -624,15 +634,15 @@ namespace Zaldazo.Utilities.Logging
 
                 }
 
-                query = new ObjectQuery("SELECT * FROM Win32_LogicalMemoryConfiguration");
+                query = new ObjectQuery("SELECT * FROM Win32_OperatingSystem");
                 searcher = new ManagementObjectSearcher(scope, query);
                 results = searcher.Get();
 
                 foreach (ManagementObject mo in results)
                 {
                     // Adds page-file and virtual-memory totals, both in KB.
-                    buf += "Total Page File Space: " + mo["TotalPageFileSpace"] +
-                            " KB\nTotal Virtual Memory: " + mo["TotalVirtualMemory"] + " KB\n";
+                    buf += "Total Page File Space: " + mo["SizeStoredInPagingFiles"] +
+                            " KB\nTotal Virtual Memory: " + mo["TotalVirtualMemorySize"] + " KB\n";
 
                 }
 

@@ -183,7 +183,8 @@ namespace Zaldazo.Utilities.Logging
                                 logger.WriteToEventLog(e.Message, EventLogEntryType.Warning);
                             }
 
-                            logFileLocked = true;
+                            // Retry only while the file is in use elsewhere (sharing or lock violation); any other IO error fails every time
+                            logFileLocked = (e.HResult & 0xFFFF) == 32 || (e.HResult & 0xFFFF) == 33;
                         }
                     } while (logFileLocked);
                 }

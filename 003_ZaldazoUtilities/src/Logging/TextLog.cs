@@ -32,6 +32,10 @@ namespace Zaldazo.Utilities.Logging
         private Thread logThread;
         private Queue<string> messages = new Queue<string>();
 
+        // Id of the thread that queued the message the log thread is writing
+        [ThreadStatic]
+        private static int queuedThreadId;
+
         [DllImport("kernel32", CharSet = CharSet.Auto)]
         private static extern int GetDiskFreeSpaceEx(
             string lpDirectoryName,
@@ -95,7 +99,8 @@ namespace Zaldazo.Utilities.Logging
      
         private void LoadQueue(Action<DateTime> action)
         {
-            Tuple<Action<DateTime>, DateTime> logItem = new Tuple<Action<DateTime>, DateTime>(action, DateTime.Now);
+            int threadId = Thread.CurrentThread.GetHashCode();
+            Tuple<Action<DateTime>, DateTime> logItem = new Tuple<Action<DateTime>, DateTime>(dt => { queuedThreadId = threadId; action(dt); }, DateTime.Now);
             logQueue.Enqueue(logItem);
             queueSignal.Set();
         }
@@ -169,7 +174,7 @@ namespace Zaldazo.Utilities.Logging
 
                     if (logFormat.ShowThreadId)
                     {
-                        finalMessage += Thread.CurrentThread.GetHashCode() + "\t";
+                        finalMessage += (queuedThreadId != 0 ? queuedThreadId : Thread.CurrentThread.GetHashCode()) + "\t";
                     }
 
                     if (logFormat.ShowWorkingSet)
@@ -235,7 +240,8 @@ namespace Zaldazo.Utilities.Logging
                                 logger.WriteToEventLog(e.Message, EventLogEntryType.Warning);
                             }
 
-                            logFileLocked = true;
+                            // Retry only while the file is in use elsewhere (sharing or lock violation); any other IO error fails every time
+                            logFileLocked = (e.HResult & 0xFFFF) == 32 || (e.HResult & 0xFFFF) == 33;
                         }
                     } while (logFileLocked);
                 }
@@ -312,13 +318,13 @@ namespace Zaldazo.Utilities.Logging
                 }
 
                 //page file space
-                osQuery = new System.Management.ObjectQuery("SELECT * FROM Win32_LogicalMemoryConfiguration");
+                osQuery = new System.Management.ObjectQuery("SELECT * FROM Win32_OperatingSystem");
                 os = new System.Management.ManagementObjectSearcher(scope, osQuery);
                 osInfoMgmtCollection = os.Get();
                 foreach (System.Management.ManagementObject osInfo in osInfoMgmtCollection)
                 {
-                    envstring += "Total Page File Space: " + osInfo["TotalPageFileSpace"] +
-                        " KB\nTotal Virtual Memory: " + osInfo["TotalVirtualMemory"] + " KB\n";
+                    envstring += "Total Page File Space: " + osInfo["SizeStoredInPagingFiles"] +
+                        " KB\nTotal Virtual Memory: " + osInfo["TotalVirtualMemorySize"] + " KB\n";
                 }
 
                 //cpu
