@@ -218,5 +218,33 @@ namespace CalroTixxTend.Tests
                 Assert.False(types.Items[0].Checked);
             }
         }
+
+        [Fact]
+        public void ALevelTickedForModulesThatDisagreeKeepsEachModulesOtherDisputedLevels()
+        {
+            SetValue(@"\App\one", "LogLevel", (int)(LogLevel.Error | LogLevel.Warn));
+            SetValue(@"\App\two", "LogLevel", (int)LogLevel.Error);
+
+            using (var form = new Form())
+            {
+                var view = new LogManagerView();
+                form.Controls.Add(view);
+                form.Show();
+
+                Control Find(string name) => view.Controls.Find(name, true).Single();
+                ((ListView)Find("logTypeView")).Items[0].Selected = true;
+                foreach (ListViewItem item in ((ListView)Find("moduleView")).Items)
+                    item.Selected = true;
+                Assert.Equal(CheckState.Indeterminate, ((CheckBox)Find("warnBtn")).CheckState);
+
+                // As a click on the Info box does.
+                ((CheckBox)Find("infoBtn")).Checked = true;
+                Call(view, "UpdateModuleLevels");
+
+                object modules = Get(typeof(LogManagerView).GetField("manager", Any).GetValue(view), "AppModuleArray");
+                Assert.Equal((int)(LogLevel.Error | LogLevel.Warn | LogLevel.Info), Get(Call(modules, "Find", "one"), "LogLevel"));
+                Assert.Equal((int)(LogLevel.Error | LogLevel.Info), Get(Call(modules, "Find", "two"), "LogLevel"));
+            }
+        }
     }
 }

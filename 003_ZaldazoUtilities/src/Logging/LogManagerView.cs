@@ -941,21 +941,21 @@ namespace Zaldazo.Utilities.Logging
         }
 
         /// <summary>
-        /// Determine the log level from the checkboxes and return a bit map to reflect the
-        /// level combination
+        /// Determine the log level from the checkboxes in the given state and return a bit map
+        /// to reflect the level combination
         /// <returns>Log Level Bit Map</returns>
         /// </summary>
-        private int GetLogLevel()
+        private int GetLogLevel(CheckState state)
         {
             int logLevel = 0;
 
-            if (errorBtn.Checked) logLevel |= Convert.ToInt32(LogLevel.Error);
-            if (warnBtn.Checked) logLevel |= Convert.ToInt32(LogLevel.Warn);
-            if (infoBtn.Checked) logLevel |= Convert.ToInt32(LogLevel.Info);
-            if (debugBtn.Checked) logLevel |= Convert.ToInt32(LogLevel.Debug);
-            if (traceBtn.Checked) logLevel |= Convert.ToInt32(LogLevel.Trace);
-            if (fileDumpBtn.Checked) logLevel |= Convert.ToInt32(LogLevel.FileDump);
-            if (envDumpBtn.Checked) logLevel |= Convert.ToInt32(LogLevel.EnvDump);
+            if (errorBtn.CheckState == state) logLevel |= Convert.ToInt32(LogLevel.Error);
+            if (warnBtn.CheckState == state) logLevel |= Convert.ToInt32(LogLevel.Warn);
+            if (infoBtn.CheckState == state) logLevel |= Convert.ToInt32(LogLevel.Info);
+            if (debugBtn.CheckState == state) logLevel |= Convert.ToInt32(LogLevel.Debug);
+            if (traceBtn.CheckState == state) logLevel |= Convert.ToInt32(LogLevel.Trace);
+            if (fileDumpBtn.CheckState == state) logLevel |= Convert.ToInt32(LogLevel.FileDump);
+            if (envDumpBtn.CheckState == state) logLevel |= Convert.ToInt32(LogLevel.EnvDump);
 
             return logLevel;
         }
@@ -1043,12 +1043,14 @@ namespace Zaldazo.Utilities.Logging
                 }
             }
 
-            int logLvl = GetLogLevel();
+            int logLvl = GetLogLevel(CheckState.Checked);
+            //levels the modules disagree on (indeterminate boxes) keep each module's own value
+            int keptLvl = GetLogLevel(CheckState.Indeterminate);
             //update respective module levels
             for (int x = 0; x < selectModules.Count; x++)
             {
                 LogModule logMod = (LogModule)selectModules[x];
-                logMod.LogLevel = logLvl;
+                logMod.LogLevel = logLvl | (logMod.LogLevel & keptLvl);
             }
         }
 
