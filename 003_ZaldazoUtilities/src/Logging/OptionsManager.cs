@@ -179,8 +179,8 @@ namespace Zaldazo.Utilities.Logging
 
                     int diskSpaceThreshold = DefaultDiskspaceThresholdMB;
 
-                    regKeyApp = Registry.LocalMachine.CreateSubKey(BaseKey);
-                    object regVal = regKeyApp.GetValue(DiskSpaceThreshValName);
+                    regKeyApp = Registry.LocalMachine.OpenSubKey(BaseKey);
+                    object regVal = regKeyApp != null ? regKeyApp.GetValue(DiskSpaceThreshValName) : null;
                     if (regVal != null)
                     {
                         diskSpaceThreshold = Convert.ToInt32(regVal);
