@@ -79,7 +79,7 @@ namespace Zaldazo.Utilities
             parent = tmp;
 
             tmp = doc.CreateElement("ItemTransferOut");
-            tmp.SetAttribute("dateTime", Convert.ToString(DateTime.UtcNow));
+            tmp.SetAttribute("dateTime", dateTime);
             tmp.SetAttribute("itemInstanceId", barcode);
             tmp.SetAttribute("laneId", "1");
             parent.AppendChild(tmp);

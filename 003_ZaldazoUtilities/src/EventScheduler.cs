@@ -276,7 +276,8 @@ namespace Zaldazo.Utilities
                 {
                     syncTimer = new System.Timers.Timer();
                     syncTimer.Elapsed += new ElapsedEventHandler(syncTimer_Elapsed);
-                    syncTimer.Interval = ms;
+                    // A timer waits at most Int32.MaxValue ms (about 24.8 days); a later event is waited for in steps
+                    syncTimer.Interval = Math.Min(ms, Int32.MaxValue);
                     syncTimer.Start();
 
                 }
@@ -298,6 +299,11 @@ namespace Zaldazo.Utilities
         public void syncTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             Stop();
+            if (frequency == FrequencyType.OneTime && CalculateOneTimeMS() > 0)
+            {
+                Start();
+                return;
+            }
             cy(eventId);
         }
 

@@ -13,6 +13,24 @@ namespace CalroTixxTend.Tests
 {
     public class HelperTests
     {
+        [Fact]
+        public void AOneTimeEventMoreThan25DaysAheadWaitsForItsTime()
+        {
+            DateTime at = DateTime.Now.AddDays(40);
+            var scheduler = new EventScheduler { Frequency = EventScheduler.FrequencyType.OneTime, Year = at.Year, Month = at.Month, Day = at.Day, Hour = at.Hour, Minute = at.Minute };
+            bool raised = false;
+            scheduler.OnScheduledEvent += eventId => raised = true;
+            scheduler.Start();
+            scheduler.syncTimer_Elapsed(null, null); // the timer's longest wait ends before the event's time
+            Assert.False(raised);
+            Assert.NotNull(typeof(EventScheduler).GetField("syncTimer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(scheduler));
+            scheduler.Stop();
+        }
+
+        [Fact]
+        public void TransferOutCarriesTheGivenTime() =>
+            Assert.Contains("dateTime=\"2020-01-02T03:04:05\"", new CamxHelper().TransferOut("B1", "2020-01-02T03:04:05"));
+
         [Theory]
         [InlineData(1000, UnitType.MIL, UnitType.MM, 25.4)]
         [InlineData(25.4, UnitType.MM, UnitType.MIL, 1000)]
