@@ -25,6 +25,11 @@ namespace Zaldazo.Utilities.Sounds {
       public int SND_MEMORY = 4; // lpszSoundName points to a memory file 
       public int SND_NOSTOP = 0x10; // don't stop any currently playing sounds 
 
+      // wav data an asynchronous sound may still be reading: pinned, so the garbage collector can't move it,
+      // until the next sound or a stop replaces it
+      private static GCHandle playingWav;
+      private static object playingLock = new object();
+
       [DllImport("WinMM.dll", EntryPoint = "PlaySound")]
       private static extern bool PlaySound(string fname, int Mod, int flag);
       [DllImport("WinMM.dll", EntryPoint = "sndPlaySound")]
@@ -50,7 +55,14 @@ namespace Zaldazo.Utilities.Sounds {
       /// </summary>
       public void Play(byte[] wavData, int soundFlags) {
          int flags = soundFlags | SND_MEMORY;
-         sndPlaySound(wavData, flags);
+         lock(playingLock) {
+            GCHandle previousWav = playingWav;
+            playingWav = GCHandle.Alloc(wavData, GCHandleType.Pinned);
+            sndPlaySound(wavData, flags);
+            if(previousWav.IsAllocated) {
+               previousWav.Free();
+            }
+         }
       }
 
       /// <summary>
@@ -68,7 +80,12 @@ namespace Zaldazo.Utilities.Sounds {
       /// stop playing current wav sound
       /// </summary>
       public void StopPlay() {
-         PlaySound(null, 0, SND_PURGE); //stop playing currently playing sound
+         lock(playingLock) {
+            PlaySound(null, 0, SND_PURGE); //stop playing currently playing sound
+            if(playingWav.IsAllocated) {
+               playingWav.Free();
+            }
+         }
       }
 
       #endregion
