@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Zaldazo.Utilities.Logging;
@@ -89,6 +90,33 @@ namespace CalroTixxTend.Tests
             Assert.Contains(string.Format(errorLine, id), text);
             Assert.Contains(string.Format(debugLine, id), text);
             Assert.DoesNotContain("warn-" + id, text);
+        }
+
+        [Theory]
+        [InlineData(LogType.AppLog, "App", LogFormatType.TextLog, "AppLog.txt", "{0}\terror-{1}")]
+        [InlineData(LogType.SoapLog, "Soap", LogFormatType.CSVLog, "SoapLog.csv", "{0},\"error-{1}\"")]
+        public void ALineShowsTheThreadThatLoggedIt(LogType type, string subKey, LogFormatType format, string file, string line)
+        {
+            SetLogType(subKey, format, true, LogLevel.Error);
+            SetValue("\\" + subKey, "ThreadID", 1);
+            ILog log = LogFactory.GetInstance(type);
+            log.GetType().GetField("options", Any).SetValue(null, Activator.CreateInstance(Options, true));
+
+            log.Error(type, "error-" + id);
+
+            Assert.Contains(string.Format(line, Thread.CurrentThread.GetHashCode(), id), ReadWhenWritten(Path.Combine(dir, file), "error-" + id));
+        }
+
+        [Theory]
+        [InlineData(LogType.AppLog, "App", LogFormatType.TextLog)]
+        [InlineData(LogType.SqlLog, "Sql", LogFormatType.SqlTraceLog)]
+        public void AWriteIntoAFolderWhereNoFileCanBeMadeGivesUp(LogType type, string subKey, LogFormatType format)
+        {
+            SetValue("", "LogPath", "/proc");
+            SetLogType(subKey, format, true, LogLevel.Error);
+            ILog log = LogFactory.GetInstance(type);
+
+            Assert.True(Task.Run(() => Call(log, "WriteMessage", type, LogLevel.Error, "error-" + id, null)).Wait(5000));
         }
 
         [Fact]
@@ -188,6 +216,34 @@ namespace CalroTixxTend.Tests
                 manager.GetType().GetProperty("AppLogEnabled").SetValue(manager, false);
                 Call(view, "LoadOptions");
                 Assert.False(types.Items[0].Checked);
+            }
+        }
+
+        [Fact]
+        public void ALevelTickedForModulesThatDisagreeKeepsEachModulesOtherDisputedLevels()
+        {
+            SetValue(@"\App\one", "LogLevel", (int)(LogLevel.Error | LogLevel.Warn));
+            SetValue(@"\App\two", "LogLevel", (int)LogLevel.Error);
+
+            using (var form = new Form())
+            {
+                var view = new LogManagerView();
+                form.Controls.Add(view);
+                form.Show();
+
+                Control Find(string name) => view.Controls.Find(name, true).Single();
+                ((ListView)Find("logTypeView")).Items[0].Selected = true;
+                foreach (ListViewItem item in ((ListView)Find("moduleView")).Items)
+                    item.Selected = true;
+                Assert.Equal(CheckState.Indeterminate, ((CheckBox)Find("warnBtn")).CheckState);
+
+                // As a click on the Info box does.
+                ((CheckBox)Find("infoBtn")).Checked = true;
+                Call(view, "UpdateModuleLevels");
+
+                object modules = Get(typeof(LogManagerView).GetField("manager", Any).GetValue(view), "AppModuleArray");
+                Assert.Equal((int)(LogLevel.Error | LogLevel.Warn | LogLevel.Info), Get(Call(modules, "Find", "one"), "LogLevel"));
+                Assert.Equal((int)(LogLevel.Error | LogLevel.Info), Get(Call(modules, "Find", "two"), "LogLevel"));
             }
         }
     }
