@@ -1,9 +1,15 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Dispatcher;
 using CalroTix.xTend;
 using CalroTix.xTend.DataObjects;
+using CalroTix.xTend.Services.ExceptionHandling;
 using Xunit;
+using Zaldazo.Utilities.WCFExceptionHandling;
 
 namespace CalroTixxTend.Tests
 {
@@ -30,6 +36,33 @@ namespace CalroTixxTend.Tests
             var stock = Assert.IsType<Stock>(Assert.Single(read.Results));
             Assert.Equal("Shelf A", stock.Name);
             Assert.Equal(3, stock.Priority);
+        }
+
+        [Serializable]
+        public class Pallet
+        {
+            public static int Built;
+
+            [OnDeserialized]
+            void Count(StreamingContext context)
+            {
+                Built++;
+            }
+        }
+
+        [Fact]
+        public void FaultDetailOfAnotherTypeIsNotBuiltOnTheClient()
+        {
+            var inspectors = new[] { new ExceptionMarshallingMessageInspector(), (IClientMessageInspector)Activator.CreateInstance(
+                typeof(APIExceptionMarshallingBehavior).Assembly.GetType("CalroTix.xTend.Services.ExceptionHandling.APIExceptionMarshallingMessageInspector"), true) };
+            foreach (var inspector in inspectors)
+            {
+                var fault = Message.CreateMessage(MessageVersion.Soap12WSAddressing10,
+                    MessageFault.CreateFault(new FaultCode("Sender"), new FaultReason("pallet"), new Pallet(), new NetDataContractSerializer()), (string)null);
+                inspector.AfterReceiveReply(ref fault, null);
+                Assert.True(fault.IsFault);
+            }
+            Assert.Equal(0, Pallet.Built);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -51,6 +52,7 @@ namespace Zaldazo.Utilities.WCFExceptionHandling
                     return null;
 
                 NetDataContractSerializer serializer = new NetDataContractSerializer();
+                serializer.Binder = new ExceptionSerializationBinder();
                 try
                 {
                     return serializer.ReadObject(r);
@@ -72,7 +74,8 @@ namespace Zaldazo.Utilities.WCFExceptionHandling
                     //
                     // Similarly to the above, we can experience serialization exceptions when
                     // the client has a version of a type (such as an exception type generated
-                    // by WCF codegen) different from that of the server.
+                    // by WCF codegen) different from that of the server, or when the detail
+                    // names a type that no exception is serialized with.
                     //
                     // In such cases, we'll just swallow the exception details and not promote
                     // those up the stack on the client.
@@ -81,6 +84,26 @@ namespace Zaldazo.Utilities.WCFExceptionHandling
                     return null;
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// Lets a fault detail name only the types an exception is serialized with: exceptions, enumerations,
+    /// primitive values, strings and the dictionary of the exception's data.
+    /// </summary>
+    public class ExceptionSerializationBinder : SerializationBinder
+    {
+        static readonly Type dataType = new Exception().Data.GetType();
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            // "0" is the serializer's short name for mscorlib.
+            Assembly assembly = assemblyName == "0" ? typeof(object).Assembly : Assembly.Load(assemblyName);
+            Type type = assembly.GetType(typeName);
+            if (type == null || !(typeof(Exception).IsAssignableFrom(type) || type.IsEnum || type.IsPrimitive || type == typeof(string)
+                || type == dataType || type.DeclaringType == dataType))
+                throw new SerializationException("The fault detail names the type " + typeName + ", which no exception is serialized with.");
+            return type;
         }
     }
 }

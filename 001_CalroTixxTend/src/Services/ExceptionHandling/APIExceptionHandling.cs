@@ -206,6 +206,7 @@ namespace CalroTix.xTend.Services.ExceptionHandling
                     return null;
                 }
                 var serializer = new System.Runtime.Serialization.NetDataContractSerializer();
+                serializer.Binder = new Zaldazo.Utilities.WCFExceptionHandling.ExceptionSerializationBinder();
                 try
                 {
                     return serializer.ReadObject(reader);
