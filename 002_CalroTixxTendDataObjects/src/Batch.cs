@@ -77,6 +77,7 @@ namespace CalroTix.xTend.DataObjects
         public string ReceivingPartNumber { get; set; }
         [DataMember]
         public string ReceivingPartRevision { get; set; }
+        [DataMember]
         public Guid? ReceivingVendorId { get; set; }
 
         [DataMember]

@@ -6,6 +6,7 @@ using System.Reflection;
 namespace CalroTix.xTend.DataObjects
 {
     [DataContract]
+    [KnownType("DerivedTypes")]
     public class PCBFeature
     {
         private static bool derivedTypesLoaded = false;

@@ -36,6 +36,32 @@ namespace CalroTixxTend.Tests
             var stock = Assert.IsType<Stock>(Assert.Single(read.Results));
             Assert.Equal("Shelf A", stock.Name);
             Assert.Equal(3, stock.Priority);
+
+            var exceptions = new NetDataContractSerializer { Binder = new ExceptionSerializationBinder() };
+            T Resend<T>(T error)
+            {
+                var bytes = new MemoryStream();
+                exceptions.Serialize(bytes, error);
+                bytes.Position = 0;
+                return (T)exceptions.Deserialize(bytes);
+            }
+            var receiving = new ReceivingException("PO 7 is in receipt");
+            typeof(ReceivingException).GetProperty("ErrorType").SetValue(receiving, ReceivingException.ReceivingErrorType.GRNInProcess);
+            Assert.Equal(ReceivingException.ReceivingErrorType.GRNInProcess, Resend(receiving).ErrorType);
+            Assert.Equal(ReservationException.ReservationErrorType.KitGroupIsScheduled,
+                Resend(new ReservationException(ReservationException.ReservationErrorType.KitGroupIsScheduled)).ErrorType);
+
+            T Copy<T>(T value)
+            {
+                var contract = new DataContractSerializer(typeof(T));
+                var bytes = new MemoryStream();
+                contract.WriteObject(bytes, value);
+                bytes.Position = 0;
+                return (T)contract.ReadObject(bytes);
+            }
+            var vendor = Guid.NewGuid();
+            Assert.Equal(vendor, Copy(new Batch { Name = "B1", ReceivingVendorId = vendor }).ReceivingVendorId);
+            Assert.Equal(2, Assert.IsType<PCBFiducial>(Copy<PCBFeature>(new PCBFiducial { FeatureType = FeatureType.PanelFiducial, FiducialType = FiducialType.Panel, FiducialNumber = 2 })).FiducialNumber);
         }
 
         [Serializable]

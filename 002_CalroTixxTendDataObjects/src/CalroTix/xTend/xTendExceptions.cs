@@ -1028,7 +1028,20 @@ namespace CalroTix.xTend
         /// <param name="context"></param>
         public ReservationException(SerializationInfo info, StreamingContext context)
             : base(info, context)
-        { }
+        {
+            ErrorType = (ReservationErrorType)info.GetValue("ErrorType", typeof(ReservationErrorType));
+        }
+
+        /// <summary>
+        /// Writes the error type along with the exception.
+        /// </summary>
+        /// <param name="info"></param>
+        /// <param name="context"></param>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorType", ErrorType, typeof(ReservationErrorType));
+        }
 
         /// <summary>
         /// The type of error that caused the reservation exception.
@@ -1135,7 +1148,20 @@ namespace CalroTix.xTend
         /// <param name="context"></param>
         public ReceivingException(SerializationInfo info, StreamingContext context)
             : base(info, context)
-        { }
+        {
+            ErrorType = (ReceivingErrorType)info.GetValue("ErrorType", typeof(ReceivingErrorType));
+        }
+
+        /// <summary>
+        /// Writes the error type along with the exception.
+        /// </summary>
+        /// <param name="info"></param>
+        /// <param name="context"></param>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ErrorType", ErrorType, typeof(ReceivingErrorType));
+        }
 
         /// <summary>
         /// Enumeration to define the errors that can occur when receiving.
