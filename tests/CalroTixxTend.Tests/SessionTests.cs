@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Dispatcher;
+using System.Threading.Tasks;
 using CalroTix.xTend;
 using CalroTix.xTend.Configuration;
 using CalroTix.xTend.Core;
+using CalroTix.xTend.Services;
 using CalroTix.xTend.Services.ExceptionHandling;
 using Xunit;
 using Zaldazo.Utilities;
@@ -51,6 +55,30 @@ namespace CalroTixxTend.Tests
             XTendServerFixture.Fails<NotAuthorizedException>(() => connection.Connect(server.ServerName, "nobody", XTendServerFixture.Password, XTendServerFixture.Database));
             XTendServerFixture.Fails<InvalidDatabaseException>(() => connection.Connect(server.ServerName, XTendServerFixture.Login, XTendServerFixture.Password, "Missing"));
             XTendServerFixture.Fails<InvalidSessionException>(() => new UserSecurityServices().GetAllUsers(Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void CallbackClientOnAStoppedServerFailsInsteadOfHanging()
+        {
+            var helper = typeof(ConnectionServices).Assembly.GetType("CalroTix.xTend.API.ChannelFactoryHelper");
+            var serverName = helper.GetProperty("ServerName");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var before = serverName.GetValue(null);
+            serverName.SetValue(null, "localhost:" + port);
+            try
+            {
+                var create = helper.GetMethod("GetServiceCallbackClient").MakeGenericMethod(typeof(IUserSecurityServices));
+                var call = Task.Run(() => Record.Exception(() => create.Invoke(null, new object[] { new InstanceContext(new object()), null })));
+                Assert.True(call.Wait(TimeSpan.FromSeconds(60)));
+                Assert.IsType<SocketException>(call.Result.InnerException);
+            }
+            finally
+            {
+                serverName.SetValue(null, before);
+            }
         }
 
         [Theory]

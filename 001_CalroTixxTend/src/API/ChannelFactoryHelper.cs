@@ -6,6 +6,7 @@ using Zaldazo.Utilities;
 using CalroTix.xTend.Services;
 using CalroTix.xTend.DataObjects;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -375,8 +376,9 @@ namespace CalroTix.xTend.API
                     }
                 }
 
-                //create the channel
+                //create the channel, and close the factory once the channel is closed or aborted
                 client = factory.CreateChannel();
+                ((ICommunicationObject)client).Closed += (sender, e) => factory.Abort();
 
                 //ensure that the channel is created with the provided operationalTimeout, if specified.
                 var channel = client as IContextChannel;
@@ -485,13 +487,29 @@ namespace CalroTix.xTend.API
                 }
 
                 var waitHandle = new ManualResetEvent(false);
+                ExceptionDispatchInfo createError = null;
                 ThreadPool.QueueUserWorkItem(
                     obj =>
                     {
-                        client = factory.CreateChannel();
+                        try
+                        {
+                            client = factory.CreateChannel();
+                        }
+                        catch (Exception ex)
+                        {
+                            createError = ExceptionDispatchInfo.Capture(ex);
+                        }
                         waitHandle.Set();
                     });
                 waitHandle.WaitOne();
+                if (createError != null)
+                {
+                    factory.Abort();
+                    createError.Throw();
+                }
+
+                //close the factory once the channel is closed or aborted
+                ((ICommunicationObject)client).Closed += (sender, e) => factory.Abort();
 
                 var channel = client as IContextChannel;
                 if(channel != null)
