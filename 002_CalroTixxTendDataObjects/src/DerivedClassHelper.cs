@@ -10,10 +10,9 @@ namespace CalroTix.xTend.DataObjects
         static Type[] knownTypes;
         public static IEnumerable<Type> GetDerivedTypes(this Type baseType, Assembly assembly)
         {
-            var result = from t in assembly.GetTypes()
-                         where t.IsSubclassOf(baseType)
-                         select t;
-            return result;
+            return from t in assembly.GetTypes()
+                   where t.IsSubclassOf(baseType)
+                   select t;
         }
 
         private static bool dataObjectKnownTypesLoaded = false;
