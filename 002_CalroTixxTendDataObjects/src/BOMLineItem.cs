@@ -77,7 +77,7 @@ namespace CalroTix.xTend.DataObjects
                     return new List<string>();
 
                 String[] referenceSplit = References.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
-                return referenceSplit.Select(s => s.Trim()).AsEnumerable();
+                return referenceSplit.Select(s => s.Trim());
             }
         }
 
