@@ -372,25 +372,25 @@ namespace Zaldazo.Utilities.Logging
                         DateTime dt = currentTime != null ? currentTime.Value : DateTime.Now;
 
                         // Format the date time so it is correct when imported into a CSV file
-                        logMessage += (String)(dt.Month + "/" + dt.Day + "/" + dt.Year + " "
-                            + dt.Hour + ":" + dt.Minute + ":" + dt.Second + ":" + dt.Millisecond + ",");
+                        logMessage += dt.Month + "/" + dt.Day + "/" + dt.Year + " "
+                            + dt.Hour + ":" + dt.Minute + ":" + dt.Second + ":" + dt.Millisecond + ",";
                     }
 
                     if (lf.ShowModuleName)
-                        logMessage += (String)(execName + ",");
+                        logMessage += execName + ",";
 
                     if (lf.ShowProcessId)
                     {
                         // Id of the current process, the same for every line this process writes.
                         Process process = Process.GetCurrentProcess();
-                        logMessage += (String)(Convert.ToString(process.Id) + ",");
+                        logMessage += Convert.ToString(process.Id) + ",";
                     }
 
                     if (lf.ShowThreadId)
                     {
                         // A thread's hash code serves as the thread id. For queued calls this runs
                         // on the worker, so it is the value LoadQueue took on the calling thread.
-                        logMessage += (String)((queuedThreadId != 0 ? queuedThreadId : Thread.CurrentThread.GetHashCode()) + ",");
+                        logMessage += (queuedThreadId != 0 ? queuedThreadId : Thread.CurrentThread.GetHashCode()) + ",";
                     }
 
                     if (lf.ShowWorkingSet)
@@ -398,12 +398,12 @@ namespace Zaldazo.Utilities.Logging
                         Process process = Process.GetCurrentProcess();
                         // WorkingSet64 is in bytes, read from a process snapshot taken at this
                         // call.
-                        logMessage += (String)(Convert.ToString(process.WorkingSet64) + ",");
+                        logMessage += Convert.ToString(process.WorkingSet64) + ",";
                     }
 
                     // Convert.ToString on the enum writes the level's name.
                     if (lf.ShowMessageLevel)
-                        logMessage += (String)(Convert.ToString(level) + ",");
+                        logMessage += Convert.ToString(level) + ",";
 
 
                     // The message column is always quoted, even when it holds no comma or quote.
