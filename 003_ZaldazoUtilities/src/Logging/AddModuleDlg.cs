@@ -192,8 +192,7 @@ namespace Zaldazo.Utilities.Logging
             OpenFileDialog dlg = new OpenFileDialog();
             if (dlg.ShowDialog() == DialogResult.OK)
             {
-                String name = System.IO.Path.GetFileName(dlg.FileName);
-                execNameBox.Text = name;
+                execNameBox.Text = System.IO.Path.GetFileName(dlg.FileName);
             }
 
             // The picker is disposed whichever button closed it; cancelling the picker leaves the

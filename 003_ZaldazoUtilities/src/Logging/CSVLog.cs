@@ -288,9 +288,7 @@ namespace Zaldazo.Utilities.Logging
             // Quote marks inside the message were doubled above. Wrapping in quotes keeps commas
             // and line breaks inside one CSV field. Example: He said "hi", bye becomes "He said
             // ""hi"", bye".
-            String delimitedMessage = "\"" + message + "\"";
-
-            return delimitedMessage;
+            return "\"" + message + "\"";
         }
 
         /// <summary>

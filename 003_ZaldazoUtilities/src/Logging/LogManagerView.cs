@@ -1220,8 +1220,7 @@ namespace Zaldazo.Utilities.Logging
         {
             FolderBrowserDialog dlg = new FolderBrowserDialog();
 
-            string directory = logPathBox.Text.ToString().Trim();
-            dlg.SelectedPath = (string.Format("{0}", directory));
+            dlg.SelectedPath = logPathBox.Text.Trim();
 
             if (dlg.ShowDialog() == DialogResult.OK)
             {
