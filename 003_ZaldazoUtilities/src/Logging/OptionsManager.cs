@@ -49,7 +49,7 @@ namespace Zaldazo.Utilities.Logging
 
         //threshold for disk space with default of 5000 MB
         private int diskspaceThresholdMB = DefaultDiskspaceThresholdMB;
-        private int sqlThresholdMS = 0;
+        private int sqlThresholdMS = DefaultSqlThresholdMS;
 
         //the logging format (text,csv,tabbed) app,soap,and sql [measurement]
         private RolloverType rolloverType = RolloverType.TimeBased;
@@ -987,7 +987,7 @@ namespace Zaldazo.Utilities.Logging
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
         public static int GetSqlThreshold()
         {
-            int threshold = 0;
+            int threshold = DefaultSqlThresholdMS;
             RegistryKey regKeyApp = null;
 
             try
@@ -1218,7 +1218,7 @@ namespace Zaldazo.Utilities.Logging
         public void Clear()
         {
             diskspaceThresholdMB = DefaultDiskspaceThresholdMB;
-            sqlThresholdMS = 0;
+            sqlThresholdMS = DefaultSqlThresholdMS;
             logPath = DefaultLogPath;
 
             unmanagedCodeLoggingEnabled = false;
