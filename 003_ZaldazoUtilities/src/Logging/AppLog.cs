@@ -89,7 +89,7 @@ namespace Zaldazo.Utilities.Logging
         {
             // Starts false and becomes true only when application logging is on and an enabled
             // module's name matches appName.
-            bool er = false;
+            bool enabled = false;
             OptionsManager options = new OptionsManager();
             if (options.AppLogEnabled)
             {
@@ -104,7 +104,7 @@ namespace Zaldazo.Utilities.Logging
                         // matches an appName of "app.EXE".
                         if (String.Compare(mod.Name, appName, true) == 0)
                         {
-                            er = true;
+                            enabled = true;
                             // The first enabled match ends the search.
                             break;
                         }
@@ -114,7 +114,7 @@ namespace Zaldazo.Utilities.Logging
             
             // False also when application logging is switched off as a whole, whatever the modules
             // say.
-            return er;
+            return enabled;
         }
 
         /// <summary>

@@ -648,12 +648,12 @@ namespace Zaldazo.Utilities.Logging
                 searcher = new ManagementObjectSearcher(scope, query);
                 results = searcher.Get();
                 // CPUs are numbered from 1 in the order WMI returns them.
-                int i1 = 0;
+                int cpuNumber = 0;
                 foreach (ManagementObject mo in results)
                 {
-                    i1++;
-                    buf += "CPU " + i1 + " Manufacturer: " + mo["Manufacturer"] + "\nCPU " +
-                            i1 + " Name: " + mo["Caption"] + "\nCPU " + i1 + " Speed: " +
+                    cpuNumber++;
+                    buf += "CPU " + cpuNumber + " Manufacturer: " + mo["Manufacturer"] + "\nCPU " +
+                            cpuNumber + " Name: " + mo["Caption"] + "\nCPU " + cpuNumber + " Speed: " +
                             mo["MaxClockSpeed"] + " MHz\n";
                 }
 

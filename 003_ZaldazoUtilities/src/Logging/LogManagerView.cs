@@ -1016,26 +1016,26 @@ namespace Zaldazo.Utilities.Logging
                 string moduleName = this.moduleView.SelectedItems[x].Text;
                 for (int y = 0; y < this.logTypeView.SelectedItems.Count; y++)
                 {
-                    ModuleArray array = null;
+                    ModuleArray modules = null;
 
                     if (this.logTypeView.SelectedItems[y].Index == 0)
                     {
-                        array = manager.AppModuleArray;
+                        modules = manager.AppModuleArray;
                     }
                     else if (this.logTypeView.SelectedItems[y].Index == 1)
                     {
-                        array = manager.SoapModuleArray;
+                        modules = manager.SoapModuleArray;
                     }
                     else if (this.logTypeView.SelectedItems[y].Index == 2)
                     {
-                        array = manager.SqlModuleArray;
+                        modules = manager.SqlModuleArray;
                     }
                     else if (this.logTypeView.SelectedItems[y].Index == 3)
                     {
-                        array = manager.SvcModuleArray;
+                        modules = manager.SvcModuleArray;
                     }
 
-                    LogModule module = array.Find(moduleName);
+                    LogModule module = modules.Find(moduleName);
                     if (module != null)
                     {
                         selectModules.Add(module);
@@ -1375,7 +1375,7 @@ namespace Zaldazo.Utilities.Logging
                 debugBtn.Enabled = false;
                 errorBtn.Enabled = false;
 
-                ModuleArray array = null;
+                ModuleArray modules = null;
                 //update the module listing with those applicable to the selected log types
                 for (int x = 0; x < this.logTypeView.SelectedItems.Count; x++)
                 {
@@ -1383,22 +1383,22 @@ namespace Zaldazo.Utilities.Logging
 
                     if (listViewItem.Index == 0)
                     {
-                        array = manager.AppModuleArray;
+                        modules = manager.AppModuleArray;
                     }
                     else if (listViewItem.Index == 1)
                     {
-                        array = manager.SoapModuleArray;
+                        modules = manager.SoapModuleArray;
                     }
                     else if (listViewItem.Index == 2)
                     {
-                        array = manager.SqlModuleArray;
+                        modules = manager.SqlModuleArray;
                     }
                     else if (listViewItem.Index == 3)
                     {
-                        array = manager.SvcModuleArray;
+                        modules = manager.SvcModuleArray;
                     }
 
-                    foreach (LogModule mod in array)
+                    foreach (LogModule mod in modules)
                     {
                         bool found = false;
                         for (int y = 0; y < this.moduleView.Items.Count; y++)
@@ -1478,26 +1478,26 @@ namespace Zaldazo.Utilities.Logging
 
             for (int x = 0; x < this.logTypeView.SelectedItems.Count; x++)
             {
-                ModuleArray array = null;
+                ModuleArray modules = null;
 
                 if (this.logTypeView.SelectedItems[x].Index == 0)
                 {
-                    array = manager.AppModuleArray;
+                    modules = manager.AppModuleArray;
                 }
                 else if (this.logTypeView.SelectedItems[x].Index == 1)
                 {
-                    array = manager.SoapModuleArray;
+                    modules = manager.SoapModuleArray;
                 }
                 else if (this.logTypeView.SelectedItems[x].Index == 2)
                 {
-                    array = manager.SqlModuleArray;
+                    modules = manager.SqlModuleArray;
                 }
                 else if (this.logTypeView.SelectedItems[x].Index == 3)
                 {
-                    array = manager.SvcModuleArray;
+                    modules = manager.SvcModuleArray;
                 }
 
-                LogModule module = array.Find(moduleName);
+                LogModule module = modules.Find(moduleName);
 
                 if (module != null)
                 {
@@ -1583,26 +1583,26 @@ namespace Zaldazo.Utilities.Logging
 
                 for (int y = 0; y < this.logTypeView.SelectedItems.Count; y++)
                 {
-                    ModuleArray array = null;
+                    ModuleArray modules = null;
 
                     if (this.logTypeView.SelectedItems[y].Index == 0)
                     {
-                        array = manager.AppModuleArray;
+                        modules = manager.AppModuleArray;
                     }
                     else if (this.logTypeView.SelectedItems[y].Index == 1)
                     {
-                        array = manager.SoapModuleArray;
+                        modules = manager.SoapModuleArray;
                     }
                     else if (this.logTypeView.SelectedItems[y].Index == 2)
                     {
-                        array = manager.SqlModuleArray;
+                        modules = manager.SqlModuleArray;
                     }
                     else if (this.logTypeView.SelectedItems[y].Index == 3)
                     {
-                        array = manager.SvcModuleArray;
+                        modules = manager.SvcModuleArray;
                     }
 
-                    LogModule module = array.Find(moduleName);
+                    LogModule module = modules.Find(moduleName);
                     if (module != null)
                     {
                         selectModules.Add(module);
