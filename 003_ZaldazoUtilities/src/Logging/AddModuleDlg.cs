@@ -112,7 +112,7 @@ namespace Zaldazo.Utilities.Logging
             this.cancelBtn.Text = "&Cancel";
             // Cancel already carries DialogResult.Cancel, so clicking it ends a modal dialog even
             // on its own; the handler sets the same result and closes.
-            this.cancelBtn.Click += new System.EventHandler(this.button2_Click);
+            this.cancelBtn.Click += new System.EventHandler(this.cancelBtn_Click);
             // 
             // okBtn
             // 
@@ -121,9 +121,9 @@ namespace Zaldazo.Utilities.Logging
             this.okBtn.Size = new System.Drawing.Size(75, 24);
             this.okBtn.TabIndex = 2;
             this.okBtn.Text = "&OK";
-            // OK has no DialogResult of its own, so the dialog stays open until button3_Click has
+            // OK has no DialogResult of its own, so the dialog stays open until okBtn_Click has
             // checked the text.
-            this.okBtn.Click += new System.EventHandler(this.button3_Click);
+            this.okBtn.Click += new System.EventHandler(this.okBtn_Click);
             // 
             // AddModuleDlg
             // 
@@ -164,7 +164,7 @@ namespace Zaldazo.Utilities.Logging
         /// An empty box shows a message and returns with the dialog still open. Any other text sets
         /// DialogResult.OK, which ends ShowDialog.
         /// </summary>
-        private void button3_Click(object sender, EventArgs e)
+        private void okBtn_Click(object sender, EventArgs e)
         {
             executableName = execNameBox.Text;
             if (executableName.Length == 0)
@@ -177,7 +177,7 @@ namespace Zaldazo.Utilities.Logging
             this.Close();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void cancelBtn_Click(object sender, EventArgs e)
         {
             DialogResult = DialogResult.Cancel;
             this.Close();
