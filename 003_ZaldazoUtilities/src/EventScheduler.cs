@@ -18,7 +18,7 @@ namespace Zaldazo.Utilities
         private static object idLock = new object();
         private static long idCounter = 0;
         private long eventId;
-        private event ScheduledEvent cy = null;        
+        private event ScheduledEvent scheduledEvent = null;        
 
         private static long GetNextID()
         {
@@ -36,31 +36,31 @@ namespace Zaldazo.Utilities
         {
             add
             {
-                ScheduledEvent compareCy;
-                ScheduledEvent origCy;
-                ScheduledEvent combinedCy;
+                ScheduledEvent compareHandler;
+                ScheduledEvent origHandler;
+                ScheduledEvent combinedHandler;
 
                 do
                 {
-                    compareCy = cy;
-                    combinedCy = (ScheduledEvent)Delegate.Combine(compareCy, value);
+                    compareHandler = scheduledEvent;
+                    combinedHandler = (ScheduledEvent)Delegate.Combine(compareHandler, value);
 
-                    origCy = System.Threading.Interlocked.CompareExchange<ScheduledEvent>(ref cy, combinedCy, compareCy);
-                } while (origCy != compareCy);
+                    origHandler = System.Threading.Interlocked.CompareExchange<ScheduledEvent>(ref scheduledEvent, combinedHandler, compareHandler);
+                } while (origHandler != compareHandler);
             }
             remove
             {
-                ScheduledEvent compareCy;
-                ScheduledEvent origCy;
-                ScheduledEvent removedCy;
+                ScheduledEvent compareHandler;
+                ScheduledEvent origHandler;
+                ScheduledEvent removedHandler;
 
                 do
                 {
-                    compareCy = cy;
-                    removedCy = (ScheduledEvent)Delegate.Remove(compareCy, value);
+                    compareHandler = scheduledEvent;
+                    removedHandler = (ScheduledEvent)Delegate.Remove(compareHandler, value);
 
-                    origCy = System.Threading.Interlocked.CompareExchange<ScheduledEvent>(ref cy, removedCy, compareCy);
-                } while (origCy != compareCy);
+                    origHandler = System.Threading.Interlocked.CompareExchange<ScheduledEvent>(ref scheduledEvent, removedHandler, compareHandler);
+                } while (origHandler != compareHandler);
             }
         }
         private object syncLock = new object();
@@ -304,7 +304,7 @@ namespace Zaldazo.Utilities
                 Start();
                 return;
             }
-            cy(eventId);
+            scheduledEvent(eventId);
         }
 
 
