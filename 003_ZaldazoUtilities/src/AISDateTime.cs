@@ -56,7 +56,7 @@ namespace Zaldazo.Utilities
             // Both patterns require an explicit offset. The first also requires exactly two
             // fractional-second digits, so a value such as 21:57:08.863, with three digits, fits
             // neither pattern and ends in the logged failure.
-            string[] val = new[]{
+            string[] formats = new[]{
               "yyyy-MM-ddTHH:mm:ss.ffzzz", // Like 2011-08-14T21:57:08.86-07:00 - or 2011-08-14T21:57:08.86+07:00 - UTC string format
               "yyyy-MM-ddTHH:mm:sszzz" // Like 2011-08-14T21:57:08-07:00 - or 2011-08-14T21:57:08+07:00 - local string format
           };
@@ -68,7 +68,7 @@ namespace Zaldazo.Utilities
                     // instant to local time and returns a Local-kind value. For example,
                     // 21:57:08-07:00 read on a machine at +01:00 comes back as 05:57:08 on the
                     // next day.
-                    dt = System.DateTime.ParseExact(isoDate, val, CultureInfo.CurrentCulture, DateTimeStyles.None);
+                    dt = System.DateTime.ParseExact(isoDate, formats, CultureInfo.CurrentCulture, DateTimeStyles.None);
                 }
                 catch (Exception ex)
                 {
@@ -433,14 +433,14 @@ namespace Zaldazo.Utilities
         {
             var timeSpan1 = new System.TimeSpan(1, 0, 0, 0);
             var todayDate = System.DateTime.Now;
-            System.DateTime date1 = new System.DateTime(todayDate.Year, todayDate.Month, 1, 0, 0, 0);
+            System.DateTime date = new System.DateTime(todayDate.Year, todayDate.Month, 1, 0, 0, 0);
             // Going one day back from the first of this month gives the last day of the previous
             // month, and the first of that month becomes start. Called on any day in March, start
             // is 1 February 00:00 and end is 1 March 00:00, as in ThisMonth.
-            date1 = date1 - timeSpan1;
-            var date2 = new System.DateTime(date1.Year, date1.Month, 1, 0, 0, 0);
+            date = date - timeSpan1;
+            var start = new System.DateTime(date.Year, date.Month, 1, 0, 0, 0);
 
-            return new DateTimeRange(date2, date1 + timeSpan1);
+            return new DateTimeRange(start, date + timeSpan1);
         }
 
         public static DateTimeRange GetDateTimeRangeForThisMonth()
@@ -457,12 +457,12 @@ namespace Zaldazo.Utilities
 
         public static DateTimeRange GetDateTimeRangeForLastYear()
         {
-            var date3 = System.DateTime.Now;
-            var date = new System.DateTime(date3.Year, 1, 1, 0, 0, 0);
+            var todayDate = System.DateTime.Now;
+            var end = new System.DateTime(todayDate.Year, 1, 1, 0, 0, 0);
 
-            var date2 = new System.DateTime(date.Year - 1, 1, 1, 0, 0, 0);
+            var start = new System.DateTime(end.Year - 1, 1, 1, 0, 0, 0);
 
-            return new DateTimeRange(date2, date);
+            return new DateTimeRange(start, end);
         }
 
         public static DateTimeRange GetDateTimeRangeForThisYear()
