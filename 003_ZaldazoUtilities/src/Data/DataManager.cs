@@ -1066,7 +1066,7 @@ namespace Zaldazo.Utilities.Data
         /// <param name="table">The table.</param>
         private static void ToUniversalTime(DataTable table)
         {
-            List<int> intColumns = new List<int>();
+            List<int> dateTimeColumns = new List<int>();
 
             int colCount = table.Columns.Count;
 
@@ -1074,11 +1074,11 @@ namespace Zaldazo.Utilities.Data
             {
                 if (table.Columns[i].DataType == typeof(DateTime))
                 {
-                    intColumns.Add(i);
+                    dateTimeColumns.Add(i);
                 }
             }
 
-            if (intColumns.Count < 1)
+            if (dateTimeColumns.Count < 1)
             {
                 return;
             }
@@ -1090,7 +1090,7 @@ namespace Zaldazo.Utilities.Data
                     continue;
                 }
 
-                foreach (int i in intColumns)
+                foreach (int i in dateTimeColumns)
                 {
                     object obj = row[i];
 
@@ -1108,7 +1108,7 @@ namespace Zaldazo.Utilities.Data
         /// <param name="table">The table.</param>
         private static void ToLocalTime(DataTable table)
         {
-            List<int> intColumns = new List<int>();
+            List<int> dateTimeColumns = new List<int>();
 
             int colCount = table.Columns.Count;
 
@@ -1116,11 +1116,11 @@ namespace Zaldazo.Utilities.Data
             {
                 if (table.Columns[i].DataType == typeof(DateTime))
                 {
-                    intColumns.Add(i);
+                    dateTimeColumns.Add(i);
                 }
             }
 
-            if (intColumns.Count < 1)
+            if (dateTimeColumns.Count < 1)
             {
                 return;
             }
@@ -1132,7 +1132,7 @@ namespace Zaldazo.Utilities.Data
                     continue;
                 }
 
-                foreach (int i in intColumns)
+                foreach (int i in dateTimeColumns)
                 {
                     object obj = row[i];
 
@@ -1267,9 +1267,9 @@ namespace Zaldazo.Utilities.Data
                     System.Collections.IEnumerable statements = (System.Collections.IEnumerable)sqlStatements;
                     int tableIndex = 1;
 
-                    foreach (object sqlState in statements)
+                    foreach (object sqlStatement in statements)
                     {
-                        cmd.CommandText = sqlState.ToString();
+                        cmd.CommandText = sqlStatement.ToString();
                         sql = cmd.CommandText;
                         this.StartStopWatch();
                         DataTable table = new DataTable("Table" + tableIndex);
@@ -1628,19 +1628,19 @@ namespace Zaldazo.Utilities.Data
         {
             if (e is SqlException)
             {
-                SqlException e2 = (SqlException)e;
+                SqlException sqlException = (SqlException)e;
 
-                if (e2.Class >= 20)
+                if (sqlException.Class >= 20)
                 {
                     return true;
                 }
 
-                if (e2.Number == 17142)
+                if (sqlException.Number == 17142)
                 {
                     return true; // Request Terminated, Server Shutting Down.
                 }
 
-                if (e2.Number == -2)
+                if (sqlException.Number == -2)
                 {
                     return true; // Timeout
                 }
