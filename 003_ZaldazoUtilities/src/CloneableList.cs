@@ -7,7 +7,7 @@ namespace Zaldazo.Utilities
     {
         public CloneableList<T> Clone()
         {
-            CloneableList<T> newDict = new CloneableList<T>();
+            CloneableList<T> newList = new CloneableList<T>();
 
             foreach (T entry in this)
             {
@@ -20,9 +20,9 @@ namespace Zaldazo.Utilities
                     newValue = (T)cloneable.Clone();
                 }
 
-                newDict.Add(newValue);
+                newList.Add(newValue);
             }
-            return newDict;
+            return newList;
         }
     }
 }

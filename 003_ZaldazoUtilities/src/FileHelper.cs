@@ -170,8 +170,8 @@ namespace Zaldazo.Utilities{
                                 if(!string.IsNullOrWhiteSpace(friendlyName)){
                                     using(var regKeyFileType = Registry.ClassesRoot.OpenSubKey(friendlyName)){
                                         if(regKeyFileType != null && regKeyFileType.SubKeyCount > 0){
-                                            var objVal2 = regKeyFileType.GetValue("");
-                                            if(objVal2 != null){
+                                            var objValFileType = regKeyFileType.GetValue("");
+                                            if(objValFileType != null){
                                                 friendlyName = regKeyFileType.GetValue("").ToString();
                                                 extensionLookup.Add(extension, friendlyName);
                                             }
