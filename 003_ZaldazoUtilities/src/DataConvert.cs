@@ -133,9 +133,9 @@ namespace Zaldazo.Utilities
                 {
                     break;
                 }
-                if (match.IndexOf((char)value[i]) >= 0)
+                if (match.IndexOf(value[i]) >= 0)
                 {
-                    output = (string)output + (char)value[i];                   
+                    output = output + value[i];                   
                 }
             }
             return output;
@@ -184,7 +184,7 @@ namespace Zaldazo.Utilities
             {
                 if (match.IndexOf(value[i]) >= 0)
                 {
-                    output = (string)output + (char)value[i];
+                    output = output + value[i];
                 }
             }
             return output;

@@ -2023,11 +2023,11 @@ namespace Zaldazo.Utilities.Data
             string compareTo = clientDatabaseVersion;
             if (versionValue != null)
             {
-                dbVersion = ZaldazoVersion.Format4CharacterDBVersion(versionValue.ToString());
+                dbVersion = ZaldazoVersion.Format4CharacterDBVersion(versionValue);
                 if (clientDatabaseVersion != compareTo)
                     return false;
 
-                var dbBuild = versionValue.ToString().Split('.').Select(i => DataConvert.ToInt(i)).ToList();
+                var dbBuild = versionValue.Split('.').Select(i => DataConvert.ToInt(i)).ToList();
                 var clientBuild = compareTo.Split('.').Select(i => DataConvert.ToInt(i)).ToList();
 
                 if (dbBuild.Count >= 4 && clientBuild.Count >= 4)
