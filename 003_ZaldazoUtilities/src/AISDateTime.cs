@@ -155,10 +155,8 @@ namespace Zaldazo.Utilities
             // on the 5th of March becomes AIS_TO_DATE(3-5-yyyy 9:7:3) with the four-digit year.
             // Because the shorter overloads pass gmt as true, the hour they write is the UTC hour,
             // not the local one.
-            string at = "AIS_TO_DATE(" + Convert.ToString(dt.Month) + "-" + Convert.ToString(dt.Day) + "-" + Convert.ToString(dt.Year)
+            return "AIS_TO_DATE(" + Convert.ToString(dt.Month) + "-" + Convert.ToString(dt.Day) + "-" + Convert.ToString(dt.Year)
                 + " " + Convert.ToString(dt.Hour) + ":" + Convert.ToString(dt.Minute) + ":" + Convert.ToString(dt.Second) + ")";
-
-            return at;
         }
 
         private static string SpanIncluding(string source, string charSet)

@@ -15,9 +15,8 @@ namespace Zaldazo.Utilities
             get { return isStandAlone; }
             set
             {
-                bool val = value;
-                IsBatchlessMode = val;
-                isStandAlone = val;
+                IsBatchlessMode = value;
+                isStandAlone = value;
             }
         }
         public static bool IsBatchlessMode { get; set; }

@@ -15,8 +15,7 @@ namespace Zaldazo.Utilities
 
         public static SolidColorBrush GetSolidColorBrush(Color color)
         {
-            SolidColorBrush brush = new SolidColorBrush(color);
-            return brush;
+            return new SolidColorBrush(color);
         }
 
         #endregion

@@ -535,8 +535,7 @@ namespace Zaldazo.Utilities.Data
         {
             // Lists and combo boxes that show items through ToString therefore display the
             // connection name.
-            string output = this.Name;
-            return output;
+            return this.Name;
         }
 
 

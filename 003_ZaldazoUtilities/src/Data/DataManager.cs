@@ -704,9 +704,8 @@ namespace Zaldazo.Utilities.Data
         {
             if (this.mProviderName.IndexOf("SqlClient") < 0)
             {
-                Exception exception = new Exception(
+                throw new Exception(
                     "BulkInsert is currently only supported by the Microsoft SqlClient data provider.");
-                throw exception;
             }
 
             DbConnection conn = this.GetConnection(this.mProviderName);
@@ -1834,9 +1833,7 @@ namespace Zaldazo.Utilities.Data
             }
 
             DbProviderFactory factory = DbProviderFactories.GetFactory(providerName);
-            DbDataAdapter adapter = factory.CreateDataAdapter();
-
-            return adapter;
+            return factory.CreateDataAdapter();
         }
 
         /// <summary>
