@@ -95,22 +95,22 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                     string text = normalizeDelimitersRegex.Replace(source, Convert.ToString(','));
                     if (treatSpaceAsDelimiter)
                     {
-                        Regex regex = new Regex("[\\s]+[A-Za-z0-9]");
-                        MatchCollection matchCollection = regex.Matches(text, 0);
+                        Regex spaceBeforeReferenceRegex = new Regex("[\\s]+[A-Za-z0-9]");
+                        MatchCollection matchCollection = spaceBeforeReferenceRegex.Matches(text, 0);
                         if (matchCollection.Count > 0)
                         {
-                            char[] array = text.ToCharArray();
+                            char[] chars = text.ToCharArray();
                             foreach (Match match in matchCollection)
                             {
-                                if (match.Index > 0 && array[match.Index - 1] != ',' && array[match.Index - 1] != '-')
+                                if (match.Index > 0 && chars[match.Index - 1] != ',' && chars[match.Index - 1] != '-')
                                 {
-                                    array[match.Index] = ',';
+                                    chars[match.Index] = ',';
                                 }
                             }
-                            text = new string(array);
+                            text = new string(chars);
                         }
-                        Regex regex2 = new Regex("[\\s]+");
-                        text = regex2.Replace(text, string.Empty);
+                        Regex whitespaceRegex = new Regex("[\\s]+");
+                        text = whitespaceRegex.Replace(text, string.Empty);
                     }
                     if (!useNormalizedDelimiter)
                     {
@@ -149,41 +149,41 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             }
             else
             {
-                List<string> list = new List<string>();
-                string value = ReferenceHelper.NormalizeDelimiters(source, true, treatSpaceAsDelimiter);
-                IList<string> list2 = value.Split(new char[]
+                List<string> expanded = new List<string>();
+                string normalized = ReferenceHelper.NormalizeDelimiters(source, true, treatSpaceAsDelimiter);
+                IList<string> parts = normalized.Split(new char[]
                 {
                     ','
                 }).ToList<string>();
                 string token = string.Empty;
-                foreach (string text in list2)
+                foreach (string reference in parts)
                 {
-                    if (text.IndexOf("-") > 0)
+                    if (reference.IndexOf("-") > 0)
                     {
-                        list.AddRange(ReferenceHelper.Expand(text, ref token));
+                        expanded.AddRange(ReferenceHelper.Expand(reference, ref token));
                     }
-                    else if (!string.IsNullOrWhiteSpace(text))
+                    else if (!string.IsNullOrWhiteSpace(reference))
                     {
-                        Match match = ReferenceHelper.rgxTrailingNumber.Match(text);
+                        Match match = ReferenceHelper.rgxTrailingNumber.Match(reference);
                         if (match.Success)
                         {
-                            if (text != match.Value)
+                            if (reference != match.Value)
                             {
-                                token = text.Remove(match.Index);
-                                list.Add(text);
+                                token = reference.Remove(match.Index);
+                                expanded.Add(reference);
                             }
                             else
                             {
-                                list.Add(string.Format("{0}{1}", token, text));
+                                expanded.Add(string.Format("{0}{1}", token, reference));
                             }
                         }
                         else
                         {
-                            list.Add(text);
+                            expanded.Add(reference);
                         }
                     }
                 }
-                result = string.Join(useNormalizedDelimiter ? Convert.ToString(',') : ReferenceHelper.JoinDelimiter, list);
+                result = string.Join(useNormalizedDelimiter ? Convert.ToString(',') : ReferenceHelper.JoinDelimiter, expanded);
             }
             return result;
         }
@@ -203,7 +203,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
         {
             string result = string.Empty;
             Match match = ReferenceHelper.rgxTrailingNumber.Match(reference);
-            Match match2 = Match.Empty;
+            Match alphaMatch = Match.Empty;
             if (!match.Success)
             {
                 match = ReferenceHelper.rgxTrailingBracketedNumber.Match(reference);
@@ -217,17 +217,17 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                 }
                 else
                 {
-                    match2 = ReferenceHelper.rgxTrailingAlpha.Match(reference);
+                    alphaMatch = ReferenceHelper.rgxTrailingAlpha.Match(reference);
                 }
             }
-            if ((match.Success && reference != match.Value) || (match2.Success && reference != match2.Value))
+            if ((match.Success && reference != match.Value) || (alphaMatch.Success && reference != alphaMatch.Value))
             {
-                string text = reference.Remove(match.Success ? match.Index : match2.Index);
+                string prefix = reference.Remove(match.Success ? match.Index : alphaMatch.Index);
                 if (ReferenceHelper.brackets != null)
                 {
-                    text += ReferenceHelper.brackets[0] + ReferenceHelper.brackets[1];
+                    prefix += ReferenceHelper.brackets[0] + ReferenceHelper.brackets[1];
                 }
-                result = text;
+                result = prefix;
             }
             ReferenceHelper.brackets = null;
             return result;
@@ -260,18 +260,18 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             }
             else
             {
-                Match match = null;
-                Match match2 = null;
+                Match beginRange = null;
+                Match endRange = null;
                 ReferenceHelper.trailingToken = string.Empty;
                 ReferenceHelper.AlphaRange = false;
                 ReferenceHelper.brackets = null;
-                ReferenceHelper.FindRanges(ref match, ref match2);
-                if (!match.Success && !match2.Success)
+                ReferenceHelper.FindRanges(ref beginRange, ref endRange);
+                if (!beginRange.Success && !endRange.Success)
                 {
                     if (!string.IsNullOrWhiteSpace(ReferenceHelper.trailingToken))
                     {
-                        Match match3 = ReferenceHelper.rgxTrailingNumber.Match(ReferenceHelper.trailingToken);
-                        if (match3.Success && ReferenceHelper.trailingToken == match3.Value)
+                        Match trailingNumber = ReferenceHelper.rgxTrailingNumber.Match(ReferenceHelper.trailingToken);
+                        if (trailingNumber.Success && ReferenceHelper.trailingToken == trailingNumber.Value)
                         {
                             list.Add(token + ReferenceHelper.trailingToken);
                         }
@@ -287,52 +287,52 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                 }
                 else
                 {
-                    string text = ReferenceHelper.rangeEnds[0].Remove(match.Index);
-                    if (match2 != Match.Empty)
+                    string prefix = ReferenceHelper.rangeEnds[0].Remove(beginRange.Index);
+                    if (endRange != Match.Empty)
                     {
-                        string text2 = ReferenceHelper.rangeEnds[1].Remove(match2.Index);
-                        if (!string.IsNullOrWhiteSpace(text2) && text != text2)
+                        string endPrefix = ReferenceHelper.rangeEnds[1].Remove(endRange.Index);
+                        if (!string.IsNullOrWhiteSpace(endPrefix) && prefix != endPrefix)
                         {
                             list = ReferenceHelper.rangeEnds.ToList<string>();
                         }
-                        else if (match2.Length <= 0)
+                        else if (endRange.Length <= 0)
                         {
                             list = ReferenceHelper.rangeEnds.ToList<string>();
                         }
                         else
                         {
-                            if (token != text && !string.IsNullOrWhiteSpace(text))
+                            if (token != prefix && !string.IsNullOrWhiteSpace(prefix))
                             {
-                                if (text.EndsWith(".") && token.EndsWith("."))
+                                if (prefix.EndsWith(".") && token.EndsWith("."))
                                 {
-                                    Match match4 = ReferenceHelper.rgxTrailingNumberWithDot.Match(token);
-                                    if (match4.Success)
+                                    Match dottedNumber = ReferenceHelper.rgxTrailingNumberWithDot.Match(token);
+                                    if (dottedNumber.Success)
                                     {
-                                        text = (token.Remove(match4.Index) + text);
+                                        prefix = (token.Remove(dottedNumber.Index) + prefix);
                                     }
                                 }
-                                token = text;
+                                token = prefix;
                             }
-                            if (match.Value == match2.Value)
+                            if (beginRange.Value == endRange.Value)
                             {
-                                list.Add(token + match.Value);
+                                list.Add(token + beginRange.Value);
                             }
                             else if (!ReferenceHelper.AlphaRange)
                             {
-                                uint num = Convert.ToUInt32((ReferenceHelper.brackets == null) ? match.Value : match.Value.Replace(ReferenceHelper.brackets[0], "").Replace(ReferenceHelper.brackets[1], ""));
-                                uint num2 = Convert.ToUInt32(((ReferenceHelper.brackets != null) ? match2.Value.Replace(ReferenceHelper.brackets[0], "").Replace(ReferenceHelper.brackets[1], "") : match2.Value));
-                                for (uint num3 = num; num3 <= num2; num3++)
+                                uint first = Convert.ToUInt32((ReferenceHelper.brackets == null) ? beginRange.Value : beginRange.Value.Replace(ReferenceHelper.brackets[0], "").Replace(ReferenceHelper.brackets[1], ""));
+                                uint last = Convert.ToUInt32(((ReferenceHelper.brackets != null) ? endRange.Value.Replace(ReferenceHelper.brackets[0], "").Replace(ReferenceHelper.brackets[1], "") : endRange.Value));
+                                for (uint number = first; number <= last; number++)
                                 {
                                     if (ReferenceHelper.brackets == null)
                                     {
-                                        list.Add(string.Format("{0}{1}{2}", token, num3, ReferenceHelper.trailingToken));
+                                        list.Add(string.Format("{0}{1}{2}", token, number, ReferenceHelper.trailingToken));
                                     }
                                     else
                                     {
                                         list.Add(string.Format("{0}{3}{1}{4}{2}", new object[]
                                         {
                                             token,
-                                            num3,
+                                            number,
                                             ReferenceHelper.trailingToken,
                                             ReferenceHelper.brackets[0],
                                             ReferenceHelper.brackets[1]
@@ -342,9 +342,9 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                             }
                             else
                             {
-                                int num4 = Convert.ToInt32(match.Value.ToUpper()[0]);
-                                int num5 = Convert.ToInt32(match2.Value.ToUpper()[0]);
-                                for (int i = num4; i <= num5; i++)
+                                int firstLetter = Convert.ToInt32(beginRange.Value.ToUpper()[0]);
+                                int lastLetter = Convert.ToInt32(endRange.Value.ToUpper()[0]);
+                                for (int i = firstLetter; i <= lastLetter; i++)
                                 {
                                     list.Add(string.Format("{0}{1}", token, Convert.ToChar(i)));
                                 }
@@ -373,14 +373,14 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                 endRange = ReferenceHelper.rgxNumberWithinAlpha.Match(ReferenceHelper.rangeEnds[1]);
                 if (beginRange.Success && endRange.Success && beginRange.Value != endRange.Value)
                 {
-                    Match match = ReferenceHelper.rgxLeadingNumber.Match(beginRange.Value);
-                    Match match2 = ReferenceHelper.rgxLeadingNumber.Match(endRange.Value);
-                    if (match.Success && match2.Success)
+                    Match beginNumber = ReferenceHelper.rgxLeadingNumber.Match(beginRange.Value);
+                    Match endNumber = ReferenceHelper.rgxLeadingNumber.Match(endRange.Value);
+                    if (beginNumber.Success && endNumber.Success)
                     {
-                        int num = match.Index + match.Length;
-                        ReferenceHelper.trailingToken = beginRange.Value.Substring(num, beginRange.Length - num) + ReferenceHelper.trailingToken;
-                        ReferenceHelper.rangeEnds[0] = ReferenceHelper.rangeEnds[0].Remove(beginRange.Index + match.Length);
-                        ReferenceHelper.rangeEnds[1] = ReferenceHelper.rangeEnds[1].Remove(endRange.Index + match2.Length);
+                        int numberEnd = beginNumber.Index + beginNumber.Length;
+                        ReferenceHelper.trailingToken = beginRange.Value.Substring(numberEnd, beginRange.Length - numberEnd) + ReferenceHelper.trailingToken;
+                        ReferenceHelper.rangeEnds[0] = ReferenceHelper.rangeEnds[0].Remove(beginRange.Index + beginNumber.Length);
+                        ReferenceHelper.rangeEnds[1] = ReferenceHelper.rangeEnds[1].Remove(endRange.Index + endNumber.Length);
                         beginRange = ReferenceHelper.rgxTrailingNumber.Match(ReferenceHelper.rangeEnds[0]);
                         endRange = ReferenceHelper.rgxTrailingNumber.Match(ReferenceHelper.rangeEnds[1]);
                     }
@@ -435,12 +435,12 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             }
             else
             {
-                string source2 = ReferenceHelper.ExpandReferencesInternal(source, true, true);
-                List<string> list = source2.Split(new char[]
+                string expanded = ReferenceHelper.ExpandReferencesInternal(source, true, true);
+                List<string> references = expanded.Split(new char[]
                 {
                     ','
                 }).ToList<string>();
-                result = ReferenceHelper.ConsolidateReferences(list);
+                result = ReferenceHelper.ConsolidateReferences(references);
             }
             return result;
         }
@@ -454,21 +454,21 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             }
             else
             {
-                IList<string> list = new List<string>();
-                List<int> list2 = new List<int>();
-                IDictionary<string, IList<string>> dictionary = new Dictionary<string, IList<string>>();
-                IDictionary<string, string[]> dictionary2 = new Dictionary<string, string[]>();
-                IEnumerable<string> source = referenceList.OrderBy(i => i);
-                using (IEnumerator<string> enumerator = source.GetEnumerator())
+                IList<string> consolidated = new List<string>();
+                List<int> numbers = new List<int>();
+                IDictionary<string, IList<string>> suffixesByPrefix = new Dictionary<string, IList<string>>();
+                IDictionary<string, string[]> bracketsByPrefix = new Dictionary<string, string[]>();
+                IEnumerable<string> sorted = referenceList.OrderBy(i => i);
+                using (IEnumerator<string> enumerator = sorted.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        string current = enumerator.Current;
-                        Match match = ReferenceHelper.rgxTrailingNumber.Match(current);
-                        Match match2 = Match.Empty;
+                        string reference = enumerator.Current;
+                        Match match = ReferenceHelper.rgxTrailingNumber.Match(reference);
+                        Match alphaMatch = Match.Empty;
                         if (!match.Success)
                         {
-                            match = ReferenceHelper.rgxTrailingBracketedNumber.Match(current);
+                            match = ReferenceHelper.rgxTrailingBracketedNumber.Match(reference);
                             if (match.Success)
                             {
                                 ReferenceHelper.brackets = new string[]
@@ -479,95 +479,95 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                             }
                             else
                             {
-                                match2 = ReferenceHelper.rgxTrailingAlpha.Match(current);
+                                alphaMatch = ReferenceHelper.rgxTrailingAlpha.Match(reference);
                             }
                         }
-                        if ((match.Success && current != match.Value) || (match2.Success && current != match2.Value))
+                        if ((match.Success && reference != match.Value) || (alphaMatch.Success && reference != alphaMatch.Value))
                         {
-                            string text = current.Remove(match.Success ? match.Index : match2.Index);
+                            string prefix = reference.Remove(match.Success ? match.Index : alphaMatch.Index);
                             if (ReferenceHelper.brackets != null)
                             {
-                                text += ReferenceHelper.brackets[0] + ReferenceHelper.brackets[1];
+                                prefix += ReferenceHelper.brackets[0] + ReferenceHelper.brackets[1];
                             }
-                            if (dictionary.ContainsKey(text))
+                            if (suffixesByPrefix.ContainsKey(prefix))
                             {
-                                dictionary[text].Add(match.Success ? match.Value : match2.Value);
+                                suffixesByPrefix[prefix].Add(match.Success ? match.Value : alphaMatch.Value);
                             }
                             else
                             {
-                                dictionary.Add(text, new List<string>
+                                suffixesByPrefix.Add(prefix, new List<string>
                                 {
-                                    match.Success ? match.Value : match2.Value
+                                    match.Success ? match.Value : alphaMatch.Value
                                 });
                                 if (ReferenceHelper.brackets != null)
                                 {
-                                    dictionary2.Add(text, ReferenceHelper.brackets);
+                                    bracketsByPrefix.Add(prefix, ReferenceHelper.brackets);
                                 }
                             }
                         }
                         else if (match.Success)
                         {
-                            list2.Add(DataConvert.ToInt(match.Value));
+                            numbers.Add(DataConvert.ToInt(match.Value));
                         }
                         else
                         {
-                            list.Add(current);
+                            consolidated.Add(reference);
                         }
                         ReferenceHelper.brackets = null;
                     }
                 }
-                if (list2.Count > 0)
+                if (numbers.Count > 0)
                 {
-                    list2.Sort();
-                    int num = list2.First<int>();
-                    int num2 = num;
-                    foreach (int current2 in list2.Skip(1))
+                    numbers.Sort();
+                    int rangeStart = numbers.First<int>();
+                    int rangeEnd = rangeStart;
+                    foreach (int number in numbers.Skip(1))
                     {
-                        if (current2 - num2 > 1)
+                        if (number - rangeEnd > 1)
                         {
-                            list.Add(ReferenceHelper.CreateConsolidatedRange(num, num2, string.Empty, false));
-                            num = current2;
+                            consolidated.Add(ReferenceHelper.CreateConsolidatedRange(rangeStart, rangeEnd, string.Empty, false));
+                            rangeStart = number;
                         }
-                        num2 = current2;
+                        rangeEnd = number;
                     }
-                    list.Add(ReferenceHelper.CreateConsolidatedRange(num, num2, string.Empty, false));
+                    consolidated.Add(ReferenceHelper.CreateConsolidatedRange(rangeStart, rangeEnd, string.Empty, false));
                 }
-                foreach (string current3 in dictionary.Keys)
+                foreach (string prefix in suffixesByPrefix.Keys)
                 {
-                    List<ReferenceHelper.AlphaInt> list3 = new List<ReferenceHelper.AlphaInt>();
-                    string token = current3;
-                    if (dictionary2.ContainsKey(current3))
+                    List<ReferenceHelper.AlphaInt> suffixes = new List<ReferenceHelper.AlphaInt>();
+                    string token = prefix;
+                    if (bracketsByPrefix.ContainsKey(prefix))
                     {
-                        ReferenceHelper.brackets = dictionary2[current3];
+                        ReferenceHelper.brackets = bracketsByPrefix[prefix];
                         token = token.Remove(token.Length - 2);
-                        dictionary[current3].ToList<string>().ForEach(delegate (string i)
+                        suffixesByPrefix[prefix].ToList<string>().ForEach(delegate (string i)
                         {
-                            list3.Add(new ReferenceHelper.AlphaInt(i.Substring(1, i.Length - 2)));
+                            suffixes.Add(new ReferenceHelper.AlphaInt(i.Substring(1, i.Length - 2)));
                         });
                     }
                     else
                     {
-                        dictionary[current3].ToList<string>().ForEach(delegate (string i)
+                        suffixesByPrefix[prefix].ToList<string>().ForEach(delegate (string i)
                         {
-                            list3.Add(new ReferenceHelper.AlphaInt(i));
+                            suffixes.Add(new ReferenceHelper.AlphaInt(i));
                         });
                     }
-                    list3.Sort();
-                    ReferenceHelper.AlphaInt alphaInt = list3.First<ReferenceHelper.AlphaInt>();
-                    ReferenceHelper.AlphaInt alphaInt2 = alphaInt;
-                    foreach (ReferenceHelper.AlphaInt current4 in list3.Skip(1))
+                    suffixes.Sort();
+                    ReferenceHelper.AlphaInt rangeStart = suffixes.First<ReferenceHelper.AlphaInt>();
+                    ReferenceHelper.AlphaInt rangeEnd = rangeStart;
+                    foreach (ReferenceHelper.AlphaInt suffix in suffixes.Skip(1))
                     {
-                        if (current4.Value == alphaInt2.Value || current4.Value - alphaInt2.Value > 1 || current4.IsChar != alphaInt2.IsChar)
+                        if (suffix.Value == rangeEnd.Value || suffix.Value - rangeEnd.Value > 1 || suffix.IsChar != rangeEnd.IsChar)
                         {
-                            list.Add(ReferenceHelper.CreateConsolidatedRange(alphaInt.Value, alphaInt2.Value, token, alphaInt2.IsChar));
-                            alphaInt = current4;
+                            consolidated.Add(ReferenceHelper.CreateConsolidatedRange(rangeStart.Value, rangeEnd.Value, token, rangeEnd.IsChar));
+                            rangeStart = suffix;
                         }
-                        alphaInt2 = current4;
+                        rangeEnd = suffix;
                     }
-                    list.Add(ReferenceHelper.CreateConsolidatedRange(alphaInt.Value, alphaInt2.Value, token, alphaInt2.IsChar));
+                    consolidated.Add(ReferenceHelper.CreateConsolidatedRange(rangeStart.Value, rangeEnd.Value, token, rangeEnd.IsChar));
                     ReferenceHelper.brackets = null;
                 }
-                result = string.Join(ReferenceHelper.JoinDelimiter, list);
+                result = string.Join(ReferenceHelper.JoinDelimiter, consolidated);
             }
             return result;
         }
