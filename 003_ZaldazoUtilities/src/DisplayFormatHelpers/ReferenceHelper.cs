@@ -92,7 +92,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                 }
                 else
                 {
-                    string text = normalizeDelimitersRegex.Replace(source, Convert.ToString(','));
+                    string text = normalizeDelimitersRegex.Replace(source, Convert.ToString(NormalizedDelimiter));
                     if (treatSpaceAsDelimiter)
                     {
                         Regex spaceBeforeReferenceRegex = new Regex("[\\s]+[A-Za-z0-9]");
@@ -102,9 +102,9 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                             char[] chars = text.ToCharArray();
                             foreach (Match match in matchCollection)
                             {
-                                if (match.Index > 0 && chars[match.Index - 1] != ',' && chars[match.Index - 1] != '-')
+                                if (match.Index > 0 && chars[match.Index - 1] != NormalizedDelimiter && chars[match.Index - 1] != '-')
                                 {
-                                    chars[match.Index] = ',';
+                                    chars[match.Index] = NormalizedDelimiter;
                                 }
                             }
                             text = new string(chars);
@@ -153,7 +153,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                 string normalized = ReferenceHelper.NormalizeDelimiters(source, true, treatSpaceAsDelimiter);
                 IList<string> parts = normalized.Split(new char[]
                 {
-                    ','
+                    NormalizedDelimiter
                 }).ToList<string>();
                 string token = string.Empty;
                 foreach (string reference in parts)
@@ -183,7 +183,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                         }
                     }
                 }
-                result = string.Join(useNormalizedDelimiter ? Convert.ToString(',') : ReferenceHelper.JoinDelimiter, expanded);
+                result = string.Join(useNormalizedDelimiter ? Convert.ToString(NormalizedDelimiter) : ReferenceHelper.JoinDelimiter, expanded);
             }
             return result;
         }
@@ -438,7 +438,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
                 string expanded = ReferenceHelper.ExpandReferencesInternal(source, true, true);
                 List<string> references = expanded.Split(new char[]
                 {
-                    ','
+                    NormalizedDelimiter
                 }).ToList<string>();
                 result = ReferenceHelper.ConsolidateReferences(references);
             }
@@ -634,7 +634,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             {
                 result = ReferenceHelper.ExpandReferences(source).Split(new char[]
                 {
-                    ','
+                    NormalizedDelimiter
                 }).LongLength;
             }
             return result;
@@ -643,9 +643,9 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
         public static string ManageReferences(string references, string reference, bool isRemove)
         {
             string text = null;
-            IList<string> list = references.Replace(ReferenceHelper.JoinDelimiter, ','.ToString()).Split(new char[]
+            IList<string> list = references.Replace(ReferenceHelper.JoinDelimiter, NormalizedDelimiter.ToString()).Split(new char[]
             {
-                ','
+                NormalizedDelimiter
             }, StringSplitOptions.RemoveEmptyEntries).ToList<string>();
             if (!isRemove)
             {
