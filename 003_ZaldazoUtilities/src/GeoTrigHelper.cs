@@ -496,9 +496,7 @@ namespace Zaldazo.Utilities
                         arc.IsStroked = isStroked;
                         figure.Segments.Add(arc);
                         arc.RotationAngle = reader.ReadDouble();
-                        SweepDirection sweepDir = SweepDirection.Counterclockwise;
-                        sweepDir = (SweepDirection)reader.ReadInt32();
-                        arc.SweepDirection = sweepDir;
+                        arc.SweepDirection = (SweepDirection)reader.ReadInt32();
                         arc.Point = new Point()
                         {
                             X = reader.ReadDouble(),

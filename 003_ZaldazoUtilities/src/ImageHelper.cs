@@ -142,9 +142,7 @@ namespace Zaldazo.Utilities
             {
                 // The stream stays open: GDI+ reads from it for the lifetime of the image.
                 MemoryStream stream = new MemoryStream(byteArray);
-                Drawing.Image image = Drawing.Image.FromStream(stream);
-
-                return image;
+                return Drawing.Image.FromStream(stream);
             }
             return null;
         }
@@ -166,8 +164,7 @@ namespace Zaldazo.Utilities
                 stream.Flush();
                 stream.Position = 0;
 
-                Drawing.Image image = Drawing.Image.FromStream(stream);
-                return image;
+                return Drawing.Image.FromStream(stream);
             }
             return null;
         }
@@ -220,9 +217,7 @@ namespace Zaldazo.Utilities
             {
                 using (MemoryStream stream = new MemoryStream(byteArray))
                 {
-                    BitmapImage image = ImageHelper.GetImageSourceFromStream(stream);
-
-                    return image;
+                    return ImageHelper.GetImageSourceFromStream(stream);
                 }
             }
 
@@ -329,9 +324,7 @@ namespace Zaldazo.Utilities
                     image.Save(stream, Imaging.ImageFormat.Png);
                     stream.Position = 0;
 
-                    BitmapImage bitmapImage = ImageHelper.GetImageSourceFromStream(stream);
-
-                    return bitmapImage;
+                    return ImageHelper.GetImageSourceFromStream(stream);
                 }
             }
 
@@ -545,9 +538,7 @@ namespace Zaldazo.Utilities
             ms.Position = 0;
 
             // The stream stays open: GDI+ reads from it for the lifetime of the bitmap.
-            Drawing.Bitmap bitmap = new Drawing.Bitmap(ms);
-
-            return bitmap;
+            return new Drawing.Bitmap(ms);
         }
 
         /// <summary>

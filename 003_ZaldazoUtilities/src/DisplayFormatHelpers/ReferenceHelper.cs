@@ -124,10 +124,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
 
         private static Regex GetNormalizeDelimitersRegex()
         {
-            Regex result = null;
-            string pattern = "[;:,]";
-            result = new Regex(pattern);
-            return result;
+            return new Regex("[;:,]");
         }
 
         public static string ExpandReferences(string source)
@@ -642,7 +639,6 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
 
         public static string ManageReferences(string references, string reference, bool isRemove)
         {
-            string text = null;
             IList<string> list = references.Replace(ReferenceHelper.JoinDelimiter, NormalizedDelimiter.ToString()).Split(new char[]
             {
                 NormalizedDelimiter
@@ -655,8 +651,7 @@ namespace Zaldazo.Utilities.DisplayFormatHelpers
             {
                 list.Remove(reference);
             }
-            text = string.Join(ReferenceHelper.JoinDelimiter, list);
-            return text;
+            return string.Join(ReferenceHelper.JoinDelimiter, list);
         }
 
         string IReferenceHelper.NormalizeDelimiters(string source)

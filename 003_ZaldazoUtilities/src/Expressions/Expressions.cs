@@ -105,8 +105,7 @@ namespace Zaldazo.Utilities.Expressions
                 {
                     // An '=' needs a Symbol node as its left operand: a=3 parses, while 3=a throws
                     // here.
-                    ErrorException Exobj = new ErrorException("Operator = at the wrong Place Left Operand must be lvalue ");
-                    throw (Exobj);
+                    throw new ErrorException("Operator = at the wrong Place Left Operand must be lvalue ");
 
                 }
                 else if (Node_Ref._left == null || Node_Ref._right == null)
@@ -123,8 +122,7 @@ namespace Zaldazo.Utilities.Expressions
                 }
                 else
                 {
-                    ErrorException Exobj = new ErrorException("Operator = at the Wrong Place Left Operand must be lvalue");
-                    throw (Exobj);
+                    throw new ErrorException("Operator = at the Wrong Place Left Operand must be lvalue");
 
                 }
             }
@@ -178,8 +176,7 @@ namespace Zaldazo.Utilities.Expressions
             if (!Isvalid_Exp(exp))
             {
                 // Only the numbers of '(' and ')' are compared, not their order.
-                ErrorException Exobj = new ErrorException("Operators ( or ) are not at the right places");
-                throw (Exobj);
+                throw new ErrorException("Operators ( or ) are not at the right places");
             }
             Clear();
             _exp = exp;
@@ -428,10 +425,8 @@ namespace Zaldazo.Utilities.Expressions
             reSym = new Regex(@"^\s*(\-?\b*[_a-zA-Z]+[_a-zA-Z0-9]*)", RegexOptions.Compiled);
             reLit = new Regex(@"^\s*(-?[0-9.]+(\.[0-9]+)?)", RegexOptions.Compiled);
             // Each stack holds at most 100 nodes.
-            TreeStack os = new TreeStack(100);
-            TreeStack node = new TreeStack(100);
-            OpStack = os;
-            NodeStack = node;
+            OpStack = new TreeStack(100);
+            NodeStack = new TreeStack(100);
         }
 
     }
@@ -557,8 +552,7 @@ namespace Zaldazo.Utilities.Expressions
                 default:
                     // there is a pretty large
                     // chance an overloaded class would use this code     
-                    ErrorException Exobj = new ErrorException("Unknown Operator " + Op);
-                    throw (Exobj);
+                    throw new ErrorException("Unknown Operator " + Op);
 
             }
             return ret;

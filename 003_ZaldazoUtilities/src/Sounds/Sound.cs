@@ -120,8 +120,7 @@ using System;
       #region ICloneable Members
 
       public object Clone() {
-         Sound soundClone = this.MemberwiseClone() as Sound;
-         return soundClone;
+         return this.MemberwiseClone() as Sound;
       }
 
       #endregion
