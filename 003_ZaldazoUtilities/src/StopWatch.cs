@@ -89,7 +89,7 @@ namespace Zaldazo.Utilities {
 				var key = String.Join("|", Thread.CurrentThread.ManagedThreadId, name);
 				if (valueMap.ContainsKey(key)) {
 					var obj = valueMap[key];
-					double tmpTime = (units == StopwatchUnits.ms) ? obj.sw.Elapsed.TotalMilliseconds : (double)(obj.sw.ElapsedTicks * nanosecPerTick);
+					double tmpTime = (units == StopwatchUnits.ms) ? obj.sw.Elapsed.TotalMilliseconds : obj.sw.ElapsedTicks * nanosecPerTick;
 					elapsedTime = tmpTime - obj.previoustLapTime;
 					obj.previoustLapTime = tmpTime;
 				}
@@ -110,7 +110,7 @@ namespace Zaldazo.Utilities {
 				if(valueMap.ContainsKey(key)) {
 					var obj = valueMap[key];
 					obj.sw.Stop();
-					elapsedTime = (units == StopwatchUnits.ms) ? obj.sw.Elapsed.TotalMilliseconds : (double)(obj.sw.ElapsedTicks * nanosecPerTick);
+					elapsedTime = (units == StopwatchUnits.ms) ? obj.sw.Elapsed.TotalMilliseconds : obj.sw.ElapsedTicks * nanosecPerTick;
 					valueMap.Remove(key);
 					obj = null;
 				}
