@@ -42,13 +42,13 @@ namespace Zaldazo.Utilities.ECAD
       byte[] fileZE = null;
       TempDirectory extracted = null;
 
-      string fileType2;
-      if (ChilkatUtils.IsTar(fileName, out fileType2))
+      string compression;
+      if (ChilkatUtils.IsTar(fileName, out compression))
       {
         bool anErrorOccurred = false;
         try
         {
-          if (fileType2 == "NONE")
+          if (compression == "NONE")
           {
             fileZE = File.ReadAllBytes(fileName);
           }
@@ -80,7 +80,7 @@ namespace Zaldazo.Utilities.ECAD
           string destinationDirectory = string.Empty;
 
           bool succeeded = false;
-          if (fileType2 == "NONE")
+          if (compression == "NONE")
           {
             succeeded = ChilkatUtils.Untar(fileName, ref destinationDirectory);
           }
