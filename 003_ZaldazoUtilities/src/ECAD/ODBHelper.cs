@@ -39,7 +39,7 @@ namespace Zaldazo.Utilities.ECAD
       string profileFileContent = null;
       string matrixSumFileContent = null;
       string destDir = null;
-      byte[] fileZE = null;
+      byte[] tarBytes = null;
       TempDirectory extracted = null;
 
       string compression;
@@ -50,23 +50,23 @@ namespace Zaldazo.Utilities.ECAD
         {
           if (compression == "NONE")
           {
-            fileZE = File.ReadAllBytes(fileName);
+            tarBytes = File.ReadAllBytes(fileName);
           }
           else
           {
-            fileZE = ChilkatUtils.UnzipGzToMemory(fileName);
-            if (fileZE == null && ChilkatUtils.LastError.Contains("decodeErrNum: 6"))
+            tarBytes = ChilkatUtils.UnzipGzToMemory(fileName);
+            if (tarBytes == null && ChilkatUtils.LastError.Contains("decodeErrNum: 6"))
             {
               AppLog.Error(ChilkatUtils.LastError);
               anErrorOccurred = true;
             }
           }
 
-          if (fileZE != null)
+          if (tarBytes != null)
           {
-            matrixFileContent = ChilkatUtils.UntarFileToString(fileZE, "matrix");
-            profileFileContent = ChilkatUtils.UntarFileToString(fileZE, "profile");
-            matrixSumFileContent = ChilkatUtils.UntarFileToString(fileZE, ".matrix.sum");
+            matrixFileContent = ChilkatUtils.UntarFileToString(tarBytes, "matrix");
+            profileFileContent = ChilkatUtils.UntarFileToString(tarBytes, "profile");
+            matrixSumFileContent = ChilkatUtils.UntarFileToString(tarBytes, ".matrix.sum");
           }
         }
         catch (OutOfMemoryException ex)
@@ -227,19 +227,19 @@ namespace Zaldazo.Utilities.ECAD
       }
       else
       {
-        if (fileZE != null)
+        if (tarBytes != null)
         {
-          if (ChilkatUtils.UntarFileToMemory(fileZE, "COMPONENTS3.Z") != null)
+          if (ChilkatUtils.UntarFileToMemory(tarBytes, "COMPONENTS3.Z") != null)
           {
             componentFiles.Add("COMPONENTS3");
           }
 
-          if (ChilkatUtils.UntarFileToMemory(fileZE, "COMPONENTS2.Z") != null)
+          if (ChilkatUtils.UntarFileToMemory(tarBytes, "COMPONENTS2.Z") != null)
           {
             componentFiles.Add("COMPONENTS2");
           }
 
-          if (ChilkatUtils.UntarFileToMemory(fileZE, "COMPONENTS.Z") != null)
+          if (ChilkatUtils.UntarFileToMemory(tarBytes, "COMPONENTS.Z") != null)
           {
             componentFiles.Add("COMPONENTS");
           }
@@ -302,7 +302,7 @@ namespace Zaldazo.Utilities.ECAD
       string profileFileContent = null;
       string matrixSumFileContent = null;
       string destDir = null;
-      byte[] fileZE = null;
+      byte[] tarBytes = null;
       TempDirectory extracted = null;
 
       if (ChilkatUtils.IsTar(fileBytes))
@@ -310,23 +310,23 @@ namespace Zaldazo.Utilities.ECAD
         bool anErrorOccurred = false;
         try
         {
-          fileZE = ChilkatUtils.UnzipGzToMemory(fileBytes);
-          if (fileZE == null && ChilkatUtils.LastError.Contains("decodeErrNum: 6"))
+          tarBytes = ChilkatUtils.UnzipGzToMemory(fileBytes);
+          if (tarBytes == null && ChilkatUtils.LastError.Contains("decodeErrNum: 6"))
           {
             AppLog.Error(ChilkatUtils.LastError);
             anErrorOccurred = true;
           }
 
-          if (fileZE == null && !anErrorOccurred)
+          if (tarBytes == null && !anErrorOccurred)
           {
-            fileZE = fileBytes;
+            tarBytes = fileBytes;
           }
 
-          if (fileZE != null)
+          if (tarBytes != null)
           {
-            matrixFileContent = ChilkatUtils.UntarFileToString(fileZE, "matrix");
-            profileFileContent = ChilkatUtils.UntarFileToString(fileZE, "profile");
-            matrixSumFileContent = ChilkatUtils.UntarFileToString(fileZE, ".matrix.sum");
+            matrixFileContent = ChilkatUtils.UntarFileToString(tarBytes, "matrix");
+            profileFileContent = ChilkatUtils.UntarFileToString(tarBytes, "profile");
+            matrixSumFileContent = ChilkatUtils.UntarFileToString(tarBytes, ".matrix.sum");
           }
         }
         catch (OutOfMemoryException ex)
@@ -472,19 +472,19 @@ namespace Zaldazo.Utilities.ECAD
       }
       else
       {
-        if (fileZE != null)
+        if (tarBytes != null)
         {
-          if (ChilkatUtils.UntarFileToMemory(fileZE, "COMPONENTS3.Z") != null)
+          if (ChilkatUtils.UntarFileToMemory(tarBytes, "COMPONENTS3.Z") != null)
           {
             componentFiles.Add("COMPONENTS3");
           }
 
-          if (ChilkatUtils.UntarFileToMemory(fileZE, "COMPONENTS2.Z") != null)
+          if (ChilkatUtils.UntarFileToMemory(tarBytes, "COMPONENTS2.Z") != null)
           {
             componentFiles.Add("COMPONENTS2");
           }
 
-          if (ChilkatUtils.UntarFileToMemory(fileZE, "COMPONENTS.Z") != null)
+          if (ChilkatUtils.UntarFileToMemory(tarBytes, "COMPONENTS.Z") != null)
           {
             componentFiles.Add("COMPONENTS");
           }
