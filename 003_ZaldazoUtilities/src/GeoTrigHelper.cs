@@ -46,8 +46,8 @@ namespace Zaldazo.Utilities
             double _b = -2 * h + 2 * m * (b - k);
             double c = Math.Pow(h, 2) + Math.Pow(b - k, 2) - Math.Pow(r, 2);
 
-            double k2 = Math.Pow(_b, 2) - 4 * a * c;
-            if (k2 < 0) return null;
+            double discriminant = Math.Pow(_b, 2) - 4 * a * c;
+            if (discriminant < 0) return null;
 
             // Will give two roots
             double x1 = (-1 * _b + Math.Sqrt(Math.Pow(_b, 2) - 4 * a * c)) / (2 * a);
@@ -56,21 +56,21 @@ namespace Zaldazo.Utilities
             double y2 = x2 * m + b;
             List<Point> Intersections = new List<Point>();
             Intersections.Add(new Point(x1, y1));
-            if (k2 > -0.01 && k2 < 0.01) return Intersections;
+            if (discriminant > -0.01 && discriminant < 0.01) return Intersections;
             Intersections.Add(new Point(x2, y2));
             return Intersections;
         }
         public static double VAdjustedSlopeAngle(Point a, Point b)
         {
             double angle = Math.Atan(GeoTrigHelper.Slope(a, b));
-            double math = Math.Abs(angle);
-            if (angle + 0.01 > math && angle - 0.01 < math)
+            double absAngle = Math.Abs(angle);
+            if (angle + 0.01 > absAngle && angle - 0.01 < absAngle)
             {
                 return 90 - (angle * 180 / Math.PI);
             }
             else
             {
-                return (-1 * (90 - (math * 180 / Math.PI)));
+                return (-1 * (90 - (absAngle * 180 / Math.PI)));
             }
         }
 
@@ -191,14 +191,14 @@ namespace Zaldazo.Utilities
             {
                 return;
             }
-            int doesIt = hull.IndexOf(a);
-            if (hull.IndexOf(b) < doesIt)
+            int indexOfA = hull.IndexOf(a);
+            if (hull.IndexOf(b) < indexOfA)
             {
                 hull.Add(endPoint);
             }
             else
             {
-                hull.Insert(doesIt + 1, endPoint);
+                hull.Insert(indexOfA + 1, endPoint);
             }
             List<Point> newList = new List<Point>();
 

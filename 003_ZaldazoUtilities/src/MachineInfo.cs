@@ -31,9 +31,9 @@ namespace Zaldazo.Utilities
             try
             {
                 ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-                foreach (ManagementObject wmi_HD in searcher.Get())
+                foreach (ManagementObject operatingSystem in searcher.Get())
                 {
-                    result = wmi_HD["Caption"].ToString();
+                    result = operatingSystem["Caption"].ToString();
                     break;
                 }
             }

@@ -26,35 +26,35 @@ namespace Zaldazo.Utilities
             else if (x == null && y != null) return -1;
             else if (y == null && x != null) return 1;
 
-            string[] thisDict;
-            if (!table.TryGetValue(x, out thisDict))
+            string[] xParts;
+            if (!table.TryGetValue(x, out xParts))
             {
-                thisDict = Regex.Split(x.Replace(" ", ""), "([0-9]+)");
-                table.Add(x, thisDict);
+                xParts = Regex.Split(x.Replace(" ", ""), "([0-9]+)");
+                table.Add(x, xParts);
             }
 
-            string[] thatDict;
-            if (!table.TryGetValue(y, out thatDict))
+            string[] yParts;
+            if (!table.TryGetValue(y, out yParts))
             {
-                thatDict = Regex.Split(y.Replace(" ", ""), "([0-9]+)");
-                table.Add(y, thatDict);
+                yParts = Regex.Split(y.Replace(" ", ""), "([0-9]+)");
+                table.Add(y, yParts);
             }
 
             int returnVal;
 
-            for (int i = 0; i < thisDict.Length && i < thatDict.Length; i++)
+            for (int i = 0; i < xParts.Length && i < yParts.Length; i++)
             {
-                if (thisDict[i] != thatDict[i])
+                if (xParts[i] != yParts[i])
                 {
-                    returnVal = PartCompare(thisDict[i], thatDict[i]);
+                    returnVal = PartCompare(xParts[i], yParts[i]);
                     return isAscending ? returnVal : -returnVal;
                 }
             }
-            if (thatDict.Length > thisDict.Length)
+            if (yParts.Length > xParts.Length)
             {
                 returnVal = -1;
             }
-            else if (thisDict.Length > thatDict.Length)
+            else if (xParts.Length > yParts.Length)
             {
                 returnVal = 1;
             }

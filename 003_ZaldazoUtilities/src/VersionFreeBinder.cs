@@ -22,14 +22,14 @@ namespace Zaldazo.Utilities
             Type returnType = null;
 
             // Get simple name.
-            string args = assemblyName.Split(',')[0];
+            string simpleName = assemblyName.Split(',')[0];
 
             // Loop through all the assemblies and try to find one
             // that has the same name as the requested one.
             Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
             foreach (Assembly a in assemblies)
             {
-                if (args == a.FullName.Split(',')[0])
+                if (simpleName == a.FullName.Split(',')[0])
                 {
                     // We found the one we need.
                     returnType = a.GetType(typeName);

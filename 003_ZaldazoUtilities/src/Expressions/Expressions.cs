@@ -345,14 +345,14 @@ namespace Zaldazo.Utilities.Expressions
         /// <returns></returns>
         private  bool Isvalid_Exp(string s)
         {
-            char[] starray = { '(' };
-            char[] cmparray = { ')' };
+            char[] openParen = { '(' };
+            char[] closeParen = { ')' };
             // Splitting on one character gives one more piece than that character's count, so
             // equal piece counts mean equal '(' and ')' counts; e.g. "(1+2" gives 2 pieces against
             // 1 and fails.
-            string[] comp = s.Split(starray);
-            string[] cmp = s.Split(cmparray);
-            if (comp.Length == cmp.Length)
+            string[] piecesAtOpen = s.Split(openParen);
+            string[] piecesAtClose = s.Split(closeParen);
+            if (piecesAtOpen.Length == piecesAtClose.Length)
                 return true;
             else
             {
