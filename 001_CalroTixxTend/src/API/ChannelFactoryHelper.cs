@@ -295,40 +295,40 @@ namespace CalroTix.xTend.API
             Binding binding = null;
             if (fullPath.Scheme == "net.tcp")
             {
-                var tcptemp = new NetTcpBinding(SecurityMode.None);
-                binding = tcptemp;
+                var tcpBinding = new NetTcpBinding(SecurityMode.None);
+                binding = tcpBinding;
                 if (useStreaming)
                 {
-                    tcptemp.TransferMode = TransferMode.Streamed;
+                    tcpBinding.TransferMode = TransferMode.Streamed;
                 }
-                tcptemp.MaxBufferSize = int.MaxValue;
-                tcptemp.MaxReceivedMessageSize = MaxArrayLengthQuota;
-                tcptemp.ReaderQuotas.MaxDepth = int.MaxValue;
-                tcptemp.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                tcptemp.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                tcpBinding.MaxBufferSize = int.MaxValue;
+                tcpBinding.MaxReceivedMessageSize = MaxArrayLengthQuota;
+                tcpBinding.ReaderQuotas.MaxDepth = int.MaxValue;
+                tcpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+                tcpBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             }
             else if (fullPath.Scheme == "http")
             {
-                var httptemp = new WSHttpBinding();
-                binding = httptemp;
-                httptemp.MaxReceivedMessageSize = MaxArrayLengthQuota;
-                httptemp.ReaderQuotas.MaxDepth = int.MaxValue;
-                httptemp.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                httptemp.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                var httpBinding = new WSHttpBinding();
+                binding = httpBinding;
+                httpBinding.MaxReceivedMessageSize = MaxArrayLengthQuota;
+                httpBinding.ReaderQuotas.MaxDepth = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             }
             else if (fullPath.Scheme == "net.pipe")
             {
-                var pipetemp = new NetNamedPipeBinding();
-                binding = pipetemp;
+                var pipeBinding = new NetNamedPipeBinding();
+                binding = pipeBinding;
                 if (useStreaming)
                 {
-                    pipetemp.TransferMode = TransferMode.Streamed;
+                    pipeBinding.TransferMode = TransferMode.Streamed;
                 }
-                pipetemp.MaxBufferSize = int.MaxValue;
-                pipetemp.MaxReceivedMessageSize = MaxArrayLengthQuota;
-                pipetemp.ReaderQuotas.MaxDepth = int.MaxValue;
-                pipetemp.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                pipetemp.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                pipeBinding.MaxBufferSize = int.MaxValue;
+                pipeBinding.MaxReceivedMessageSize = MaxArrayLengthQuota;
+                pipeBinding.ReaderQuotas.MaxDepth = int.MaxValue;
+                pipeBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+                pipeBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             }
             if (binding != null)
             {
@@ -414,32 +414,32 @@ namespace CalroTix.xTend.API
             Binding binding = null;
             if (fullPath.Scheme == "net.tcp")
             {
-                var tcptemp = new NetTcpBinding(SecurityMode.None);
-                binding = tcptemp;
-                tcptemp.MaxBufferSize = int.MaxValue;
-                tcptemp.MaxReceivedMessageSize = MaxArrayLengthQuota;
-                tcptemp.ReaderQuotas.MaxDepth = int.MaxValue;
-                tcptemp.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                tcptemp.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                var tcpBinding = new NetTcpBinding(SecurityMode.None);
+                binding = tcpBinding;
+                tcpBinding.MaxBufferSize = int.MaxValue;
+                tcpBinding.MaxReceivedMessageSize = MaxArrayLengthQuota;
+                tcpBinding.ReaderQuotas.MaxDepth = int.MaxValue;
+                tcpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+                tcpBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             }
             else if (fullPath.Scheme == "http")
             {
-                var httptemp = new WSDualHttpBinding();
-                binding = httptemp;
-                httptemp.MaxReceivedMessageSize = MaxArrayLengthQuota;
-                httptemp.ReaderQuotas.MaxDepth = int.MaxValue;
-                httptemp.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                httptemp.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                var httpBinding = new WSDualHttpBinding();
+                binding = httpBinding;
+                httpBinding.MaxReceivedMessageSize = MaxArrayLengthQuota;
+                httpBinding.ReaderQuotas.MaxDepth = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+                httpBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             }
             else if (fullPath.Scheme == "net.pipe")
             {
-                var pipetemp = new NetNamedPipeBinding();
-                binding = pipetemp;
-                pipetemp.MaxBufferSize = int.MaxValue;
-                pipetemp.MaxReceivedMessageSize = MaxArrayLengthQuota;
-                pipetemp.ReaderQuotas.MaxDepth = int.MaxValue;
-                pipetemp.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                pipetemp.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+                var pipeBinding = new NetNamedPipeBinding();
+                binding = pipeBinding;
+                pipeBinding.MaxBufferSize = int.MaxValue;
+                pipeBinding.MaxReceivedMessageSize = MaxArrayLengthQuota;
+                pipeBinding.ReaderQuotas.MaxDepth = int.MaxValue;
+                pipeBinding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+                pipeBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
             }
             if (binding != null)
             {
