@@ -346,8 +346,7 @@ namespace CalroTix.xTend.API
 
                 foreach (var operationDescription in factory.Endpoint.Contract.Operations)
                 {
-                    var dataContractBehavior = operationDescription.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>()
-                        as System.ServiceModel.Description.DataContractSerializerOperationBehavior;
+                    var dataContractBehavior = operationDescription.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>();
                     if (dataContractBehavior != null)
                     {
                         dataContractBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
@@ -478,8 +477,7 @@ namespace CalroTix.xTend.API
 
                 foreach (var operationDescription in factory.Endpoint.Contract.Operations)
                 {
-                    var dataContractBehavior = operationDescription.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>()
-                        as System.ServiceModel.Description.DataContractSerializerOperationBehavior;
+                    var dataContractBehavior = operationDescription.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>();
                     if (dataContractBehavior != null)
                     {
                         dataContractBehavior.MaxItemsInObjectGraph = Int32.MaxValue;
