@@ -193,13 +193,13 @@ namespace CalroTix.xTend.Logistics
         /// <returns></returns>
         public Item CreateOrUpdateItem(Guid sessionId, Item item)
         {
-            Item userResult = null;
+            Item result = null;
             ChannelFactoryHelper.UsingItemServiceClient(proxy =>
             {
-                userResult = proxy.CreateOrUpdateItem(sessionId, item);
+                result = proxy.CreateOrUpdateItem(sessionId, item);
             });
 
-            return userResult;
+            return result;
         }
 
         /// <summary>
@@ -213,13 +213,13 @@ namespace CalroTix.xTend.Logistics
         /// <returns>The item, or null if not found.</returns>
         public Item UpdateItem(Guid sessionId, Item item)
         {
-            Item userResult = null;
+            Item result = null;
             ChannelFactoryHelper.UsingItemServiceClient(proxy =>
             {
-                userResult = proxy.UpdateItem(sessionId, item);
+                result = proxy.UpdateItem(sessionId, item);
             });
 
-            return userResult;
+            return result;
         }
 
         /// <summary>
