@@ -17,26 +17,26 @@ namespace CalroTix.xTend.Production
 		#region Interface IPackoutServices
 		public PackingList GetPackingList(Guid sessionId, Guid operationId, Guid? stepId, Guid? batchId)
 		{
-			PackingList item = null;
+			PackingList packingList = null;
 			ChannelFactoryHelper.UsingPackoutServiceClient(
 				delegate(IPackoutServices proxy)
 				{
-					item = proxy.GetPackingList(sessionId, operationId, stepId, batchId);
+					packingList = proxy.GetPackingList(sessionId, operationId, stepId, batchId);
 				}
 			);
-			return item;
+			return packingList;
 		}
 
 		public PackingList GetGlobalPackingList(Guid sessionId, string packoutOperation)
 		{
-			PackingList item = null;
+			PackingList packingList = null;
 			ChannelFactoryHelper.UsingPackoutServiceClient(
 				delegate(IPackoutServices proxy)
 				{
-					item = proxy.GetGlobalPackingList(sessionId, packoutOperation);
+					packingList = proxy.GetGlobalPackingList(sessionId, packoutOperation);
 				}
 			);
-			return item;
+			return packingList;
 		}
 
 		public void PackItem(Guid sessionId, PackingListItem listItem, string containerUID, string itemUID, 
