@@ -660,10 +660,10 @@ namespace xTendServer
                     if (needed <= 0)
                         break;
                     taken.Add(item);
-                    var line1 = New<TransportOrderItem>("UID", item.UID, "PartNumber", item.PartNumber, "PartId", item.PartID ?? Guid.Empty, "ReservationType", ReservationType.UID,
+                    var orderItem = New<TransportOrderItem>("UID", item.UID, "PartNumber", item.PartNumber, "PartId", item.PartID ?? Guid.Empty, "ReservationType", ReservationType.UID,
                         "Status", TransportOrderItemStatus.Pending, "Sequence", items.Count + 1, "ItemQuantity", item.Quantity, "RequiredQuantity", line.Quantity, "ReservedQuantity", Math.Min(needed, item.Quantity));
-                    ((List<Guid>)Store.Get(line1, "PickingListItemIdList")).Add(line.Id);
-                    items.Add(line1);
+                    ((List<Guid>)Store.Get(orderItem, "PickingListItemIdList")).Add(line.Id);
+                    items.Add(orderItem);
                     needed -= item.Quantity;
                     if (order.SourceResource == null)
                         Set(order, "SourceResource", item.StockName);
@@ -689,13 +689,13 @@ namespace xTendServer
 
         static void Pick(Call c, Node line, Item item)
         {
-            var item1 = (TransportOrderItem)line.Obj;
+            var orderItem = (TransportOrderItem)line.Obj;
             var order = (TransportOrder)line.Parent.Obj;
-            if (item1.PartNumber != item.PartNumber || item1.Status == TransportOrderItemStatus.Picked)
-                throw Error<TransportOrderException>("Item {0} (part {1}) cannot be picked for {2} of part {3}.", item.UID, item.PartNumber, item1.Status, item1.PartNumber);
-            if (item1.UID != item.UID)
-                Reserved(c, item1.UID, false);
-            Set(item1, "UID", item.UID, "Status", TransportOrderItemStatus.Picked);
+            if (orderItem.PartNumber != item.PartNumber || orderItem.Status == TransportOrderItemStatus.Picked)
+                throw Error<TransportOrderException>("Item {0} (part {1}) cannot be picked for {2} of part {3}.", item.UID, item.PartNumber, orderItem.Status, orderItem.PartNumber);
+            if (orderItem.UID != item.UID)
+                Reserved(c, orderItem.UID, false);
+            Set(orderItem, "UID", item.UID, "Status", TransportOrderItemStatus.Picked);
             Set(item, "IsReserved", true);
             c.Store.Add(New<PickedItem>("SourceResource", order.SourceResource ?? item.StockName, "DestinationResource", order.DestinationResource, "KitGroup", order.KitGroup,
                 "PickTime", DateTime.Now, "PickOperator", c.User, "ItemId", item.Id), line.Entry.Links.Concat(new[] { order.Id.ToString() }), true);
