@@ -424,10 +424,10 @@ namespace xTendServer
                 holders.ForEach(e => store.Unlink(e, value.ToString()));
                 return null;
             }
-            var first1 = all[0];
-            var holderNode = isData(first1) ? store.Same(c.Args[first1]) : store.Find(TypeFor(c.Parameters[first1].Name), c.Args[first1]);
+            var holderArg = all[0];
+            var holderNode = isData(holderArg) ? store.Same(c.Args[holderArg]) : store.Find(TypeFor(c.Parameters[holderArg].Name), c.Args[holderArg]);
             if (holderNode == null)
-                throw isData(first1) ? Store.NotFound(c.Parameters[first1].ParameterType, c.Args[first1]) : Missing(c.Parameters[first1].Name, c.Args[first1]);
+                throw isData(holderArg) ? Store.NotFound(c.Parameters[holderArg].ParameterType, c.Args[holderArg]) : Missing(c.Parameters[holderArg].Name, c.Args[holderArg]);
             var holder = holderNode.Obj;
             var mode = verb == "Remove" || verb == "Unlink" || verb == "Unload" ? "remove" : verb == "RemoveAll" ? "clear" : verb == "Set" || verb == "Define" || verb == "Update" ? "set" : "add";
             var elements = new List<object>();
